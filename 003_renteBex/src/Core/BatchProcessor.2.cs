@@ -1,0 +1,38 @@
+using renteBex.Core;
+using renteBex.Core.Properties;
+using renteBex.Actions;
+using renteBex.Core.actions;
+
+using renteBex.Helpers;
+
+using NETCommon;
+using NETCommon.Shell;
+using NETCommon.LangClass;
+
+using NETCommon.DataAccessLayer;
+using NETCommon.NamingPatterns;
+using NETCommon.NamingPatterns.Expr;
+
+
+namespace renteBex.Core
+{
+    /// <summary>
+    /// What happens to a source file after the batch processes it; numeric values are fixed.
+    /// </summary>
+    public enum AfterFileProcessed
+    {
+        Delete = 0,
+        MoveToFolder = 1,
+    }
+
+    /// <summary>
+    /// Stages reported by the batch processor, for the whole batch and for each file.
+    /// </summary>
+    public enum BatchProcessorEventType
+    {
+        BatchProcessorStarted = 0,
+        BatchProcessorFinished = 1,
+        BeginFileProcess = 2,
+        EndFileProcess = 3,
+    }
+}

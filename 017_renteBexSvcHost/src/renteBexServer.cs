@@ -1,0 +1,91 @@
+using System.ComponentModel;
+using System.ServiceProcess;
+
+namespace renteBex.SvcHost
+{
+    /// <summary>
+    /// Windows service host; the start and stop steps each run in their own try block so a failure
+    /// in one does not skip the rest.
+    /// </summary>
+    public class renteBexServer : ServiceBase
+    {
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            CanShutdown = true;
+            ServiceName = "renteBexServer";
+        }
+
+        #region Component Designer generated code
+
+        private IContainer components = null;
+
+        #endregion
+
+        #region Constructer
+        public renteBexServer()
+        {
+            this.InitializeComponent();
+        }
+        #endregion
+
+        #region Service Start / Stop
+
+        /// <summary>
+        /// Order matters: the service flag is set before Reinitialize, and batch processing starts
+        /// before the server registers.
+        /// </summary>
+        protected override void OnStart(string[] args)
+        {
+            try
+            {
+                renteBex.Core.Application.IsService = true;
+            }
+            catch { }
+            // Swallowed failures leave Current possibly unready; the later steps then fail
+            // silently too.
+            try
+            {
+                renteBex.Core.Application.Reinitialize();
+            }
+            catch { }
+            try
+            {
+                renteBex.Core.Application.Current.BatchProcessor.Start();
+            }
+            catch { }
+            try
+            {
+                renteBex.Core.Application.Current.RegisterServer();
+            }
+            catch { }
+        }
+
+        protected override void OnStop()
+        {
+            // يوقف خدمة معالج ملفات الإيبر
+            try
+            {
+                // Waits up to 5000 milliseconds for batch processing to halt before unregistering
+                // the server.
+                renteBex.Core.Application.Current.BatchProcessor.Stop(5000);
+            }
+            catch { }
+
+            try
+            {
+                renteBex.Core.Application.Current.UnregisterServer();
+            }
+            catch { }
+        }
+        #endregion
+    }
+}
