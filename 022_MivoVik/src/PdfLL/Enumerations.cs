@@ -21,7 +21,7 @@ namespace PdfLL{
     }
 
     internal enum Compatibility: int{
-       Unknown = 0,
+       UnknownVersion = 0,
         Pdf10 ,
         Pdf11,
         Pdf12,
@@ -63,9 +63,10 @@ namespace PdfLL{
     /// <summary>
     /// The last four names match the keys used in LatinCharSetEncoding.
     /// </summary>
-    internal enum DecodeOptions {
+    public enum DecodeOptions {
         None,
         Default,
+        RawText,
         WinAnsiEncoding,
         MacRomanEncoding,
         StandardEncoding,

@@ -2,6 +2,7 @@
 
 using System;
 using System.IO;
+using System.Text;
 
 #endregion
 
@@ -74,6 +75,44 @@ namespace PdfLL.Filters {
     #region AsciiHexDecodeFilter
 
     class ASCIIHexDecodeFilter : PdfFilter {
+        /// <summary>
+        /// Writes two upper-case hex digits per byte and the closing '>'.
+        /// </summary>
+        protected override byte[] Encode(byte[] data) {
+            StringBuilder sb = new StringBuilder(data.Length * 2 + 1);
+            foreach (byte b in data)
+                sb.Append(b.ToString("X2"));
+            sb.Append('>');
+            return Encoding.ASCII.GetBytes(sb.ToString());
+        }
+
+        /// <summary>
+        /// Reads hex digit pairs up to '>', skipping whitespace; a last odd digit counts as if
+        /// followed by 0.
+        /// </summary>
+        protected override byte[] Decode(byte[] data) {
+            MemoryStream memStream = new MemoryStream();
+            int high = -1;
+            foreach (byte b in data) {
+                if (b == '>')
+                    break;
+                if (PdfLex.IsWhiteSpace(b))
+                    continue;
+                int v = Uri.IsHexDigit((char)b) ? Uri.FromHex((char)b) : -1;
+                if (v < 0)
+                    throw new ArgumentException("Illegal character in ASCIIHexDecode.");
+                if (high < 0)
+                    high = v;
+                else {
+                    memStream.WriteByte((byte)(high * 16 + v));
+                    high = -1;
+                }
+            }
+            if (high >= 0)
+                memStream.WriteByte((byte)(high * 16));
+            return memStream.ToArray();
+        }
+
         public ASCIIHexDecodeFilter(byte[] data)
             : base(data) {
         }
@@ -167,6 +206,32 @@ namespace PdfLL.Filters {
             }
 
             return memStream.ToArray();
+        }
+
+        /// <summary>
+        /// Writes each four bytes as five characters from '!' to 'u' ('z' for four zero bytes); a
+        /// last group of n bytes gives n+1 characters; the data ends with "~>".
+        /// </summary>
+        protected override byte[] Encode(byte[] data) {
+            StringBuilder sb = new StringBuilder();
+            char[] group = new char[5];
+            for (int i = 0; i < data.Length; i += 4) {
+                int n = Math.Min(4, data.Length - i);
+                uint v = 0;
+                for (int k = 0; k < 4; k++)
+                    v = (v << 8) | (k < n ? data[i + k] : 0u);
+                if (v == 0 && n == 4) {
+                    sb.Append('z');
+                    continue;
+                }
+                for (int k = 4; k >= 0; k--) {
+                    group[k] = (char)(v % 85 + 33);
+                    v /= 85;
+                }
+                sb.Append(group, 0, n + 1);
+            }
+            sb.Append("~>");
+            return Encoding.ASCII.GetBytes(sb.ToString());
         }
 
         public ASCII85DecodeFilter(byte[] data)
