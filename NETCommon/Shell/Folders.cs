@@ -55,13 +55,14 @@ namespace NETCommon.Shell
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AppDomain.CurrentDomain.FriendlyName);
         }
 
-        /// <summary>Folder of GetCurrentProcessPath (where the action plug-ins are looked for).</summary>
+        /// <summary>
+        /// The program's folder (where the action plug-ins are looked for): the application base of the running
+        /// domain, which is the .exe's folder, also where a host such as mono-service or a test runner loads the
+        /// program's assembly into a domain of its own.
+        /// </summary>
         public static string GetCurrentProcessFolder()
         {
-            string dir = Path.GetDirectoryName(GetCurrentProcessPath());
-            if (string.IsNullOrEmpty(dir))
-                dir = AppDomain.CurrentDomain.BaseDirectory;
-            return dir;
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
         }
 
         /// <summary>

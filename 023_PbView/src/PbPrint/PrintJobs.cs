@@ -5,7 +5,6 @@ using System.Threading;
 using System.Xml;
 using System.Windows.Forms;
 
-using fenvevio.CosmonWrapper;
 
 using PbView.PbHelpers;
 
@@ -1002,6 +1001,7 @@ namespace PbView.PbPrint
 					if (printer.PrinterName.ToLower() == nm.ToLower())
 					{
 						printer.Selected = XmlHelper.GetValue(printerEl , "selected" , false);
+						printer.PbSettings.Load(printerEl);
 
 						XmlElement usageEl = (XmlElement)printerEl["usage"];						
 						printer.SettingsUsage.Load(usageEl);

@@ -201,7 +201,7 @@ namespace PbView.PbViewer
 
         Rectangle pageRect = client;
 
-        if (fit == FitMode.fitPage)
+        if (fit == FitMode.fitAll)
         {
           // Margins go on every side; the shadow is taken from the right and bottom only.
           pageRect.Inflate(-margins, -margins);

@@ -250,8 +250,10 @@ namespace PdfNET
             if (string.IsNullOrEmpty(text))
                 return;
             DejaVuFontResolver.Register();
-            using (SharpDocument d = PdfReader.Open(new MemoryStream(File.ReadAllBytes(path)), PdfDocumentOpenMode.Modify))
+            using (SharpDocument d = OpenQuietly(path))
             {
+                if (d == null)
+                    return;
                 XFont font = new XFont("DejaVu Sans", 10, XFontStyleEx.Bold);
                 foreach (PdfPage page in d.Pages)
                 {
@@ -269,10 +271,28 @@ namespace PdfNET
         {
             if (string.IsNullOrEmpty(DefaultCreator))
                 return;
-            using (SharpDocument d = PdfReader.Open(new MemoryStream(File.ReadAllBytes(path)), PdfDocumentOpenMode.Modify))
+            using (SharpDocument d = OpenQuietly(path))
             {
+                if (d == null)
+                    return;
                 d.Info.Creator = DefaultCreator;
                 d.Save(path);
+            }
+        }
+
+        /// <summary>
+        /// Stamp and InitDefaults leave a file that is no readable PDF alone: the host finds out about it when it
+        /// opens the file for its actions, and reports it there.
+        /// </summary>
+        private static SharpDocument OpenQuietly(string path)
+        {
+            try
+            {
+                return PdfReader.Open(new MemoryStream(File.ReadAllBytes(path)), PdfDocumentOpenMode.Modify);
+            }
+            catch (Exception)
+            {
+                return null;
             }
         }
 
