@@ -174,7 +174,7 @@ namespace renteBex.Actions.AutoPrint2
             {
                 string s = "";
                 Log.Information("LocalPrinterName: {0}", LocalPrinterName);
-                if (!PdfPrint.PrintDocument(filePath, LocalPrinterName, ref s))
+                if (!PdfPrint.PrintDocument(filePath, LocalPrinterName, out s))
                     throw new ActionException(s);
             }
             else

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using NETCommon;
+using NETCommon.DataAccessLayer;
 using NETCommon.Shell;
 using System.Xml;
 

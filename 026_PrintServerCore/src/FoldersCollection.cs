@@ -1,4 +1,5 @@
 using NETCommon;
+using NETCommon.DataAccessLayer;
 using System.Xml;
 
 namespace PrintServer.Core

@@ -146,14 +146,14 @@ namespace ProcessingFramework
         {
             // True only for files directly in the root, compared without case. With root "C:\In\",
             // the path "c:\in\a.txt" gives true and "C:\In\sub\a.txt" gives false.
-            string root = this.RootFolder.TrimEnd('\\').ToLower();
+            string root = this.RootFolder.TrimEnd('\\', Path.DirectorySeparatorChar).ToLower();
             string path = filePath.ToLower();
             int pos = path.IndexOf(root);
 
             if (pos < 0)
                 return false;
 
-            path = path.Substring(root.Length + pos).TrimStart('\\');
+            path = path.Substring(root.Length + pos).TrimStart('\\', Path.DirectorySeparatorChar);
             string file = Path.GetFileName(filePath).ToLower();
 
             return (path == file); 

@@ -313,6 +313,14 @@ namespace GdPicture10
         {
             try
             {
+                // The installed list is read anew: mono caches it, and IsValid alone still answers
+                // true for a queue removed since.
+                bool installed = false;
+                foreach (string p in PrinterSettings.InstalledPrinters)
+                    if (string.Equals(p, printerName, StringComparison.OrdinalIgnoreCase))
+                        installed = true;
+                if (!installed)
+                    return false;
                 PrinterSettings ps = new PrinterSettings();
                 ps.PrinterName = printerName;
                 if (!ps.IsValid)
