@@ -4,7 +4,6 @@ using System.Xml;
 using System.IO;
 using NETCommon;
 using NETCommon.DataAccessLayer;
-using NETCommon.String;
 using renteBex.Actions.Meta.Properties;
 using NETCommon.Variables;
 using System.Runtime.CompilerServices;

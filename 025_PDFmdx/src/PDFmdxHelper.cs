@@ -2450,9 +2450,9 @@ namespace PDFmdx
 													foreach( MultiStationery ms in rt.MultiStationaries )
 													{
 														// underlay or overlay
-														if( ms.Overlay == MultiStationery.typeEnum.Underlay && underlayPath2.Length > 0 )
+														if( ms.Overlay == MultiStationery.typeEnum.underlay && underlayPath2.Length > 0 )
 															continue;
-														if( ms.Overlay == MultiStationery.typeEnum.Overlay && overlayPath2.Length > 0 )
+														if( ms.Overlay == MultiStationery.typeEnum.overlay && overlayPath2.Length > 0 )
 															continue;
 
 														string match = ms.Value.ToLower();
@@ -2463,30 +2463,30 @@ namespace PDFmdx
 															{
 																string field = mdxRunner.GetText( mx, ra.Name, pgs[ 0 ], 0, rt ).ToLower();
 																bool match2 = false;
-																if( ms.Mode == MultiStationery.modeEnum.Equal )
+																if( ms.Mode == MultiStationery.modeEnum.match )
 																{
 																	if( field == match )
 																		match2 = true;
 																}
 																// contains
-																if( ms.Mode == MultiStationery.modeEnum.Contains )
+																if( ms.Mode == MultiStationery.modeEnum.contains )
 																{
 																	match2 = field.Contains( match );
 																}
 																// starts with
-																if( ms.Mode == MultiStationery.modeEnum.Starts )
+																if( ms.Mode == MultiStationery.modeEnum.strart )
 																{
 																	match2 = field.StartsWith( match );
 																}
 																// ends with
-																if( ms.Mode == MultiStationery.modeEnum.Ends )
+																if( ms.Mode == MultiStationery.modeEnum.end )
 																{
 																	match2 = field.EndsWith( match );
 																}
 																// matched
 																if( match2 )
 																{
-																	if( ms.Overlay == MultiStationery.typeEnum.Underlay )
+																	if( ms.Overlay == MultiStationery.typeEnum.underlay )
 																		underlayPath2 = ms.FilePath;
 																	else
 																		overlayPath2 = ms.FilePath;

@@ -521,10 +521,8 @@ namespace PDFmdx {
                         rt.DateOut.Add(i, field.DateOut);
 
                         if (fl.Page > 0) {
-                            // The PageSizes keys here are the one-based layout page. Readers index
-                            // them with the zero-based page in some places and with page+1 in
-                            // others.
-                            rt.PageSizes[fl.Page] = new SizeF(fl.PageSize.Width, fl.PageSize.Height);
+                            // The PageSizes keys are zero-based pages, as their readers look them up.
+                            rt.PageSizes[fl.Page - 1] = new SizeF(fl.PageSize.Width, fl.PageSize.Height);
                         }
 
                         if (fl.SearchAnchor) {
@@ -630,11 +628,9 @@ namespace PDFmdx {
                     } else {
                         float xOffset = 0;
                         float yOffset = 0;
-                        // This method looks up the template size with page+1, unlike GetResult,
-                        // which uses the page index directly.
-                        if (rt.PageSizes.ContainsKey(page + 1)) {
+                        if (rt.PageSizes.ContainsKey(page)) {
                             SizeF size = pageSize.Size;
-                            SizeF tmpl = rt.PageSizes[page + 1];
+                            SizeF tmpl = rt.PageSizes[page];
                             xOffset = size.Width - tmpl.Width;
                             yOffset = size.Height - tmpl.Height;
                         }
@@ -1048,7 +1044,7 @@ namespace PDFmdx {
                     if (area.Name == rt.Anchors.PageArea) {
                         for (int i = 0; i < pageSizes.Length; i++) {
                             RectangleF rect = area.Rect;
-                            RectangleF res = mdxText.GetRectangle(rt.Anchors.PageText.Trim(), i, pageSizes[i].Size, Rotate(pageSizes[i], rect), rt.MinHeight, rt.OcrLanguage, rt.OcrSettings, rt.OcrResolution, rt.Anchors.PageWild);
+                            RectangleF res = mdxText.GetRectangle(rt.Anchors.PageText.Trim(), i, pageSizes[i].Size, Rotate(pageSizes[i], rect), rt.MinHeight, rt.GetLangId(), rt.OcrSettings, rt.OcrResolution, rt.Anchors.PageWild);
 
                             // When the page anchor is missing on any page, the remaining pages and
                             // all single-area anchors are skipped.
@@ -1088,7 +1084,7 @@ namespace PDFmdx {
                                 // Pages are checked one-based, with "$" standing for the page
                                 // count.
                                 if (PDFmdxHelper.CheckPage(i + 1, anc.Pages.Replace("$", pageSizes.Length.ToString()))) {
-                                    RectangleF res = mdxText.GetRectangle(anc.Text.Trim(), i, pageSizes[i].Size, Rotate(pageSizes[i], rect), rt.MinHeight, rt.OcrLanguage, rt.OcrSettings, rt.OcrResolution, anc.AnchorWild);
+                                    RectangleF res = mdxText.GetRectangle(anc.Text.Trim(), i, pageSizes[i].Size, Rotate(pageSizes[i], rect), rt.MinHeight, rt.GetLangId(), rt.OcrSettings, rt.OcrResolution, anc.AnchorWild);
                                     // An anchor that is not found gives an empty rectangle, so the
                                     // offset points back to the origin instead of being skipped.
                                     PointF pt = new PointF((res.Left + res.Width / 2) - (rect.Left + rect.Width / 2), (res.Top + res.Height / 2) - (rect.Top + rect.Height / 2));
@@ -1496,7 +1492,6 @@ namespace PDFmdx {
         public string MatchTemplate(MDXTextInterface mdxText, PageSize[] pageSizes, RunnerTemplate rt, bool force, bool includeHidden, float minHeight, ref string error, string redirectFolder, int page, string layout) {
             for (int i = 0; i < pageSizes.Length; i++) {
                 if (page >= 0 && page != i) continue;
-                // This lookup uses the zero-based page index, while the keys are stored one-based.
                 if (rt.PageSizes.ContainsKey(i)) {
                     SizeF tmpl = rt.PageSizes[i];
                     if (Math.Abs(pageSizes[i].Size.Width - tmpl.Width) > rt.Tolerance || Math.Abs(pageSizes[i].Size.Height - tmpl.Height) > rt.Tolerance) {

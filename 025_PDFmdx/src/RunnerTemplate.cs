@@ -215,17 +215,17 @@ namespace PDFmdx
         /// <summary>
         /// Template conditions
         /// </summary>
-        private MdxCondition conditions = new MdxCondition("");
+        private MdxCondition conditions = new MdxCondition("", "", "", "", "", false, "");
 
         /// <summary>
         /// Split conditions
         /// </summary>
-        private MdxCondition splitConditions = new MdxCondition("");
+        private MdxCondition splitConditions = new MdxCondition("", "", "", "", "", false, "");
 
         /// <summary>
         /// Define group conditions
         /// </summary>
-        private MdxCondition groupConditions = new MdxCondition("");
+        private MdxCondition groupConditions = new MdxCondition("", "", "", "", "", false, "");
 
         /// <summary>
         /// List of areas

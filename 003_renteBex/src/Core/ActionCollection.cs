@@ -10,16 +10,12 @@ using System.Runtime.CompilerServices;
 using renteBex.Actions;
 using renteBex.Core.Properties;
 using renteBex.Core.UI;
-using renteBex.Reflection;
 
 
 using System.Security.Cryptography;
-using renteBex.ExceptionHelper;
-using renteBex.Helpers;
 
 
 using NETCommon.Shell;
-using NETCommon.LangClass;
 
 namespace renteBex.Core
 {
@@ -216,7 +212,7 @@ namespace renteBex.Core
             Add(Application.Current.ActionManager.CreateInstanceOf("security"));
             Add(Application.Current.ActionManager.CreateInstanceOf("saveas"));
             Add(Application.Current.ActionManager.CreateInstanceOf("email"));
-            Add(Application.Current.ActionManager.CreateInstanceOf("autoprint"));
+            Add(Application.Current.ActionManager.CreateInstanceOf("QuickPrint / PrintServer"));
             Add(Application.Current.ActionManager.CreateInstanceOf("run"));
 
             // Only touch the selection when the tree has a live handle.

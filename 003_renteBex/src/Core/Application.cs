@@ -12,9 +12,6 @@ using System.Threading;
 using renteBex.Actions;
 using renteBex.Actions.Stationery;
 using renteBex.Core.Properties;
-using IPDGLOBALLib;
-using IPDOPERARIONLib;
-using IPDPRINTLib;
 
 using NETCommon.Shell;
 using PdfNET.Configuration;
@@ -22,7 +19,6 @@ using PdfNET.Configuration;
 using PdfLL;
 using PdfNET;
 
-using IXMLPDFDOCUSRLib;
 
 using System.Runtime.Remoting.Channels.Http;
 using System.Runtime.Remoting.Channels;
@@ -342,8 +338,8 @@ namespace renteBex.Core
             {
                 ClientActions["run"].Enabled = false;
                 ClientActions["email"].Enabled = false;
-                ClientActions["autoprint"].Enabled = false;
-                ClientActions["email"].SetProperty("EngineTypeInt", EmailEngineType.OutlookSetProfileNameServer2000);
+                ClientActions["QuickPrint / PrintServer"].Enabled = false;
+                ClientActions["email"].SetProperty("EngineTypeInt", 2); // EmailEngineType.Outlook (006)
                 ClientActions["email"].SetProperty("Silent", false);
                 ClientActions["metadata"].Enabled = false;
                 ClientActions["security"].Enabled = false;

@@ -1,17 +1,12 @@
 using renteBex.Core;
 using renteBex.Core.Properties;
 using renteBex.Actions;
-using renteBex.Core.actions;
 
-using renteBex.Helpers;
 
 using NETCommon;
 using NETCommon.Shell;
-using NETCommon.LangClass;
 
 using NETCommon.DataAccessLayer;
-using NETCommon.NamingPatterns;
-using NETCommon.NamingPatterns.Expr;
 
 
 namespace renteBex.Core

@@ -1,20 +1,11 @@
 using System;
-using NETCommon.Microsoft.WindowsMedia;
-using NETCommon.FileSystem;
 using System.Net.Sockets;
-using NETCommon.IO.Network;
-using NETCommon.CLR;
 
 
 using renteBex.Actions;
-using renteBex.Reflection;
-using Log;
 
 using PdfNET;
-using NETCommon.LangClass;
 
-using NETCommon.Data;
-using NETCommon.IO;
 
 
 namespace renteBex.Core

@@ -9,7 +9,6 @@ using Microsoft.Win32;
 using System.Diagnostics;
 using System.Threading;
 using NETCommon.Shell;
-using NETCommon.LangClass;
 
 using NETCommon.DataAccessLayer;
 

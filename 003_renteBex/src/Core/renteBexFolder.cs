@@ -11,7 +11,6 @@ using PdfNET;
 using renteBex.Actions;
 using renteBex.Core.Properties;
 using NETCommon.FS;
-using Log;
 using NETCommon.Variables;
 
 namespace renteBex.Core

@@ -6,12 +6,17 @@ using NETCommon;
 using NETCommon.Shell;
 using NETCommon.UI.Utils;
 using Interop.renteBexPort;
-using Log = Log.Log;
 using Microsoft.Win32;
 using Clipboard = System.Windows.Forms.Clipboard;
 using System.Threading;
 namespace renteBex.Core
 {
+  /// <summary>
+  /// How captured documents reach the program: wait = the port raises its events while the print job
+  /// waits; async = the port starts bribeRa.exe, which hands the file over through bribera.dat.
+  /// </summary>
+  public enum enmCaptureMode { wait, async }
+
 	public class renteBexPort
   {
     private PortClass port;
@@ -50,6 +55,53 @@ namespace renteBex.Core
 		{
 			return (port != null);
 		}
+
+    /// <summary>
+    /// Creates the driver's port for both printers and joins their end-of-document handlers. False
+    /// when the driver's port cannot be created; the port then stays null.
+    /// </summary>
+    public bool Init()
+    {
+      try
+      {
+        CheckPrinters();
+        port = new PortClass();
+        port.OnEndDocPort += new _IPortEvents_OnEndDocPortEventHandler(port_OnEndDocPort);
+        portUseMargins = new PortClass();
+        portUseMargins.OnEndDocPort += new _IPortEvents_OnEndDocPortEventHandler(portUseMargins_OnEndDocPort);
+        return true;
+      }
+      catch (Exception e)
+      {
+        Log.Error("Port init failed: {0}", e.Message);
+        port = portUseMargins = null;
+        return false;
+      }
+    }
+
+    /// <summary>
+    /// Sets both printers to the capture mode; in the async mode the bribera.dat polling thread is
+    /// started once.
+    /// </summary>
+    public void ConfigurePortMonitoring(enmCaptureMode mode)
+    {
+      ConfigurePortMonitoring(mode == enmCaptureMode.wait);
+      if (mode == enmCaptureMode.async && thHandler == null)
+      {
+        thHandler = new Thread(bribeRa);
+        thHandler.IsBackground = true;
+        thHandler.Start();
+      }
+    }
+
+    /// <summary>
+    /// The port's pages are COM objects of the driver; a stand-in that is none is left to the collector.
+    /// </summary>
+    private static void ReleasePage(object page)
+    {
+      if (Marshal.IsComObject(page))
+        Marshal.FinalReleaseComObject(page);
+    }
 
 		private void portUseMargins_OnEndDocPort()
 		{
@@ -167,7 +219,7 @@ namespace renteBex.Core
         apage.WriteSettings();
       }
       catch { }
-      finally { if (apage != null) Marshal.FinalReleaseComObject(apage); }
+      finally { if (apage != null) ReleasePage(apage); }
     }
 
     private void ConfigurePort(string printerName)
@@ -188,7 +240,7 @@ namespace renteBex.Core
 				apage.fireEvents = true;
 				apage.WriteSettings();
 			}
-			finally { if (apage != null) Marshal.FinalReleaseComObject(apage); }
+			finally { if (apage != null) ReleasePage(apage); }
 			Log.Information("Configure port(destination) {0}", printerName);
 
 			DestinationPage page = null;
@@ -217,7 +269,7 @@ namespace renteBex.Core
 				page.fileExists = savingIfFileExists.saveIfFileChanged;
 				page.WriteSettings();
 			}
-			finally { if (page != null) Marshal.FinalReleaseComObject(page); }
+			finally { if (page != null) ReleasePage(page); }
 			Log.Information("Configure port(setdesttype) {0}", printerName);
 			SetDestType(printerName, "pdf");
 			string bitmap = Folders.GetCurrentProcessFolder() + @"\rentebex_pdf.png";
@@ -248,7 +300,7 @@ namespace renteBex.Core
           page.wait = wait;
           page.WriteSettings();
         }
-        finally { Marshal.FinalReleaseComObject(page); }
+        finally { ReleasePage(page); }
       }
       catch { }
     }
@@ -270,7 +322,7 @@ namespace renteBex.Core
           page.ReadSettings();
           return page.wait;
         }
-        finally { Marshal.FinalReleaseComObject(page); }
+        finally { ReleasePage(page); }
       }
       catch { return false; }
     }
@@ -310,7 +362,7 @@ namespace renteBex.Core
               pdfProperties.autoRotate = pdfAutoRotate.pdfRotateToFitPageIfRequired;
               pdfProperties.WriteSettings();
             }
-            finally { Marshal.FinalReleaseComObject(pdfProperties); }
+            finally { ReleasePage(pdfProperties); }
           }
         }
         else
@@ -324,7 +376,7 @@ namespace renteBex.Core
               pdfProperties.autoRotate = pdfAutoRotate.pdfDoNotRotate;
               pdfProperties.WriteSettings();
             }
-            finally { Marshal.FinalReleaseComObject(pdfProperties); }
+            finally { ReleasePage(pdfProperties); }
           }
 
           // The old custom paper is removed before it is appended again, so the name is not added
@@ -351,7 +403,7 @@ namespace renteBex.Core
         }
         page.WriteSettings();
       }
-      finally { if (page != null) Marshal.FinalReleaseComObject(page); }
+      finally { if (page != null) ReleasePage(page); }
     }
 
     public void UseApplicationPaperSize()

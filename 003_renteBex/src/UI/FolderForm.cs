@@ -444,7 +444,8 @@ namespace renteBex.UI
 			this.cmbFileTypes.FormattingEnabled = true;
 			this.cmbFileTypes.Items.AddRange(new object[] {
 			resources.GetString("cmbFileTypes.Items"),
-			resources.GetString("cmbFileTypes.Items1")});
+			resources.GetString("cmbFileTypes.Items1"),
+			resources.GetString("cmbFileTypes.Items2")});
 			this.cmbFileTypes.Name = "cmbFileTypes";
 			// 
 			// groupHeaderControl6

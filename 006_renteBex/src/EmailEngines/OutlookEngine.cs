@@ -88,7 +88,8 @@ namespace EmailEngines
                         iatt.DisplayName = (string) name;
                         // Each attachment wrapper is released inside the loop so no COM references
                         // build up per file.
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(iatt);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(iatt))
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(iatt);
                     }
                 }
 
@@ -122,9 +123,9 @@ namespace EmailEngines
             finally
             {
                 // Release runs on success and on failure, mail item before the application.
-                if (eMail != null)
+                if (eMail != null && System.Runtime.InteropServices.Marshal.IsComObject(eMail))
                     System.Runtime.InteropServices.Marshal.FinalReleaseComObject(eMail);
-                if (outlook != null)
+                if (outlook != null && System.Runtime.InteropServices.Marshal.IsComObject(outlook))
                     System.Runtime.InteropServices.Marshal.FinalReleaseComObject(outlook);
             }
         }

@@ -4,7 +4,6 @@ using renteBex.Actions;
 using NETCommon.Shell;
 using NETCommon.UI.Controls;
 using NETCommon.UI.Utils;
-using NETCommon.DataAccess;
 using NETCommon.App;
 using renteBex.Core.Properties;
 

@@ -80,7 +80,7 @@ namespace renteBex.Core.UI
       this.thumbnailsControl.Font = null;
       this.thumbnailsControl.Name = "thumbnailsControl";
       this.thumbnailsControl.PDFDocument = null;
-      this.thumbnailsControl.Quality = PbView.PbViewer.Thumbnails.ThumbnnailQuality.Medium;
+      this.thumbnailsControl.Quality = PbView.PbViewer.Thumbnails.ThumbnnailQuality.medium;
       this.thumbnailsControl.SelectedIndex = -1;
       this.thumbnailsControl.ShowAnnotations = true;
       this.thumbnailsControl.ThumbnailSize = new System.Drawing.Size(96, 120);
@@ -93,13 +93,13 @@ namespace renteBex.Core.UI
       resources.ApplyResources(this.pageViewControl, "pageViewControl");
       this.pageViewControl.BackColor = System.Drawing.SystemColors.AppWorkspace;
       this.pageViewControl.BackgroundImage = null;
-      this.pageViewControl.FitMode = PbView.FitMode.FitInside;
+      this.pageViewControl.FitMode = PbView.FitMode.fitAll;
       this.pageViewControl.Font = null;
       this.pageViewControl.Margins = 4;
       this.pageViewControl.Name = "pageViewControl";
       this.pageViewControl.Origin = new System.Drawing.SizeF(0F, 0F);
       this.pageViewControl.Page = null;
-      this.pageViewControl.Rotation = PbView.PageRotation.Rotate0;
+      this.pageViewControl.Rotation = PbView.PageRotation.none;
       this.pageViewControl.ShadowWidth = 4;
       this.pageViewControl.ShowAnnotations = true;
       this.pageViewControl.ZoomFactor = 100F;

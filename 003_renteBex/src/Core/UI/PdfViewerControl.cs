@@ -20,7 +20,7 @@ namespace renteBex.Core.UI
       {
         // The filter is application-wide and must be removed again on Disposed, or the closed
         // control stays referenced by the message loop.
-        Application.AddMessageFilter(this);
+        System.Windows.Forms.Application.AddMessageFilter(this);
       }
       catch { }
       this.Disposed += 
@@ -34,7 +34,7 @@ namespace renteBex.Core.UI
     {
       try
       {
-        Application.RemoveMessageFilter(this);
+        System.Windows.Forms.Application.RemoveMessageFilter(this);
       }
       catch { }
     }
@@ -47,7 +47,7 @@ namespace renteBex.Core.UI
       {
         // Toolbar state is refreshed on every idle pass rather than after each change. This
         // handler is never removed.
-        Application.Idle += delegate(object s, EventArgs f) { EnableButtons(); };
+        System.Windows.Forms.Application.Idle += delegate(object s, EventArgs f) { EnableButtons(); };
 
         foreach (float zoomLevel in pageViewControl.ZoomScale)
         {
@@ -66,9 +66,9 @@ namespace renteBex.Core.UI
       else
       {
         mainToolStrip.Enabled = true;
-        btnFit.Checked = pageViewControl.FitMode == FitMode.FitInside;
-        btnFitWidth.Checked = pageViewControl.FitMode == FitMode.FitWidth;
-        btnFitHeight.Checked = pageViewControl.FitMode == FitMode.FitHeight;
+        btnFit.Checked = pageViewControl.FitMode == FitMode.fitAll;
+        btnFitWidth.Checked = pageViewControl.FitMode == FitMode.fitWidth;
+        btnFitHeight.Checked = pageViewControl.FitMode == FitMode.fitHeight;
         // Page buttons are bounded by 0 and PageCount - 1, which keeps GotoPrevPage and
         // GotoNextPage within range.
         btnFirstPage.Enabled = currentPage > 0;
@@ -86,7 +86,7 @@ namespace renteBex.Core.UI
       // Items have the form "100 %". Text typed without a number makes float.Parse throw.
       string zoom = cmbZoom.Text.Trim(new char[] { '%' }).Trim();
       pageViewControl.ZoomFactor = float.Parse(zoom);
-      pageViewControl.FitMode = FitMode.FitOff;
+      pageViewControl.FitMode = FitMode.zoomFactor;
       // Toggling Enabled moves focus off the combo box so keyboard shortcuts reach the viewer
       // again.
       cmbZoom.Enabled = false;
@@ -104,17 +104,17 @@ namespace renteBex.Core.UI
 
     void btnFit_Click(object sender, EventArgs e)
     {
-      pageViewControl.FitMode = FitMode.FitInside;
+      pageViewControl.FitMode = FitMode.fitAll;
     }
 
     void btnFitWidth_Click(object sender, EventArgs e)
     {
-      pageViewControl.FitMode = FitMode.FitWidth;
+      pageViewControl.FitMode = FitMode.fitWidth;
     }
 
     void btnFitHeight_Click(object sender, EventArgs e)
     {
-      pageViewControl.FitMode = FitMode.FitHeight;
+      pageViewControl.FitMode = FitMode.fitHeight;
     }
 
     void btnZoomIn_Click(object sender, EventArgs e)
@@ -321,7 +321,7 @@ namespace renteBex.Core.UI
       set
       {
         // FitOff is set first, otherwise the fit mode would override the new zoom factor.
-        this.pageViewControl.FitMode = FitMode.FitOff;
+        this.pageViewControl.FitMode = FitMode.zoomFactor;
         this.pageViewControl.ZoomFactor = value;
       }
     }

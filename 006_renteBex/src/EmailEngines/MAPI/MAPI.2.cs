@@ -9,6 +9,7 @@ namespace EmailEngines.MAPI
 		internal const uint MAPI_LOGON_UI = 0x00000001;
 		internal const uint MAPI_DIALOG = 0x00000008;
 		internal const uint MAPI_NEW_SESSION = 0x00000002;
+		internal const uint SUCCESS_SUCCESS = 0;
 
 		#region send
         /// <summary>
@@ -46,6 +47,17 @@ namespace EmailEngines.MAPI
 		#endregion
 	}
 
+	/// <summary>Recipient classes of Simple MAPI (ulRecipClass).</summary>
+	internal enum Classes
+	{
+		ORIG = 0,
+		TO = 1,
+		CC = 2,
+		BCC = 3
+	}
+
+	// The same three structs stand in MAPI.cs, which is built (its MapiRecipient.lpEntryID is an IntPtr).
+#if MAPI2_STRUCTS
 	#region structs
 	// The MapiFileDesc structure defines a file 
 	//       attachment in a message
@@ -102,5 +114,6 @@ namespace EmailEngines.MAPI
 		public string lpEntryID;
 	}
 	#endregion
+#endif
 	#endregion
 }

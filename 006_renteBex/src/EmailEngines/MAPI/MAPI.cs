@@ -145,9 +145,9 @@ namespace EmailEngines.MAPI
                         // MAPIRecipDesc size:
                         int iRSize = Marshal.SizeOf(typeof(MapiRecipient));
                         message.lpRecips = Marshal.AllocHGlobal(iRSize * iRCount);
-                        // Pointer arithmetic goes through int, which holds the address only in a
-                        // 32-bit process.
-                        int iRPtr = (int)message.lpRecips;
+                        // Pointer arithmetic goes through long, which holds the address in a 64-bit
+                        // process too.
+                        long iRPtr = (long)message.lpRecips;
                         // Classes rise from TO: to gets TO, cc the next class, bcc the one after.
                         int iClass = (int)Classes.TO;
                         // The order to, cc, bcc must match the class sequence that iClass walks.
@@ -190,7 +190,7 @@ namespace EmailEngines.MAPI
                         // MAPIFileDesc size:
                         int iFDSize = Marshal.SizeOf(typeof(MapiFileDesc));
                         message.lpFileDesc = Marshal.AllocHGlobal(iFDSize * attachments.Length);
-                        int iFDPtr = (int)message.lpFileDesc;
+                        long iFDPtr = (long)message.lpFileDesc;
 
                         int iCount = 0;
                         foreach (string strAttachment in attachments)

@@ -589,7 +589,7 @@ namespace renteBex.Actions.Email
 
             AttName = rw.GetString("attname", "");
 
-            EngineType = (EmailEngineType)rw.GetInt32("engine", (int)EmailEngineType.Mapi);
+            EngineType = (EmailEngineType)rw.GetInt32("engine", (int)EmailEngineType.MAPI);
             Silent = rw.GetBool("silent", false);
             DoNotSendAttachment = rw.GetBool("no-attach", false);
 

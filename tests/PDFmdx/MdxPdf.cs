@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using PdfSharp.Drawing;
+using PdfSharp.Fonts;
+using PdfSharp.Pdf;
+
+namespace renteBex.Tests.PDFmdx
+{
+    /// <summary>
+    /// Makes the test PDFs with PDFsharp: pages of a size in mm with texts placed by their top left
+    /// corner in mm. PDFsharp finds no font on Linux by itself, so DejaVu Sans is served for every family.
+    /// </summary>
+    static class MdxPdf
+    {
+        class DejaVuResolver : IFontResolver
+        {
+            public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic)
+            {
+                return new FontResolverInfo(bold ? "DejaVuSans-Bold" : "DejaVuSans");
+            }
+
+            public byte[] GetFont(string faceName)
+            {
+                return File.ReadAllBytes("/usr/share/fonts/truetype/dejavu/" + faceName + ".ttf");
+            }
+        }
+
+        public class Text
+        {
+            public int Page;
+            public double X, Y;
+            public string Value;
+
+            public Text(int page, double xMm, double yMm, string value)
+            {
+                Page = page;
+                X = xMm;
+                Y = yMm;
+                Value = value;
+            }
+        }
+
+        public static string Write(string path, double widthMm, double heightMm, int pages, params Text[] texts)
+        {
+            lock (typeof(GlobalFontSettings))
+            {
+                if (GlobalFontSettings.FontResolver == null)
+                    GlobalFontSettings.FontResolver = new DejaVuResolver();
+            }
+            using (PdfDocument doc = new PdfDocument())
+            {
+                XFont font = new XFont("DejaVu Sans", 12);
+                for (int p = 1; p <= pages; p++)
+                {
+                    PdfPage page = doc.AddPage();
+                    page.Width = XUnit.FromMillimeter(widthMm);
+                    page.Height = XUnit.FromMillimeter(heightMm);
+                    using (XGraphics g = XGraphics.FromPdfPage(page))
+                    {
+                        foreach (Text t in texts)
+                        {
+                            if (t.Page == p)
+                                g.DrawString(t.Value, font, XBrushes.Black, XUnit.FromMillimeter(t.X).Point, XUnit.FromMillimeter(t.Y).Point, XStringFormats.TopLeft);
+                        }
+                    }
+                }
+                doc.Save(path);
+            }
+            return path;
+        }
+    }
+}

@@ -1,0 +1,271 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using PDFmdx;
+using Xunit;
+
+namespace renteBex.Tests.PDFmdx
+{
+    /// <summary>
+    /// Template model (024), runner (025) and the "Standard" text engine (002) on PDFs made by the tests.
+    /// </summary>
+    public class PDFmdxTests : System.IDisposable
+    {
+        const float A4W = 210f, A4H = 297f;
+
+        // The code reads the first two letters of the culture's name (German or English defaults),
+        // which a Windows culture always has; the C locale's invariant culture has none.
+        readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+
+        public PDFmdxTests()
+        {
+            if (culture.Name.Length == 0)
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        // An invoice page: title top left, the number below it.
+        static string InvoicePdf(string dir, string title)
+        {
+            return MdxPdf.Write(Path.Combine(dir, "invoice.pdf"), A4W, A4H, 1,
+                new MdxPdf.Text(1, 20, 20, title),
+                new MdxPdf.Text(1, 20, 40, "4711"));
+        }
+
+        static RectangleF Inches(float x, float y, float w, float h)
+        {
+            return new RectangleF(x / 25.4f, y / 25.4f, w / 25.4f, h / 25.4f);
+        }
+
+        // A template with one layout "L1" whose fields Title and Number lie on page 1 of a page
+        // of the given size (mm); the conditions go under the root.
+        static MdxTemplate MakeTemplate(string name, SizeF pageSize, params MdxCondition[] conditions)
+        {
+            MdxTemplate t = new MdxTemplate();
+            t.Name = name;
+            t.Tolerance = 1;
+            t.Layouts.Add(new MdxLayout("L1"));
+            AddField(t, "Title", Inches(15, 15, 90, 12), pageSize);
+            AddField(t, "Number", Inches(15, 35, 90, 12), pageSize);
+            foreach (MdxCondition c in conditions)
+                t.Condition.AddCondition(c);
+            return t;
+        }
+
+        static void AddField(MdxTemplate t, string name, RectangleF rect, SizeF pageSize)
+        {
+            MdxField f = t.CreateField(name);
+            f.Type = MdxFieldType.none;
+            t.AddField(f);
+            MdxFieldLayout fl = t.Layouts[0].GetArea(name);
+            fl.Page = 1;
+            fl.Rect = rect;
+            fl.PageSize = pageSize;
+        }
+
+        static MdxCondition Cond(string type, string field, string text, string pages)
+        {
+            return new MdxCondition(type, "Condition", text, pages, field, false, "");
+        }
+
+        [Fact]
+        public void GetMatchingTemplate_PicksTheTemplateWhoseConditionAndPageSizeMatch()
+        {
+            string dir = TestUtil.NewTempDir();
+            string templates = Directory.CreateDirectory(Path.Combine(dir, "templates")).FullName;
+            string pdf = InvoicePdf(dir, "INVOICE");
+            // same condition, but a Letter page: refused by the page size
+            MakeTemplate("Letter", new SizeF(215.9f, 279.4f), Cond("D", "Title", "INVOICE", "1-$")).Save(Path.Combine(templates, "Letter.pmdx"));
+            // A4, but the condition asks for another title
+            MakeTemplate("Credit", new SizeF(A4W, A4H), Cond("D", "Title", "CREDIT NOTE", "1-$")).Save(Path.Combine(templates, "Credit.pmdx"));
+            MakeTemplate("Invoice", new SizeF(A4W, A4H), Cond("D", "Title", "INVOICE", "1-$")).Save(Path.Combine(templates, "Invoice.pmdx"));
+
+            MatchingResult r = PDFmdxHelper.GetMatchingTemplate(templates, pdf, new string[] { "L1" });
+
+            Assert.Equal("Invoice", r.TemplateName);
+            Assert.Equal("L1", r.LayoutName);
+            Dictionary<string, string> values = r.MatchingValues.ToDictionary(v => v.FieldName, v => v.ProcessedValue);
+            Assert.Equal("INVOICE", values["Title"]);
+            Assert.Equal("4711", values["Number"]);
+        }
+
+        [Fact]
+        public void Split_ReturnsTheStartPagesWhereTheSplitConditionMatches()
+        {
+            string dir = TestUtil.NewTempDir();
+            string templates = Directory.CreateDirectory(Path.Combine(dir, "templates")).FullName;
+            // pages 1 and 3 start a document ("INVOICE" in the title area), 2 and 4 continue it
+            string pdf = MdxPdf.Write(Path.Combine(dir, "batch.pdf"), A4W, A4H, 4,
+                new MdxPdf.Text(1, 20, 20, "INVOICE"), new MdxPdf.Text(1, 20, 40, "1001"),
+                new MdxPdf.Text(2, 20, 40, "continued"),
+                new MdxPdf.Text(3, 20, 20, "INVOICE"), new MdxPdf.Text(3, 20, 40, "1002"),
+                new MdxPdf.Text(4, 20, 40, "continued"));
+            MdxCondition or = new MdxCondition("", "OR", "", "", "", false, "");
+            or.AddCondition(Cond("D", "Title", "INVOICE", "1"));
+            or.AddCondition(Cond("S", "Title", "INVOICE", "1-$"));
+            MdxTemplate t = MakeTemplate("Batch", new SizeF(A4W, A4H), or);
+            t.SplitDocument = true;
+            t.SplitOnCondition = true;
+            t.Save(Path.Combine(templates, "Batch.pmdx"));
+
+            int[] starts = PDFmdxHelper.Split(templates, pdf, new string[] { "L1" });
+
+            Assert.Equal(new int[] { 1, 3 }, starts);
+        }
+
+        [Fact]
+        public void Template_SavedAndLoaded_KeepsFieldsConditionsAndLayouts()
+        {
+            string dir = TestUtil.NewTempDir();
+            MdxCondition or = new MdxCondition("", "OR", "", "", "", false, "");
+            or.AddCondition(new MdxCondition("D", "Condition", "INV*", "1-$", "Title", true, "L1"));
+            or.AddCondition(Cond("S", "Number", "", "2-3"));
+            MdxTemplate t = MakeTemplate("RoundTrip", new SizeF(A4W, A4H), or);
+            t.Layouts.Add(new MdxLayout("L2"));
+            t.Layouts[1].AddArea("Title");
+            t.Layouts[1].GetArea("Title").Page = 2;
+            t.Layouts[1].GetArea("Title").Rect = Inches(50, 60, 70, 10);
+            MdxField number = t.GetFields()[1];
+            number.Type = MdxFieldType.number;
+            number.Regex = "[0-9]+";
+            number.DefValue = "0";
+            string path = Path.Combine(dir, "RoundTrip.pmdx");
+            t.Save(path);
+
+            MdxTemplate back = new MdxTemplate();
+            Assert.Equal("", back.Load("RoundTrip", path));
+
+            MdxField[] fields = back.GetFields();
+            Assert.Equal(new string[] { "Title", "Number" }, fields.Select(f => f.Name).ToArray());
+            Assert.Equal(MdxFieldType.none, fields[0].Type);
+            Assert.Equal(MdxFieldType.number, fields[1].Type);
+            Assert.Equal("[0-9]+", fields[1].Regex);
+            Assert.Equal("0", fields[1].DefValue);
+
+            Assert.Equal(new string[] { "L1", "L2" }, back.Layouts.Select(l => l.Name).ToArray());
+            MdxFieldLayout a = back.Layouts[0].GetArea("Number");
+            Assert.Equal(1, a.Page);
+            Assert.Equal(35f, a.Rect.Top * 25.4f, 2);
+            Assert.Equal(90f, a.Rect.Width * 25.4f, 2);
+            Assert.Equal(A4W, a.PageSize.Width, 2);
+            Assert.Equal(A4H, a.PageSize.Height, 2);
+            MdxFieldLayout b = back.Layouts[1].GetArea("Title");
+            Assert.Equal(2, b.Page);
+            Assert.Equal(50f, b.Rect.Left * 25.4f, 2);
+
+            Assert.Single(back.Condition.Conditions);
+            MdxCondition group = back.Condition.Conditions[0];
+            Assert.Equal("OR", group.Name);
+            MdxCondition[] leaves = group.Conditions;
+            Assert.Equal(2, leaves.Length);
+            Assert.Equal(new object[] { "D", "INV*", "1-$", "Title", true, "L1" },
+                new object[] { leaves[0].Type, leaves[0].Text, leaves[0].Pages, leaves[0].Field, leaves[0].Wild, leaves[0].Layout });
+            Assert.Equal(new object[] { "S", "", "2-3", "Number", false, "" },
+                new object[] { leaves[1].Type, leaves[1].Text, leaves[1].Pages, leaves[1].Field, leaves[1].Wild, leaves[1].Layout });
+        }
+
+        // The template of the ProcessFile tests: output to out/, the copy named by a mask of the
+        // template and the number, CSV and XML data beside it.
+        static string ProcessTemplate(string dir, out string outDir)
+        {
+            string templates = Directory.CreateDirectory(Path.Combine(dir, "templates")).FullName;
+            outDir = Path.Combine(dir, "out");
+            MdxTemplate t = MakeTemplate("Invoice", new SizeF(A4W, A4H), Cond("D", "Title", "INVOICE", "1-$"));
+            t.OutputFolder = outDir;
+            t.FileName = "%TEMPLATE%_%area-Number%";
+            t.OutputLink = "CSV";
+            t.OutputXml = true;
+            t.IdxSyntax = "%area-Title%%area-Number%";
+            t.IdxSep = ";";
+            t.IdxHeader = true;
+            t.Save(Path.Combine(templates, "Invoice.pmdx"));
+            return templates;
+        }
+
+        [Fact]
+        public void ProcessFile_AsTheEditorsTest_MatchesAndReportsTheFieldsWithoutWritingOutput()
+        {
+            string dir = TestUtil.NewTempDir();
+            string outDir;
+            string templates = ProcessTemplate(dir, out outDir);
+            string pdf = InvoicePdf(dir, "INVOICE");
+            // the call of PDFmdxEditor.Test
+            KeyValuePair<string, string>[] array = { new KeyValuePair<string, string>("Invoice", "L1") };
+            TestResult res = new TestResult(false);
+            bool flag = false;
+            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), array, pdf, "", "", true, "", false, false, false, "", null, null, "",
+                "Invoice", "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
+                false, res, null, false, templates);
+
+            Assert.True(res.Match);
+            TestTriade[] page1 = res.GetPage(1).GetTriades();
+            Assert.Contains(page1, tr => tr.TestField == "Number" && tr.TestValue == "4711");
+            Assert.False(Directory.Exists(outDir));
+            Assert.True(File.Exists(pdf));
+        }
+
+        [Fact]
+        public void ProcessFile_WritesXmlAndCsvAndNamesTheCopyByTheMask()
+        {
+            string dir = TestUtil.NewTempDir();
+            string outDir;
+            string templates = ProcessTemplate(dir, out outDir);
+            string pdf = InvoicePdf(dir, "INVOICE");
+            KeyValuePair<string, string>[] array = { new KeyValuePair<string, string>("Invoice", "L1") };
+            bool flag = false;
+            string error = PDFmdxHelper.ProcessFile(new PDFmdxRunner(), array, pdf, "", "", true, "", false, false, false, "", null, null, "",
+                "Invoice", "L1", SplitOption.none, 0, false, "", null, false, true, "", false, true, false, true, ref flag,
+                false, null, null, false, templates);
+
+            Assert.Equal("", error);
+            string copy = Path.Combine(outDir, "Invoice_4711.pdf");
+            Assert.True(File.Exists(copy), string.Join(", ", Directory.Exists(outDir) ? Directory.GetFiles(outDir) : new string[0]));
+            string csv = File.ReadAllText(Path.Combine(outDir, "Invoice_4711.csv"));
+            string[] lines = csv.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(2, lines.Length);
+            Assert.Contains("Title", lines[0]);
+            Assert.Contains("INVOICE", lines[1]);
+            Assert.Contains("4711", lines[1]);
+            System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+            xml.Load(Path.Combine(outDir, "Invoice_4711.xml"));
+            Assert.Equal("Invoice_4711", xml.SelectSingleNode("/PDFmdx/document/@outname").Value);
+            Assert.Contains("4711", xml.SelectSingleNode("/PDFmdx/fields").InnerXml);
+        }
+
+        [Fact]
+        public void StandardEngine_FindsTextByWildcard()
+        {
+            string dir = TestUtil.NewTempDir();
+            string pdf = MdxPdf.Write(Path.Combine(dir, "find.pdf"), A4W, A4H, 1,
+                new MdxPdf.Text(1, 30, 30, "Order"),
+                new MdxPdf.Text(1, 120, 200, "AB-1234"));
+            MDXTextInterface engine = MDXTextEngines.GetEngine("Standard");
+            Assert.NotNull(engine);
+            Assert.True(engine.Open(pdf));
+            try
+            {
+                // "#" a digit, "*" any run (the pattern covers the whole text of the area), searched near
+                // the lower right; the result is narrowed to the centre of the text found
+                RectangleF r = engine.GetRectangle("*AB-##*", 0, new SizeF(A4W, A4H), new RectangleF(100, 190, 20, 8), 0f, "eng", 0, 300, true);
+                RectangleF word = engine.GetRectangle("AB-1234", 0, new RectangleF(100, 190, 20, 8));
+                Assert.False(r.IsEmpty);
+                Assert.True(word.Left > 119 && word.Top > 199 && word.Bottom < 206, word.ToString());
+                Assert.InRange(r.Left + r.Width / 2 - (word.Left + word.Width / 2), -0.5f, 0.5f);
+                Assert.InRange(r.Top + r.Height / 2 - (word.Top + word.Height / 2), -0.5f, 0.5f);
+
+                Assert.True(engine.GetRectangle("*XY-##*", 0, new SizeF(A4W, A4H), new RectangleF(100, 190, 20, 8), 0f, "eng", 0, 300, true).IsEmpty);
+            }
+            finally
+            {
+                engine.Close();
+            }
+        }
+    }
+}
