@@ -94,7 +94,9 @@ namespace ExtractVars
                             {
                                 // A page is taken if it is the first and FirstPageOnly is set, the
                                 // last and LastPageOnly is set, or CheckPageRange accepts it.
-                                if (!(vd.FirstPageOnly && first) && !(vd.LastPageOnly && last) && !vd.CheckPageRange(i, pagecount))
+                                // The editor's three choices exclude each other: the range (kept even while
+                                // first or last page is chosen) counts only when neither flag is set.
+                                if (!(vd.FirstPageOnly && first) && !(vd.LastPageOnly && last) && (vd.FirstPageOnly || vd.LastPageOnly || !vd.CheckPageRange(i, pagecount)))
                                     continue;
 
                                 string vdTxt;

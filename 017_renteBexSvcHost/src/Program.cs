@@ -6,6 +6,7 @@ namespace renteBex.SvcHost
     {
         static void Main()
         {
+            Log.Init<renteBex.Actions.renteBexLogEntry>("renteBex.NET");
             ServiceBase[] ServicesToRun = new ServiceBase[] { new renteBexServer() };
 
             // Set before Run so the flag holds before OnStart sets it again.

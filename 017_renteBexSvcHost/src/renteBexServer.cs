@@ -55,6 +55,8 @@ namespace renteBex.SvcHost
             try
             {
                 renteBex.Core.Application.Reinitialize();
+                Log.LogErrors = Log.LogWarnings = renteBex.Core.Application.Current.Config.ErrorLog;
+                Log.LogInformation = renteBex.Core.Application.Current.Config.Debug;
             }
             catch { }
             try

@@ -1116,8 +1116,8 @@ namespace renteBex.UI
                         // DeleteBatchPages to strip those pages.
                         batchXML = Application.ExtractBatchFromPdf(
                             filePath,
-                            ref pagesAdded,
-                            ref separationPagesAdded);
+                            out pagesAdded,
+                            out separationPagesAdded);
                         Log.Information("After extract batch from PDF");
 
                         Log.Information("BatchXML: \r\n{0}\r\n", batchXML);
@@ -1145,8 +1145,8 @@ namespace renteBex.UI
                             Dictionary<string, string> vars =
                                 Application.ExtractVariablesFromPdf(
                                 filePath,
-                                ref pagesAdded,
-                                ref separationPagesAdded);
+                                out pagesAdded,
+                                out separationPagesAdded);
 
                             if (vars != null)
                             {
@@ -1431,10 +1431,10 @@ namespace renteBex.UI
 
                         if (addToQueue)
                         {
-                            renteBexLogEntry eo = new renteBexLogEntry();
-                            eo.FilePath = filePath;
-                            eo.Format = "addCurrentFile";
-                            Log.Information(eo);
+                            renteBexLogEntry eoQ = new renteBexLogEntry();
+                            eoQ.FilePath = filePath;
+                            eoQ.Format = "addCurrentFile";
+                            Log.Information(eoQ);
 
                             batchX.Queue.CurrentDocument.Path = filePath;
                             FileQueueItem item =
@@ -1637,10 +1637,10 @@ namespace renteBex.UI
                                 {
                                     filePath = folderName;
 
-                                    renteBexLogEntry eo = new renteBexLogEntry();
-                                    eo.FilePath = filePath;
-                                    eo.Format = "file renamed";
-                                    Log.Information(eo);
+                                    renteBexLogEntry eoR = new renteBexLogEntry();
+                                    eoR.FilePath = filePath;
+                                    eoR.Format = "file renamed";
+                                    Log.Information(eoR);
                                 }
                                 else
                                 {

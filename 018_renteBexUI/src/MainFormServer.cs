@@ -137,11 +137,11 @@ namespace renteBex.UI
         {
             switch(e.Type)
             {
-                case BatchProcessorEventType.OnFileBegin:
+                case BatchProcessorEventType.BeginFileProcess:
                     labelCurrentFile.Text = String.Format(Properties.Resources.strFmtCurrentFile, e.FilePath);
                     break;
 
-                case BatchProcessorEventType.OnFileEnd:
+                case BatchProcessorEventType.EndFileProcess:
                     labelCurrentFile.Text = "";
                     break;
 

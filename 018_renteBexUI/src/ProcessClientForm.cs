@@ -9,7 +9,6 @@ using renteBex.Actions;
 using renteBex.Actions.Stationery;
 using renteBex.Actions.Email;
 using renteBex.UI.Properties;
-using NETCommon.DataAccess;
 using NETCommon;
 using Application = renteBex.Core.Application;
 
@@ -328,7 +327,7 @@ namespace renteBex.UI
         context.IsBatch = false;
         context.Stationeries = Application.Current.Stationeries;
 
-        clientActions.Run(filePath, context);
+        clientActions.Run(filePath, context, null);
 
         TopMost = false;
         this.Text = Resources.strProcessingFinished;

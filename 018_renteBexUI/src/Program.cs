@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using renteBex.Actions;
 using NETCommon.App;
-using NETCommon.Collections;
 using NETCommon.UI.Utils;
 
 namespace renteBex.UI

@@ -247,7 +247,7 @@ namespace renteBex.UI {
                 // The returned error text is not used. Only an exception counts as failure here.
                 string error = "";
                 // merge the queue
-                string filename = Q.MergeQueue("", true, ref error);
+                string filename = Q.MergeQueue("", true, out error);
                  
                 // send the merged file to the main receive routine
                 frmClient.ReceiveFile(filename, true, true);

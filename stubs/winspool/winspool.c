@@ -1,6 +1,7 @@
-/* Stand-in for Windows' Winspool.drv, only GetDefaultPrinter, which PrintServer.Core's PdfPrint calls:
-   answers CUPS' default destination (cupsGetDefault from libcups.so.2, loaded at run time).
-   Mono maps "Winspool.drv" to this library through PrintServer.Core.dll.config. */
+/* Stand-in for Windows' Winspool.drv, only GetDefaultPrinter and AddPrinter. GetDefaultPrinter, which PrintServer.Core's PdfPrint calls,
+   answers CUPS' default destination (cupsGetDefault from libcups.so.2, loaded at run time);
+   and AddPrinter, which renteBex.dll's renteBexPort.CheckPrinters calls for "renteBex PDF".
+   Mono maps "Winspool.drv" to this library through PrintServer.Core.dll.config and renteBex.dll.config. */
 #include <dlfcn.h>
 #include <string.h>
 
@@ -34,4 +35,11 @@ int GetDefaultPrinter(char *buffer, int *size)
     memcpy(buffer, name, needed);
     *size = needed;
     return 1;
+}
+
+/* HANDLE AddPrinter(LPTSTR server, DWORD level, LPBYTE printer): the renteBex PDF printer driver is not
+   installed here, so the printer cannot be added: NULL, as Windows answers without the driver. */
+void *AddPrinter(const char *server, unsigned int level, void *printer)
+{
+    return 0;
 }

@@ -27,7 +27,7 @@ namespace renteBex.Tests.PrintServer
         {
             lock (initLock)
             {
-                if (!initialized)
+                if (App.Settings == null)
                 {
                     App.Init();
                     initialized = true;

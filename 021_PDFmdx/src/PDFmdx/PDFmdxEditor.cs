@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using GdPicture10;
 using GdPicture10.Annotations;
 using RalveLia.Properties;
-using BrimelorSignatureMI;
 
 namespace PDFmdx
 {
@@ -23,14 +22,14 @@ namespace PDFmdx
     [DllImport("User32.dll", CharSet=CharSet.Auto)]
     private static extern void mouse_event(uint dwFlags, uint dx, uint dy, uint dwData, UIntPtr dwExtraInfo);
 
-    private BrimelorLayout layout;
+    private MdxLayout layout;
     #region m
 
-    private List<BrimelorFieldLayout> areas = new List<BrimelorFieldLayout>();
+    private List<MdxFieldLayout> areas = new List<MdxFieldLayout>();
     private bool hasSliding;
     private TestForm testForm;
     private int ocrSettings;
-    private BRIMELORTextInterface textEngine;
+    private MDXTextInterface textEngine;
     private float minHeight;
     private bool useUnderlay;
     private bool useOverlay;
@@ -176,7 +175,7 @@ namespace PDFmdx
     /// case, meaning the template can remove pages. The search is depth-first and stops at the
     /// first hit.
     /// </summary>
-    private bool TestDelete(BrimelorCondition c)
+    private bool TestDelete(MdxCondition c)
     {
       bool result;
       if (c.Type.ToUpper().Contains("D"))
@@ -185,7 +184,7 @@ namespace PDFmdx
       }
       else
       {
-        foreach (BrimelorCondition condition in c.Conditions)
+        foreach (MdxCondition condition in c.Conditions)
         {
           if (TestDelete(condition))
           {
@@ -206,7 +205,7 @@ namespace PDFmdx
     {
       if (layout != null && toolStripTextBoxPdf.Text.Length > 0 && File.Exists(toolStripTextBoxPdf.Text))
       {
-        BrimelorTemplate template = null;
+        MdxTemplate template = null;
         if (getTemplate != null)
         {
           template = getTemplate();
@@ -265,7 +264,7 @@ namespace PDFmdx
     /// null. The viewer is covered with panelHide while annotations are rebuilt, so the page
     /// switching in SetAnnotations is not visible.
     /// </summary>
-    public void SetContext(BrimelorLayout layout, BrimelorField[] areas, BRIMELORTextInterface textEngine)
+    public void SetContext(MdxLayout layout, MdxField[] areas, MDXTextInterface textEngine)
     {
       if (layout == null)
       {
@@ -288,7 +287,7 @@ namespace PDFmdx
         this.areas.Clear();
         this.areas.AddRange(areasControl1.SetAreas(layout));
         hasSliding = false;
-        foreach (BrimelorField brimelorField in areas)
+        foreach (MdxField brimelorField in areas)
         {
           if (brimelorField.Sliding)
           {
@@ -312,11 +311,11 @@ namespace PDFmdx
     {
       gdViewer1.DisplayFirstPage();
       AnnotationManager annotationManager = gdViewer1.GetAnnotationManager();
-      foreach (BrimelorFieldLayout brimelorFieldLayout in areas)
+      foreach (MdxFieldLayout brimelorFieldLayout in areas)
       {
         if (brimelorFieldLayout.Page > 0 && brimelorFieldLayout.Rect.Width > 0f && brimelorFieldLayout.Rect.Height > 0f)
         {
-          foreach (BrimelorField brimelorField in areasControl1.Areas)
+          foreach (MdxField brimelorField in areasControl1.Areas)
           {
             // Only fields that also appear in the areas list get a highlighter. The field name
             // goes into the Tag, which is how all other handlers link an annotation back to its
@@ -1343,8 +1342,8 @@ namespace PDFmdx
     /// </summary>
     private void AreaSettings()
     {
-      List<BrimelorFieldLayout> list = GetFieldLayouts();
-      BrimelorTemplate brimelorTemplate = null;
+      List<MdxFieldLayout> list = GetFieldLayouts();
+      MdxTemplate brimelorTemplate = null;
       if (getTemplate != null)
       {
         brimelorTemplate = getTemplate();
@@ -1362,15 +1361,15 @@ namespace PDFmdx
         if (annotationFromIdx.Selected)
         {
           string tag = annotationFromIdx.Tag;
-          using (List<BrimelorFieldLayout>.Enumerator enumerator = list.GetEnumerator())
+          using (List<MdxFieldLayout>.Enumerator enumerator = list.GetEnumerator())
           {
             while (enumerator.MoveNext())
             {
-              BrimelorFieldLayout brimelorFieldLayout = enumerator.Current;
+              MdxFieldLayout brimelorFieldLayout = enumerator.Current;
               if (brimelorFieldLayout.Name == tag)
               {
-                BrimelorField brimelorField = null;
-                foreach (BrimelorField brimelorField2 in brimelorTemplate.GetFields())
+                MdxField brimelorField = null;
+                foreach (MdxField brimelorField2 in brimelorTemplate.GetFields())
                 {
                   if (brimelorField2.Name.ToLower() == brimelorFieldLayout.Name.ToLower())
                   {
@@ -1497,18 +1496,18 @@ namespace PDFmdx
     /// Copies a condition tree. Nodes named "Condition" are copied as leaves; other nodes become
     /// empty groups that are filled recursively.
     /// </summary>
-    private void FillCondition(BrimelorCondition src, BrimelorCondition dst)
+    private void FillCondition(MdxCondition src, MdxCondition dst)
     {
-      BrimelorCondition condition;
-      foreach (BrimelorCondition con in src.Conditions)
+      MdxCondition condition;
+      foreach (MdxCondition con in src.Conditions)
       {
         if (con.Name == "Condition")
         {
-          dst.AddCondition(new BrimelorCondition(con.Type, con.Name, con.Text, con.Pages, con.Field, con.Wild, con.Layout));
+          dst.AddCondition(new MdxCondition(con.Type, con.Name, con.Text, con.Pages, con.Field, con.Wild, con.Layout));
         }
         else
         {
-          condition = new BrimelorCondition("", con.Name, "", "", "", false, "");
+          condition = new MdxCondition("", con.Name, "", "", "", false, "");
           dst.AddCondition(condition);
           FillCondition(con, condition);
         }
@@ -1571,9 +1570,9 @@ namespace PDFmdx
       toolStripTextBoxZoom.SelectAll();
     }
 
-    private BrimelorField GetArea(string name)
+    private MdxField GetArea(string name)
     {
-      foreach (BrimelorField brimelorField in areasControl1.Areas)
+      foreach (MdxField brimelorField in areasControl1.Areas)
       {
         if (brimelorField.Name == name)
         {
@@ -1675,7 +1674,7 @@ namespace PDFmdx
       }
       if (gdViewer1.RectangleToScreen(gdViewer1.ClientRectangle).Contains(currentPoint))
       {
-        BrimelorField area2 = GetArea(area);
+        MdxField area2 = GetArea(area);
         if (area2 != null)
         {
           Point point = currentPoint;
@@ -1746,7 +1745,7 @@ namespace PDFmdx
           Cursor.Position = currentPoint;
           mouse_event(4u, 0u, 0u, 0u, UIntPtr.Zero);
           mouse_event(2u, 0u, 0u, 0u, UIntPtr.Zero);
-          foreach (BrimelorFieldLayout brimelorFieldLayout in layout.Areas)
+          foreach (MdxFieldLayout brimelorFieldLayout in layout.Areas)
           {
             if (brimelorFieldLayout.Name == area2.Name)
             {
@@ -1897,7 +1896,7 @@ namespace PDFmdx
     /// </summary>
     private void areasControl1_SelectArea(string name)
     {
-      BrimelorFieldLayout area = layout.GetArea(name);
+      MdxFieldLayout area = layout.GetArea(name);
       if (area != null)
       {
         if (gdViewer1.CurrentPage != area.Page)
@@ -1948,11 +1947,11 @@ namespace PDFmdx
         {
           if (gdViewer1.GetAnnotationFromIdx(i).Selected)
           {
-            using (List<BrimelorFieldLayout>.Enumerator enumerator = areas.GetEnumerator())
+            using (List<MdxFieldLayout>.Enumerator enumerator = areas.GetEnumerator())
             {
               while (enumerator.MoveNext())
               {
-                BrimelorFieldLayout brimelorFieldLayout = enumerator.Current;
+                MdxFieldLayout brimelorFieldLayout = enumerator.Current;
                 if (gdViewer1.GetAnnotationFromIdx(i).Tag.ToLower() == brimelorFieldLayout.Name.ToLower())
                 {
                   contextMenuStripArea.Tag = brimelorFieldLayout;
@@ -2036,7 +2035,7 @@ namespace PDFmdx
       {
         saveTemplate();
       }
-      BrimelorTemplate template = null;
+      MdxTemplate template = null;
       if (getTemplate != null)
       {
         template = getTemplate();
@@ -2105,7 +2104,7 @@ namespace PDFmdx
 
     private void toolStripMenuItem4_Click(object sender, EventArgs e)
     {
-      var brimelorFieldLayout = contextMenuStripArea.Tag as BrimelorFieldLayout;
+      var brimelorFieldLayout = contextMenuStripArea.Tag as MdxFieldLayout;
       if (AddEmptyLE != null)
       {
         AddEmptyLE(brimelorFieldLayout.Name, textBoxRes.Text, layout.Name);
@@ -2157,8 +2156,8 @@ namespace PDFmdx
           // The annotation at i is deleted before i moves on, so the next annotation shifts down
           // into i and is skipped in this pass.
           gdViewer1.DeleteAnnotation(i);
-          BrimelorFieldLayout brimelorFieldLayout = null;
-          foreach (BrimelorFieldLayout brimelorFieldLayout2 in areas)
+          MdxFieldLayout brimelorFieldLayout = null;
+          foreach (MdxFieldLayout brimelorFieldLayout2 in areas)
           {
             if (brimelorFieldLayout2.Name == annotationFromIdx.Tag)
             {
@@ -2170,7 +2169,7 @@ namespace PDFmdx
           {
             areas.Remove(brimelorFieldLayout);
           }
-          BrimelorTemplate template = null;
+          MdxTemplate template = null;
             if (getTemplate != null)
             {
                 template = getTemplate();
@@ -2194,7 +2193,7 @@ namespace PDFmdx
       RemoveArea();
     }
 
-    public List<BrimelorFieldLayout> GetFieldLayouts()
+    public List<MdxFieldLayout> GetFieldLayouts()
     {
         return areasControl1.GetFieldLayouts();
     }
@@ -2207,11 +2206,11 @@ namespace PDFmdx
     {
       if (areasControl1.RemoveSelected())
       {
-        BrimelorField selectedArea = areasControl1.GetSelectedArea();
+        MdxField selectedArea = areasControl1.GetSelectedArea();
         if (selectedArea != null)
         {
-          BrimelorFieldLayout brimelorFieldLayout = null;
-          foreach (BrimelorFieldLayout brimelorFieldLayout2 in areas)
+          MdxFieldLayout brimelorFieldLayout = null;
+          foreach (MdxFieldLayout brimelorFieldLayout2 in areas)
           {
             if (brimelorFieldLayout2.Name == selectedArea.Name)
             {
@@ -3042,6 +3041,6 @@ namespace PDFmdx
     private System.Windows.Forms.ToolStripSeparator toolStripMenuItem17;
     private System.Windows.Forms.ToolStripMenuItem removeAreaToolStripMenuItem;
 
-    public delegate BrimelorTemplate GetTemplateDelegate();
+    public delegate MdxTemplate GetTemplateDelegate();
   }
 }

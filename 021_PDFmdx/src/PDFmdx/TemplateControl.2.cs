@@ -6,7 +6,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
-using PdfMdx;
 
 namespace PDFmdx
 {
@@ -603,10 +602,10 @@ namespace PDFmdx
                 }
             }
             // The date format boxes apply only to the Date field type.
-            labelDateIn.Enabled = comboBoxType.SelectedIndex == (int)MdxFieldType.Date;
-            labelDateOut.Enabled = comboBoxType.SelectedIndex == (int)MdxFieldType.Date;
-            textBoxDateIn.Enabled = comboBoxType.SelectedIndex == (int)MdxFieldType.Date;
-            textBoxDateOut.Enabled = comboBoxType.SelectedIndex == (int)MdxFieldType.Date;
+            labelDateIn.Enabled = comboBoxType.SelectedIndex == (int)MdxFieldType.date;
+            labelDateOut.Enabled = comboBoxType.SelectedIndex == (int)MdxFieldType.date;
+            textBoxDateIn.Enabled = comboBoxType.SelectedIndex == (int)MdxFieldType.date;
+            textBoxDateOut.Enabled = comboBoxType.SelectedIndex == (int)MdxFieldType.date;
         }
         private void UpdateOverlay()
         {

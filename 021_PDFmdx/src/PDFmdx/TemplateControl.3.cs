@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
-using PDFmdxCore.Database;
 using PDFmdxCore;
 
 namespace PDFmdx
@@ -941,7 +940,7 @@ namespace PDFmdx
         // The combo's item order must match MultiStationery.modeEnum, because the index is cast
         // straight to the enum here and back in UpdateMulti.
         comboBoxStationeryMode.SelectedIndex = (int)ms.Mode;
-        if (ms.Overlay == MultiStationery.typeEnum.Underlay)
+        if (ms.Overlay == MultiStationery.typeEnum.underlay)
         {
           radioButtonTypeUnderlay.Checked = true;
         }
@@ -1049,7 +1048,7 @@ namespace PDFmdx
         // The mode index is cast directly, so the combo order and modeEnum order must stay
         // aligned.
         ms.Mode = (MultiStationery.modeEnum)comboBoxStationeryMode.SelectedIndex;
-        ms.Overlay = radioButtonTypeUnderlay.Checked ? MultiStationery.typeEnum.Underlay : MultiStationery.typeEnum.Overlay;
+        ms.Overlay = radioButtonTypeUnderlay.Checked ? MultiStationery.typeEnum.underlay : MultiStationery.typeEnum.overlay;
       }
     }
 

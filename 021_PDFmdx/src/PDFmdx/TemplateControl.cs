@@ -33,7 +33,6 @@ namespace PDFmdx
         private bool allowMultiUpdate = true;
 
 
-        public delegate void DirtyDelegate();
         private DirtyDelegate DirtyEvent;
 
         //did the user press a key? is only valid within the KeyPress event!

@@ -191,7 +191,7 @@ namespace RalveLia
             this.pdFmdxEditor1.Dirty = false;
             resources.ApplyResources(this.pdFmdxEditor1, "pdFmdxEditor1");
             this.pdFmdxEditor1.FillColor = System.Drawing.Color.Yellow;
-            this.pdFmdxEditor1.HorzPosition = PDFmdx.TemplatePosition.Center;
+            this.pdFmdxEditor1.HorzPosition = PDFmdx.TemplatePosition.center;
             this.pdFmdxEditor1.MetaAuthor = "%SOURCE-METADATA%";
             this.pdFmdxEditor1.MetaCreator = "%SOURCE-METADATA%";
             this.pdFmdxEditor1.MetaKeywords = "%SOURCE-METADATA%";
@@ -206,7 +206,7 @@ namespace RalveLia
             this.pdFmdxEditor1.UnderlayPath = "";
             this.pdFmdxEditor1.UseOverlay = false;
             this.pdFmdxEditor1.UseUnderlay = false;
-            this.pdFmdxEditor1.VertPosition = PDFmdx.TemplatePosition.Center;
+            this.pdFmdxEditor1.VertPosition = PDFmdx.TemplatePosition.center;
             this.pdFmdxEditor1.Zoom = 0;
             this.pdFmdxEditor1.ZoomText = "";
             this.pdFmdxEditor1.SaveTemplate += new PDFmdx.PDFmdxEditor.SaveTemplateDelegate(this.pdFmdxEditor1_SaveTemplate);

@@ -243,7 +243,7 @@ namespace MivoVik
 							// the position of each attachment in the Outlook item and counts only
 							// the files that were added.
 							Microsoft.Office.Interop.Outlook.Attachment A1 = olItem.Attachments.Add(fullPath, Microsoft.Office.Interop.Outlook.OlAttachmentType.olByValue, iPos, attDisp);
-							Marshal.FinalReleaseComObject(A1);
+							if (Marshal.IsComObject(A1)) Marshal.FinalReleaseComObject(A1);
 							iPos++;
 						}
 					}
@@ -252,7 +252,7 @@ namespace MivoVik
 						if (File.Exists(fullPath))
 						{
 							Microsoft.Office.Interop.Outlook.Attachment A1 = olItem.Attachments.Add(fullPath, Microsoft.Office.Interop.Outlook.OlAttachmentType.olByValue, iPos, attDisp);
-							Marshal.FinalReleaseComObject(A1);
+							if (Marshal.IsComObject(A1)) Marshal.FinalReleaseComObject(A1);
 							iPos++;
 						}
 					}
@@ -275,7 +275,7 @@ namespace MivoVik
 							}
 						}
 						Microsoft.Office.Interop.Outlook.Attachment A1 = olItem.Attachments.Add(fullPath, Microsoft.Office.Interop.Outlook.OlAttachmentType.olByValue, iPos, attDisp);
-						Marshal.FinalReleaseComObject(A1);
+						if (Marshal.IsComObject(A1)) Marshal.FinalReleaseComObject(A1);
 						iPos++;
 					}
 				}
@@ -351,16 +351,16 @@ namespace MivoVik
 			catch
 			{
 			}
-			if (rdoMsg != null)
+			if (rdoMsg != null && Marshal.IsComObject(rdoMsg))
 			{
 				Marshal.FinalReleaseComObject(rdoMsg);
 			}
-			if (olNS != null)
+			if (olNS != null && Marshal.IsComObject(olNS))
 			{
 				Marshal.FinalReleaseComObject(olNS);
 				olNS = null;
 			}
-			if (olApp != null)
+			if (olApp != null && Marshal.IsComObject(olApp))
 			{
 				Marshal.FinalReleaseComObject(olApp);
 				olApp = null;
@@ -434,7 +434,7 @@ namespace MivoVik
 				{
 					rdoSession.Logoff();
 				}
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoSession);
+				if (Marshal.IsComObject(rdoSession)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoSession);
 				rdoSession = null;
 			}
 			return true;
@@ -480,7 +480,7 @@ namespace MivoVik
 		{
 			if (sess == null)
 			{
-				return;
+				sess = new Domino.NotesSessionClass();
 			}
 			Domino.NotesDocument doc = null;
 			Domino.NotesDatabase db = null;
@@ -490,9 +490,6 @@ namespace MivoVik
 			Domino.NotesMIMEEntity child = null;
 			Domino.NotesMIMEEntity mimeBody = null;
 			Domino.NotesMIMEEntity _tmpAttach = null;
-			// A new session replaces the static one that the null check above saw, and that new
-			// session is released at the end of the method.
-			sess = new Domino.NotesSessionClass();
 			sess.Initialize(emailParams.lotusPassword);
 			db = sess.GetDatabase(emailParams.lotusServerName, emailParams.lotusDatabaseFile, false);
 			sess.ConvertMime = false;
@@ -686,12 +683,13 @@ namespace MivoVik
 			strm = null;
 			doc = null;
 			db = null;
+			sess = null;
 		}//LotusHtml
 		private static void SendLotusPlainText(ConfigParams emailParams, string zipPath)
 		{
 			if (sess == null)
 			{
-				return;
+				sess = new Domino.NotesSessionClass();
 			}
 			Domino.NotesDocument doc = null;
 			Domino.NotesDatabase db = null;
@@ -809,6 +807,7 @@ namespace MivoVik
 			strm = null;
 			doc = null;
 			db = null;
+			sess = null;
 		}
 
 		private static MailMessage PrepareSmtpMsg(ConfigParams emailParams, string zipPath)
@@ -1084,9 +1083,9 @@ namespace MivoVik
 				// 48.
 				int s = Marshal.SizeOf(typeof(MapiRecipient));
 				message.lpRecips = Marshal.AllocHGlobal(s * recips.Count);
-				// The address is kept as an int and advanced by s bytes per entry, so it only
-				// holds the full pointer in a 32-bit process.
-				int i = (int)message.lpRecips;
+				// The address is kept as a long (the full pointer, also in a 64-bit process) and
+				// advanced by s bytes per entry.
+				long i = (long)message.lpRecips;
 				for (int r = 0; r < recips.Count; r++)
 				{
 					// Every address is sent with class 1 (To), so cc and bcc entries returned by
@@ -1106,7 +1105,7 @@ namespace MivoVik
 				{
 					int s = Marshal.SizeOf(typeof(MapiFileDesc));
 					message.lpFileDesc = Marshal.AllocHGlobal(s * attachm.Count);
-					int i = (int)message.lpFileDesc;
+					long i = (long)message.lpFileDesc;
 					for (int a = 0; a < attachm.Count; a++)
 					{
 						MapiFileDesc doc = new MapiFileDesc();

@@ -180,7 +180,7 @@ namespace MivoVik
         {
             this.InitializeComponent();
             this.emailParams = emailParams;
-            htmlBody.BodyFormat = (bForHtml ? HtmlEmailBody.bodyTextFormat.Html : HtmlEmailBody.bodyTextFormat.Text);
+            htmlBody.BodyFormat = (bForHtml ? HtmlEmailBody.bodyTextFormat.html : HtmlEmailBody.bodyTextFormat.plain);
             htmlBody.BodyText = (bForHtml ? emailParams.bodyHtml : emailParams.bodyText);
             this.bForHtml = bForHtml;
             if (bForHtml == false)

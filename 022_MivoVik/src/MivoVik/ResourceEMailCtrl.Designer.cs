@@ -116,6 +116,11 @@ namespace MivoVik
             get { return (Bitmap)ResourceManager.GetObject("prc", resourceCulture); }
         }
 
+        internal static Bitmap selverel
+        {
+            get { return (Bitmap)ResourceManager.GetObject("selverel", resourceCulture); }
+        }
+
         internal static string TestBodyText
         {
             get { return ResourceManager.GetString("TestBodyText", resourceCulture); }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
-using SynoViaInterface;
+using MSEmailInterface;
 using System.Diagnostics;
 
 namespace MivoVik

@@ -20,7 +20,7 @@ using PigDocument = UglyToad.PdfPig.PdfDocument;
 
 namespace GdPicture10
 {
-    public class GdPicturePDF : IDisposable
+    public partial class GdPicturePDF : IDisposable
     {
         private byte[] data;
         private PigDocument doc;
