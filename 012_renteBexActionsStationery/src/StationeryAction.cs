@@ -6,15 +6,14 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 
-using renteBex.Common;
 using renteBex.Actions;
-using renteBex.Actions.CP;
 
 using NETCommon;
 using NETCommon.DataAccessLayer;
 using NETCommon.Shell;
 using PDFmdx;
 using renteBex.SplitByText;
+using ExtractVars;
 
 using PdfNET;
 

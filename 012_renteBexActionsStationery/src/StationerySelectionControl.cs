@@ -153,7 +153,7 @@ namespace renteBex.Actions.Stationery
 
 			// With no subtype selected, the page size is asked for the empty subtype name.
 			size = stat.GetPageSize(cmbSubtype.SelectedItem == null ? "" : (cmbSubtype.SelectedItem as StationerySubtype).Name,
-				ref wrongOrientation);
+				out wrongOrientation);
 
 			// The printable area is the paper size minus the printer margins on both sides. For
 			// example, 210 x 297 with margins of 5 on each side gives 200 x 287, and both are

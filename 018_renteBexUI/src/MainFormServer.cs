@@ -17,6 +17,9 @@ namespace renteBex.UI
         public delegate void EnableButtonsDelegate();
         SvcController svc;
         bool wasLoaded;
+        // Set once the exit is confirmed: mono's Application.Exit raises Closing on every open form
+        // again, and a cancel there would stop the exit.
+        bool exiting;
 
         ThreadSafeQueue<BatchProcessorEventArgs> events = new ThreadSafeQueue<BatchProcessorEventArgs>();
 
@@ -532,6 +535,7 @@ namespace renteBex.UI
                     {
                         Application.Current.BatchProcessor.Stop(5);
                     }
+                    exiting = true;
                     System.Windows.Forms.Application.Exit();
                 }, null);
 
@@ -544,6 +548,12 @@ namespace renteBex.UI
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
+            if (exiting)
+            {
+                base.OnClosing(e);
+                return;
+            }
+
             if (AppMessageBox.AskYesNo(Properties.Resources.strAskCloseServer) != DialogResult.Yes)
             {
                 e.Cancel = true;

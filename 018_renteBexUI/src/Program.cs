@@ -73,7 +73,7 @@ namespace renteBex.UI
                 DebugLog.Name = "renteBexClient";
                 CommandLine cmdline = new CommandLine(args);
 
-                IsClient = true;
+                IsClient = !cmdline.IsOptionExists("server");
                 // When started by setup with /FROMSETUP, this copy only launches a fresh copy of
                 // itself with /fromsetup2 and exits. Logging, config and the single-instance check
                 // all wait for that second process.

@@ -189,5 +189,43 @@ namespace renteBex.Tests.CoreUI
                 }
             });
         }
+
+        [Fact]
+        public void AnExtractVarsStepCannotBeRemovedNorAddedTwice()
+        {
+            FormsThread.Run(delegate
+            {
+                ActionSettingsControl ctl = NewControl();
+                using (Form form = FormsThread.Show(ctl))
+                {
+                    ActionCollection actions = NewActions("ExtractVars", "security");
+                    ctl.Actions = actions;
+                    TreeView tree = Dialogs.Find<TreeView>(ctl, "treeActions");
+                    tree.SelectedNode = tree.Nodes[0];
+
+                    // Remove only tells why (one OK box, no question) and keeps the step.
+                    using (Dialogs boxes = new Dialogs(box => Dialogs.Click(box, "OK")))
+                    {
+                        Dialogs.Find<Button>(ctl, "btnRemove").PerformClick();
+                        Assert.Single(boxes.Texts);
+                    }
+                    Assert.Equal(new[] { "ExtractVars", "Security" }, Names(actions));
+
+                    // While the list has one, the add dialog does not offer ExtractVars again.
+                    string[] offered = null;
+                    using (Dialogs dialogs = new Dialogs(delegate(Form dlg)
+                    {
+                        offered = Dialogs.Find<ListView>(dlg, "listActions").Items.Cast<ListViewItem>().Select(i => (string)i.Tag).ToArray();
+                        Dialogs.Find<Button>(dlg, "btnCancel").PerformClick();
+                    }))
+                    {
+                        Dialogs.Find<Button>(ctl, "btnAdd").PerformClick();
+                    }
+                    Assert.DoesNotContain("ExtractVars", offered);
+                    Assert.Contains("Stationery", offered);
+                    Assert.Equal(2, actions.Count);
+                }
+            });
+        }
     }
 }
