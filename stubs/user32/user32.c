@@ -1,8 +1,9 @@
-/* Stand-in for Windows' User32.dll, only the window calls renteBex.UI.exe makes: GetForegroundWindow,
-   SetForegroundWindow, SetActiveWindow. Under mono a window handle is its X11 window id, so these are
-   answered by the X server: the window holding the input focus, and raising / focusing a window
-   (libX11.so.6, loaded at run time, on the display named by DISPLAY).
-   Mono maps "user32.dll" to this library through renteBex.UI.exe.config. */
+/* Stand-in for Windows' User32.dll, only the calls renteBex.UI.exe makes (GetForegroundWindow,
+   SetForegroundWindow, SetActiveWindow) and RalveLia.dll's mouse_event. Under mono a window handle is its X11
+   window id, so these are answered by the X server: the window holding the input focus, raising / focusing a
+   window (libX11.so.6, loaded at run time, on the display named by DISPLAY), and synthetic mouse buttons
+   (XTEST, libXtst.so.6). Mono maps "user32.dll" to this library through renteBex.UI.exe.config and
+   RalveLia.dll.config. */
 #include <dlfcn.h>
 #include <stddef.h>
 
@@ -69,4 +70,25 @@ int SetForegroundWindow(void *hwnd)
     set_input_focus(display, (unsigned long)hwnd, 2, 0);
     flush(display);
     return 1;
+}
+
+/* void mouse_event(dwFlags, dx, dy, dwData, dwExtraInfo): the left and right button flags (LEFTDOWN 2, LEFTUP 4,
+   RIGHTDOWN 8, RIGHTUP 16) become button presses and releases where the pointer is. */
+void mouse_event(unsigned int flags, unsigned int dx, unsigned int dy, unsigned int data, void *extra)
+{
+    typedef int (*fake_button_fn)(void *, unsigned int, int, unsigned long);
+    static fake_button_fn fake_button;
+    if (!init())
+        return;
+    if (!fake_button)
+    {
+        void *lib = dlopen("libXtst.so.6", RTLD_NOW);
+        if (!lib || !(fake_button = (fake_button_fn)dlsym(lib, "XTestFakeButtonEvent")))
+            return;
+    }
+    if (flags & 2) fake_button(display, 1, 1, 0);
+    if (flags & 4) fake_button(display, 1, 0, 0);
+    if (flags & 8) fake_button(display, 3, 1, 0);
+    if (flags & 16) fake_button(display, 3, 0, 0);
+    flush(display);
 }

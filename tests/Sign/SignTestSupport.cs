@@ -124,6 +124,8 @@ namespace renteBex.Tests.Sign
                 for (int i = 0; i < pages; i++)
                 {
                     PdfPage page = document.AddPage();
+                    page.Width = XUnit.FromPoint(595);   // A4 whatever the thread's culture (PDFsharp's default follows it)
+                    page.Height = XUnit.FromPoint(842);
                     using (XGraphics gfx = XGraphics.FromPdfPage(page))
                         gfx.DrawRectangle(XBrushes.SteelBlue, 50 + 20 * i, 50, 200, 100);
                 }
