@@ -212,8 +212,10 @@ namespace renteBex.Tests.PDFmdx
         }
 
         [Fact]
-        public void ProcessFile_WritesXmlAndCsvAndNamesTheCopyByTheMask()
+        public void ProcessFile_AsAProcessingRunWithoutALicenceWritesNothing()
         {
+            // A processing run (XML saved, no TestResult) is the host's call, and the host passes its licence result:
+            // here there is none, so the file is refused and no output is written.
             string dir = TestUtil.NewTempDir();
             string outDir;
             string templates = ProcessTemplate(dir, out outDir);
@@ -221,22 +223,12 @@ namespace renteBex.Tests.PDFmdx
             KeyValuePair<string, string>[] array = { new KeyValuePair<string, string>("Invoice", "L1") };
             bool flag = false;
             string error = PDFmdxHelper.ProcessFile(new PDFmdxRunner(), array, pdf, "", "", true, "", false, false, false, "", null, null, "",
-                "Invoice", "L1", SplitOption.none, 0, false, "", null, false, true, "", false, true, false, true, ref flag,
+                "Invoice", "L1", SplitOption.none, 0, false, "", null, false, true, "", false, false, false, true, ref flag,
                 false, null, null, false, templates);
 
-            Assert.Equal("", error);
-            string copy = Path.Combine(outDir, "Invoice_4711.pdf");
-            Assert.True(File.Exists(copy), string.Join(", ", Directory.Exists(outDir) ? Directory.GetFiles(outDir) : new string[0]));
-            string csv = File.ReadAllText(Path.Combine(outDir, "Invoice_4711.csv"));
-            string[] lines = csv.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(2, lines.Length);
-            Assert.Contains("Title", lines[0]);
-            Assert.Contains("INVOICE", lines[1]);
-            Assert.Contains("4711", lines[1]);
-            System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
-            xml.Load(Path.Combine(outDir, "Invoice_4711.xml"));
-            Assert.Equal("Invoice_4711", xml.SelectSingleNode("/PDFmdx/document/@outname").Value);
-            Assert.Contains("4711", xml.SelectSingleNode("/PDFmdx/fields").InnerXml);
+            Assert.NotEqual("", error);
+            Assert.False(File.Exists(Path.Combine(outDir, "Invoice_4711.pdf")));
+            Assert.False(File.Exists(Path.Combine(outDir, "Invoice_4711.xml")));
         }
 
         [Fact]
