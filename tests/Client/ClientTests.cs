@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using renteBex.Actions;
 using renteBex.Core;
 using renteBex.Tests.Core;
+using renteBex.Tests.CoreUI;
 using renteBex.UI;
 using Xunit;
 using Application = renteBex.Core.Application;
@@ -90,7 +91,7 @@ namespace renteBex.Tests.Client
             {
                 while (!stop.WaitOne(200))
                 {
-                    foreach (Form f in new List<Form>(GetOpenForms()))
+                    foreach (Form f in Dialogs.OpenForms())
                     {
                         if (!f.GetType().Name.Contains("MessageBox"))
                             continue;
@@ -112,22 +113,6 @@ namespace renteBex.Tests.Client
             t.IsBackground = true;
             t.Start();
             return t;
-        }
-
-        static Form[] GetOpenForms()
-        {
-            try
-            {
-                FormCollection forms = System.Windows.Forms.Application.OpenForms;
-                List<Form> copy = new List<Form>();
-                foreach (Form f in forms)
-                    copy.Add(f);
-                return copy.ToArray();
-            }
-            catch
-            {
-                return new Form[0];
-            }
         }
 
         static int PageCount(string pdf)
@@ -307,7 +292,7 @@ namespace renteBex.Tests.Client
                 {
                     form.Invoke((MethodInvoker)delegate
                     {
-                        foreach (Form f in GetOpenForms())
+                        foreach (Form f in Dialogs.OpenForms())
                             if (f != form) f.Close();
                         form.Close();
                         System.Windows.Forms.Application.ExitThread();

@@ -17,12 +17,12 @@ namespace renteBex.Tests.CoreUI
 
         public Dialogs(Action<Form> answer)
         {
-            foreach (Form f in System.Windows.Forms.Application.OpenForms)
+            foreach (Form f in OpenForms())
                 seen.Add(f);
             timer.Interval = 100;
             timer.Tick += delegate
             {
-                foreach (Form f in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToArray())
+                foreach (Form f in OpenForms())
                 {
                     if (!f.Visible || !seen.Add(f))
                         continue;
@@ -31,6 +31,19 @@ namespace renteBex.Tests.CoreUI
                 }
             };
             timer.Start();
+        }
+
+        /// <summary>A copy of the open forms (the collection changes while forms open and close on other threads).</summary>
+        public static Form[] OpenForms()
+        {
+            try
+            {
+                return System.Windows.Forms.Application.OpenForms.Cast<Form>().ToArray();
+            }
+            catch
+            {
+                return new Form[0];
+            }
         }
 
         /// <summary>Clicks the button of the box whose text is the given one ("Yes", "No", "OK").</summary>

@@ -2,30 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using PdfSharp.Drawing;
-using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 
 namespace renteBex.Tests.PDFmdx
 {
     /// <summary>
     /// Makes the test PDFs with PDFsharp: pages of a size in mm with texts placed by their top left
-    /// corner in mm. PDFsharp finds no font on Linux by itself, so DejaVu Sans is served for every family.
+    /// corner in mm, in DejaVu Sans (TestFonts).
     /// </summary>
     static class MdxPdf
     {
-        class DejaVuResolver : IFontResolver
-        {
-            public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic)
-            {
-                return new FontResolverInfo(bold ? "DejaVuSans-Bold" : "DejaVuSans");
-            }
-
-            public byte[] GetFont(string faceName)
-            {
-                return File.ReadAllBytes("/usr/share/fonts/truetype/dejavu/" + faceName + ".ttf");
-            }
-        }
-
         public class Text
         {
             public int Page;
@@ -43,11 +29,7 @@ namespace renteBex.Tests.PDFmdx
 
         public static string Write(string path, double widthMm, double heightMm, int pages, params Text[] texts)
         {
-            lock (typeof(GlobalFontSettings))
-            {
-                if (GlobalFontSettings.FontResolver == null)
-                    GlobalFontSettings.FontResolver = new DejaVuResolver();
-            }
+            TestFonts.UseDejaVu();
             using (PdfDocument doc = new PdfDocument())
             {
                 XFont font = new XFont("DejaVu Sans", 12);

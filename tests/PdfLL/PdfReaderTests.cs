@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using PdfLL;
 using PdfSharp.Drawing;
-using PdfSharp.Fonts;
 using Xunit;
 
 namespace renteBex.Tests.PdfLL
@@ -18,24 +17,9 @@ namespace renteBex.Tests.PdfLL
     /// </summary>
     public class PdfReaderTests
     {
-        /// <summary>Resolves every family to Debian's DejaVu Sans (package fonts-dejavu-core).</summary>
-        class DejaVuResolver : IFontResolver
-        {
-            public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic)
-            {
-                return new FontResolverInfo("DejaVuSans");
-            }
-
-            public byte[] GetFont(string faceName)
-            {
-                return File.ReadAllBytes("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf");
-            }
-        }
-
         static PdfReaderTests()
         {
-            if (GlobalFontSettings.FontResolver == null)
-                GlobalFontSettings.FontResolver = new DejaVuResolver();
+            TestFonts.UseDejaVu();
         }
 
         static string WritePdfSharp(string dir, bool compress, PdfSharp.Pdf.PdfFontEncoding encoding, params string[][] pages)

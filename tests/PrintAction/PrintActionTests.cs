@@ -1,13 +1,12 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Security;
-using System.Xml;
 using PrintServer.Core;
 using renteBex.Actions;
 using renteBex.Core;
+using renteBex.Tests.Actions;
 using renteBex.Tests.Core;
+using renteBex.Tests.PrintServer;
 using Xunit;
 
 namespace renteBex.Tests.PrintAction
@@ -21,12 +20,12 @@ namespace renteBex.Tests.PrintAction
     [Collection("PrintServerApp")]
     public class PrintActionTests : IDisposable
     {
-        const string Printer = "PDF";
+        const string Printer = CupsPdf.Printer;
 
         readonly string dir = TestUtil.NewTempDir();
         readonly string id = "pa" + Guid.NewGuid().ToString("N").Substring(0, 12);
         readonly ActionManager mgr = new ActionManager();
-        readonly int lastJob = CompletedJobs().DefaultIfEmpty(0).Max();
+        readonly int lastJob = CupsPdf.LastCompletedJob();
         readonly DateTime start = DateTime.Now.AddSeconds(-2);
 
         public void Dispose()
@@ -41,71 +40,6 @@ namespace renteBex.Tests.PrintAction
                 "<printer><name>" + Printer + "</name><folder-path>" + SecurityElement.Escape(folder) + "</folder-path>" +
                 "<local-printer-name>" + Printer + "</local-printer-name><is-local-printing>" + (local ? "true" : "false") +
                 "</is-local-printing></printer></action>";
-        }
-
-        /// <summary>A watched folder's action: a batch context with the action's XML as ActionDefinition.</summary>
-        ActionContext RunBatch(string definition, string filePath)
-        {
-            ActionContext context = new ActionContext();
-            context.IsBatch = true;
-            context.Init(filePath);
-            context.Variables = new VariableCollection();
-            IAction act = mgr.CreateInstanceOf("QuickPrint / PrintServer");
-            try
-            {
-                act.Init();
-                context.ActionDefinition = definition;
-                act.Run(filePath, context);
-            }
-            finally
-            {
-                act.Done();
-                context.ActionDefinition = "";
-                act.Dispose();
-            }
-            return context;
-        }
-
-        /// <summary>A client action: the instance read from its settings, run through ActionCollection.Run.</summary>
-        ActionContext RunClient(string definition, string filePath)
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(definition);
-            IAction act = mgr.CreateInstanceOf("QuickPrint / PrintServer");
-            act.ReadFromXml(doc.DocumentElement);
-            ActionContext context = new ActionContext();
-            context.IsBatch = false;
-            new ActionCollection(new IAction[] { act }).Run(filePath, context, null);
-            return context;
-        }
-
-        static string Run(string file, string args)
-        {
-            ProcessStartInfo si = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process p = Process.Start(si))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                Assert.True(p.ExitCode == 0, file + " " + args + " failed");
-                return output;
-            }
-        }
-
-        /// <summary>The ids of the printer's completed jobs (lpstat lines like "PDF-12   root   6144   date").</summary>
-        static int[] CompletedJobs()
-        {
-            return Run("lpstat", "-W completed -o " + Printer).Split('\n')
-                .Select(line => line.Split(' ')[0])
-                .Where(job => job.StartsWith(Printer + "-"))
-                .Select(job => int.Parse(job.Substring(Printer.Length + 1))).ToArray();
-        }
-
-        /// <summary>Waits for a job completed since the test began whose cups-pdf output was written since then.</summary>
-        bool WaitForPrinted()
-        {
-            string pdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF");
-            return TestUtil.WaitFor(() => CompletedJobs().Any(job => job > lastJob && Directory.Exists(pdfDir) &&
-                Directory.GetFiles(pdfDir).Any(f => f.EndsWith("-job_" + job + ".pdf") && File.GetLastWriteTime(f) >= start)), 60000);
         }
 
         /// <summary>The print server as its start program runs it (App.Init once per process), watching one folder.</summary>
@@ -126,10 +60,10 @@ namespace renteBex.Tests.PrintAction
         {
             string file = TestPdf.Write(Path.Combine(dir, id + ".pdf"), "LOCAL PRINT");
 
-            ActionContext ctx = RunBatch(Definition(true, ""), file);
+            ActionContext ctx = EngineRun.Batch(mgr, Definition(true, ""), file, null);
 
             Assert.Empty(ctx.Errors);
-            Assert.True(WaitForPrinted(), "no cups-pdf output");
+            Assert.True(CupsPdf.WaitForPrinted(lastJob, start), "no cups-pdf output");
             Assert.True(File.Exists(file));
         }
 
@@ -142,13 +76,13 @@ namespace renteBex.Tests.PrintAction
             Assert.Contains(File.ReadAllLines(Path.Combine(watched, "printers.pnames")), l => l.StartsWith(Printer + "\t"));
             string file = TestPdf.Write(Path.Combine(dir, id + ".pdf"), "SERVER PRINT");
 
-            ActionContext ctx = RunClient(Definition(false, watched), file);
+            ActionContext ctx = EngineRun.Client(mgr, Definition(false, watched), file);
 
             Assert.Empty(ctx.Errors);
             Assert.True(File.Exists(file));
             // the copy in <folder>/renteBex is printed through its .pcf, archived, and the subfolder removed
             Assert.True(TestUtil.WaitFor(() => File.Exists(Path.Combine(archive, id + ".pdf")), 60000), "not archived");
-            Assert.True(WaitForPrinted(), "no cups-pdf output");
+            Assert.True(CupsPdf.WaitForPrinted(lastJob, start), "no cups-pdf output");
             Assert.True(TestUtil.WaitFor(() => !Directory.Exists(Path.Combine(watched, "renteBex")), 10000), "renteBex folder left");
             Assert.Empty(Directory.GetFiles(error));
         }
@@ -159,7 +93,7 @@ namespace renteBex.Tests.PrintAction
             string file = TestPdf.Write(Path.Combine(dir, id + ".pdf"), "NO FOLDER");
             string missing = Path.Combine(dir, "gone");
 
-            ActionContext ctx = RunClient(Definition(false, missing), file);
+            ActionContext ctx = EngineRun.Client(mgr, Definition(false, missing), file);
 
             ActionException err = Assert.Single(ctx.Errors);
             Assert.Equal("Folder does not exists", err.InnerException.Message);

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 using PrintServer.Core;
@@ -10,28 +8,24 @@ using Xunit;
 namespace renteBex.Tests.PrintServer
 {
     /// <summary>
-    /// The print server's hot folders (App.StartProcessing) printing to the CUPS PDF printer "PDF" (.ci/run adds it
-    /// before any test runs, so mono's printer list holds it): cups-pdf writes each job as "*-job_N.pdf" into ~/PDF,
-    /// and a test waits for a job newer than those completed before it. The tests run one after another.
+    /// The print server's hot folders (App.StartProcessing) printing to the CUPS PDF printer (CupsPdf; added before
+    /// any test runs, so mono's printer list holds it). The tests run one after another.
     /// </summary>
     [Collection("PrintServerApp")]
     public class PrintServerTests : IDisposable
     {
         static readonly object initLock = new object();
-        static bool initialized = false;
 
-        readonly string inDir, archiveDir, errorDir, id, printer = "PDF";
-        readonly int lastJob;
+        readonly string inDir, archiveDir, errorDir, id, printer = CupsPdf.Printer;
+        readonly int lastJob = CupsPdf.LastCompletedJob();
+        readonly DateTime start = DateTime.Now.AddSeconds(-2);
 
         public PrintServerTests()
         {
             lock (initLock)
             {
                 if (App.Settings == null)
-                {
                     App.Init();
-                    initialized = true;
-                }
             }
             App.StopProcessing();
 
@@ -42,8 +36,6 @@ namespace renteBex.Tests.PrintServer
             App.Settings.ArchiveFolder = archiveDir;
             App.Settings.ErrorFolder = errorDir;
             App.Settings.Folders.Clear();
-
-            lastJob = CompletedJobs().DefaultIfEmpty(0).Max();
         }
 
         public void Dispose()
@@ -71,42 +63,14 @@ namespace renteBex.Tests.PrintServer
             File.Move(temp, path);
         }
 
-        private static string CupsPdfDir
-        {
-            get { return Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF"); }
-        }
-
-        private static string Run(string file, string args)
-        {
-            ProcessStartInfo si = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process p = Process.Start(si))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                Assert.True(p.ExitCode == 0, file + " " + args + " failed");
-                return output;
-            }
-        }
-
         private static void Lpadmin(string args)
         {
-            Run("lpadmin", args);
+            CupsPdf.Run("lpadmin", args);
         }
 
-        /// <summary>The ids of the printer's completed jobs (lpstat lines like "PDF-12   root   6144   date").</summary>
-        private int[] CompletedJobs()
-        {
-            return Run("lpstat", "-W completed -o " + printer).Split('\n')
-                .Select(line => line.Split(' ')[0])
-                .Where(job => job.StartsWith(printer + "-"))
-                .Select(job => int.Parse(job.Substring(printer.Length + 1))).ToArray();
-        }
-
-        /// <summary>Waits until the queue has a new completed job and cups-pdf's output of that job is in ~/PDF.</summary>
         private bool WaitForPrinted()
         {
-            return TestUtil.WaitFor(() => CompletedJobs().Any(job => job > lastJob && Directory.Exists(CupsPdfDir) &&
-                Directory.GetFiles(CupsPdfDir).Any(f => f.EndsWith("-job_" + job + ".pdf"))), 60000);
+            return CupsPdf.WaitForPrinted(lastJob, start);
         }
 
         [Fact]

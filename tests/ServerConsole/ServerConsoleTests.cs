@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Security;
@@ -7,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using renteBex.Core;
 using renteBex.Tests.Core;
+using renteBex.Tests.CoreUI;
 using renteBex.UI;
 using Xunit;
 using Application = renteBex.Core.Application;
@@ -95,27 +95,12 @@ namespace renteBex.Tests.ServerConsole
             form.BeginInvoke((MethodInvoker)button.PerformClick);
         }
 
-        static Form[] GetOpenForms()
-        {
-            try
-            {
-                List<Form> copy = new List<Form>();
-                foreach (Form f in System.Windows.Forms.Application.OpenForms)
-                    copy.Add(f);
-                return copy.ToArray();
-            }
-            catch
-            {
-                return new Form[0];
-            }
-        }
-
         static T WaitForForm<T>(Func<Form, bool> match) where T : Form
         {
             T found = null;
             Assert.True(TestUtil.WaitFor(() =>
             {
-                foreach (Form f in GetOpenForms())
+                foreach (Form f in Dialogs.OpenForms())
                     if (match(f) && f.IsHandleCreated && f.Visible)
                     {
                         found = (T)f;
@@ -130,13 +115,8 @@ namespace renteBex.Tests.ServerConsole
         static void Answer(string buttonText)
         {
             Form box = WaitForForm<Form>(f => f.GetType().Name.Contains("MessageBox"));
-            box.Invoke((MethodInvoker)delegate
-            {
-                foreach (Control c in box.Controls)
-                    if (c is Button && c.Text.Replace("&", "") == buttonText)
-                        ((Button)c).PerformClick();
-            });
-            Assert.True(TestUtil.WaitFor(() => !Array.Exists(GetOpenForms(), f => f == box), 10000));
+            box.Invoke((MethodInvoker)delegate { Dialogs.Click(box, buttonText); });
+            Assert.True(TestUtil.WaitFor(() => !Array.Exists(Dialogs.OpenForms(), f => f == box), 10000));
         }
 
         /// <summary>Fills the open FolderForm's folder page and presses OK.</summary>
@@ -154,7 +134,7 @@ namespace renteBex.Tests.ServerConsole
                 }
                 Field<Button>(frm, "btnOk").PerformClick();
             });
-            Assert.True(TestUtil.WaitFor(() => !Array.Exists(GetOpenForms(), f => f == frm), 10000), "FolderForm stays open");
+            Assert.True(TestUtil.WaitFor(() => !Array.Exists(Dialogs.OpenForms(), f => f == frm), 10000), "FolderForm stays open");
         }
 
         string SavedConfig()
@@ -258,7 +238,7 @@ namespace renteBex.Tests.ServerConsole
                     // its window and message loop.
                     form.Invoke((MethodInvoker)delegate
                     {
-                        foreach (Form f in GetOpenForms())
+                        foreach (Form f in Dialogs.OpenForms())
                             if (f != form) f.Dispose();
                         Field<IDisposable>(form, "trayIcon1").Dispose();
                         form.Dispose();

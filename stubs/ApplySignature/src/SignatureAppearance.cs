@@ -1,9 +1,7 @@
 // Part of the stand-in for the signing component ApplySignature: draws the visible signature - the image,
 // placed by the Align and Mode enums, or without an image the signer's name and the texts given.
 using System;
-using System.IO;
 using PdfSharp.Drawing;
-using PdfSharp.Fonts;
 using PdfSharp.Pdf.Annotations;
 
 namespace ApplySignature
@@ -40,7 +38,7 @@ namespace ApplySignature
                 return;
             }
 
-            DejaVuFontResolver.Register();
+            PdfNET.DejaVuFontResolver.Register();
             var font = new XFont("DejaVu Sans", Math.Max(4, Math.Min(10, rect.Height / 6)));
             gfx.DrawRectangle(XPens.Black, rect);
             double y = rect.Y + font.Height;
@@ -84,28 +82,6 @@ namespace ApplySignature
             double x = right ? rect.Right - w : rect.X;
             double y = bottom ? rect.Bottom - h : rect.Y;
             return new XRect(x, y, w, h);
-        }
-    }
-
-    /// <summary>PDFsharp needs a font resolver for text on this platform: DejaVu Sans from fonts-dejavu-core.</summary>
-    internal class DejaVuFontResolver : IFontResolver
-    {
-        const string Folder = "/usr/share/fonts/truetype/dejavu/";
-
-        public static void Register()
-        {
-            if (GlobalFontSettings.FontResolver == null)
-                GlobalFontSettings.FontResolver = new DejaVuFontResolver();
-        }
-
-        public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic)
-        {
-            return new FontResolverInfo(bold ? "DejaVuSans-Bold" : "DejaVuSans", false, italic);
-        }
-
-        public byte[] GetFont(string faceName)
-        {
-            return File.ReadAllBytes(Folder + faceName + ".ttf");
         }
     }
 }

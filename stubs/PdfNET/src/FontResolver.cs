@@ -1,6 +1,6 @@
-// Stand-in for the commercial PdfNET library: the font the demo text is drawn in. PDFsharp 6.2.4's
-// core build finds no font on Linux by itself, so every family is served from DejaVu Sans
-// (Debian package fonts-dejavu-core).
+// Stand-in for the commercial PdfNET library: the font the demo text is drawn in (the ApplySignature
+// stand-in compiles this file too, for its appearance text). PDFsharp 6.2.4's core build finds no
+// font on Linux by itself, so every family is served from DejaVu Sans (Debian package fonts-dejavu-core).
 
 using System.IO;
 using PdfSharp.Fonts;
