@@ -193,8 +193,8 @@ namespace renteBex.Tests.ServerConsole
 
             Assert.True(TestUtil.WaitFor(() => OnUi(() => current.Text).Contains("invoice.pdf"), 20000), "the status bar never named the file");
             string archived = Path.Combine(Path.Combine(archiveFolder, "Invoices"), "invoice.pdf");
-            Assert.True(TestUtil.WaitFor(() => File.Exists(archived), 30000));
-            Assert.False(File.Exists(Path.Combine(inFolder, "invoice.pdf")));
+            // the archive copy is written before the original leaves the watched folder
+            Assert.True(TestUtil.WaitFor(() => File.Exists(archived) && !File.Exists(Path.Combine(inFolder, "invoice.pdf")), 30000));
             using (var doc = PdfSharp.Pdf.IO.PdfReader.Open(archived, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
                 Assert.Equal("Server console", doc.Info.Title);
             Assert.True(TestUtil.WaitFor(() => OnUi(() => current.Text) == "", 10000));
@@ -220,7 +220,12 @@ namespace renteBex.Tests.ServerConsole
 
                 Click("mnuClearLog");
                 Answer("Yes");
-                Assert.True(TestUtil.WaitFor(() => !File.Exists(log) || !File.ReadAllText(log).Contains("old entry"), 10000));
+                // the log may be deleted between a look and a read: gone counts as cleared
+                Assert.True(TestUtil.WaitFor(() =>
+                {
+                    try { return !File.ReadAllText(log).Contains("old entry"); }
+                    catch (FileNotFoundException) { return true; }
+                }, 10000));
             }
             finally
             {
