@@ -32,6 +32,7 @@ namespace renteBex.Actions.Sign
 		{
 			full = new SettingsControl();
 			DisabledOptions = new DisabledOptions();
+			Enabled = true;
 		}
 
 		#region IAction Members

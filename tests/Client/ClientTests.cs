@@ -42,11 +42,11 @@ namespace renteBex.Tests.Client
         }
 
         /// <summary>Starts the engine as Program.Main does for the client, on an empty config file.</summary>
-        void StartClientEngine()
+        void StartClientEngine(string moreGeneral = "")
         {
             string config = Path.Combine(root, "renteBex.xml");
             File.WriteAllText(config, "<configuration><general><stationeryfolder>" + System.Security.SecurityElement.Escape(Path.Combine(root, "Stationeries")) +
-                "</stationeryfolder><copydefstat>true</copydefstat><migrate-stat>false</migrate-stat></general></configuration>");
+                "</stationeryfolder><copydefstat>true</copydefstat><migrate-stat>false</migrate-stat>" + moreGeneral + "</general></configuration>");
             Application.IsClient = true;
             Application.CustomConfigFile = config;
             Application.CustomConfigFileReadOnly = false;
@@ -194,6 +194,28 @@ namespace renteBex.Tests.Client
             // A port job is moved into the client's temp folder, not copied.
             Assert.False(File.Exists(captured));
             File.Delete(rd);
+        }
+
+        [Fact]
+        public void PdfPutIntoTheMonitoredFolderAfterTheStartIsProcessed()
+        {
+            string dropZone = Directory.CreateDirectory(Path.Combine(root, "DropZone")).FullName;
+            StartClientEngine("<monitored-folder>" + System.Security.SecurityElement.Escape(dropZone) +
+                "</monitored-folder><monitored-folder-enabled>true</monitored-folder-enabled>");
+            OnlySaveAsIntoOutFolder();
+            StartMainForm();
+
+            ManualResetEvent stop = new ManualResetEvent(false);
+            AnswerQuestions("Yes", stop);
+            try
+            {
+                TestPdf.Write(Path.Combine(dropZone, "dropped.pdf"), "dropped document");
+                Assert.True(TestUtil.WaitFor(() => File.Exists(Path.Combine(outFolder, "dropped.pdf")), 60000));
+            }
+            finally
+            {
+                stop.Set();
+            }
         }
 
         [Fact]

@@ -144,6 +144,23 @@ namespace renteBex.Tests.Core
         }
 
         [Fact]
+        public void SignActionOfABatchSignsTheFileBeforeItIsArchived()
+        {
+            renteBex.Tests.Sign.SignTestSupport.AllowActionLog();
+            using (var cert = new renteBex.Tests.Sign.TestCertificate())
+            {
+                string name = "sign_" + Guid.NewGuid().ToString("N") + ".pdf";
+                string batch = "<batch><group><action><type>sign</type><certificate>" + cert.Name +
+                    "</certificate><page>1</page><x>10</x><y>10</y><w>50</w><h>20</h><visible>False</visible></action></group></batch>";
+                Drop(TestPdf.Write(Path.Combine(fx.Root, name), "the contract", batch), name);
+
+                string archived = Path.Combine(Path.Combine(fx.ArchiveFolder, "Invoices"), name);
+                Assert.True(TestUtil.WaitFor(() => File.Exists(archived) && !File.Exists(Path.Combine(fx.InFolder, name)), 60000));
+                renteBex.Tests.Sign.SignTestSupport.AssertSignatureVerifies(archived, cert.BcCertificate);
+            }
+        }
+
+        [Fact]
         public void QueueKeepsTheImportedFilesInOrderAndMergesThem()
         {
             FileQueue q = Application.Current.Q;

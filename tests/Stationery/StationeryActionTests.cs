@@ -159,6 +159,25 @@ namespace renteBex.Tests.StationeryTests
         }
 
         [Fact]
+        public void OnePageFormWithTheDefaultSettingsIsLaidOnPageOneOnly()
+        {
+            Stat("Head.pdf", "HEAD PAPER");
+            string pdf = Doc("Body one", "Body two", "Body three");
+            // read as the engine reads it: "use 2nd page" is on by default
+            StationeryCollection stats = new StationeryCollection(statDir);
+            stats.ReadFiles(config.CreateStationeryDefaults());
+
+            ActionContext ctx = RunInCollection(CreateAction(FormXml("Head")), pdf, stats);
+
+            NoErrors(ctx);
+            string[] texts = PageTexts(pdf);
+            Assert.Equal(3, texts.Length);
+            Assert.Contains("HEAD PAPER", texts[0]);
+            Assert.Equal("Body two", texts[1]);
+            Assert.Equal("Body three", texts[2]);
+        }
+
+        [Fact]
         public void TwoPageFormIsLaidOverWithItsSecondPageFromPageTwoOnAtItsOffset()
         {
             Stat("Duo.pdf", "DUO ONE", "DUO TWO");

@@ -421,6 +421,8 @@ namespace renteBex.Core
                     string folder = Current.Config.MonitoredFolder;
                     using (FileSystemWatcher watcher = new FileSystemWatcher(folder, "*.pdf"))
                     {
+                        // Kept on, so that changes between two WaitForChanged calls are not lost.
+                        watcher.EnableRaisingEvents = true;
                         int t0 = 100;
                         double t1 = 1.5;
 

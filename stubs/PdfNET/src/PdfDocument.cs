@@ -157,8 +157,9 @@ namespace PdfNET
             bool statLandscape;
             using (SharpDocument s = OpenImport(stationery))
             {
+                // A page the stationery does not have is laid on no page.
                 if (stationeryPage < 1 || stationeryPage > s.PageCount)
-                    throw new ArgumentOutOfRangeException("page", "Page " + stationeryPage + " is not in 1-" + s.PageCount + ".");
+                    return;
                 statLandscape = IsLandscape(s.Pages[stationeryPage - 1]);
             }
             XPdfForm form = NewForm(stationery, stationeryPage);
