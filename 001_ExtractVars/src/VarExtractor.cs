@@ -93,9 +93,9 @@ namespace ExtractVars
                             foreach (var vd in VarDefs)
                             {
                                 // A page is taken if it is the first and FirstPageOnly is set, the
-                                // last and LastPageOnly is set, or CheckPageRange accepts it.
-                                // The editor's three choices exclude each other: the range (kept even while
-                                // first or last page is chosen) counts only when neither flag is set.
+                                // last and LastPageOnly is set, or, when neither flag is set,
+                                // CheckPageRange accepts it (the range stays stored while first or
+                                // last page is chosen).
                                 if (!(vd.FirstPageOnly && first) && !(vd.LastPageOnly && last) && (vd.FirstPageOnly || vd.LastPageOnly || !vd.CheckPageRange(i, pagecount)))
                                     continue;
 

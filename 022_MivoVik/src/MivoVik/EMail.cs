@@ -473,8 +473,8 @@ namespace MivoVik
 
 		/// <summary>
 		/// Sends an HTML memo through Notes MIME. ConvertMime is switched off while the entities
-		/// are built and switched back on at the end. The method returns immediately unless a
-		/// static session already exists.
+		/// are built and switched back on at the end. A session is opened when no static session
+		/// exists, and released at the end.
 		/// </summary>
 		private static void SendLotusHtml(ConfigParams emailParams, string zipPath)
 		{

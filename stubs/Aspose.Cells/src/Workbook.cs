@@ -95,11 +95,6 @@ namespace Aspose.Cells
             get { return loaded.Values; }
         }
 
-        public int Count
-        {
-            get { return book.NumberOfSheets; }
-        }
-
         public Worksheet this[int index]
         {
             get
@@ -259,15 +254,6 @@ namespace Aspose.Cells
                 IRow r = sheet.GetRow(row) ?? sheet.CreateRow(row);
                 ICell c = r.GetCell(column) ?? r.CreateCell(column);
                 SetValue(c, value);
-            }
-        }
-
-        public string StringValue
-        {
-            get
-            {
-                object v = Value;
-                return v == null ? "" : v.ToString();
             }
         }
 
