@@ -459,7 +459,7 @@ namespace GDPicturePlugin
                 }
             }
             RectangleF r = RectangleF.Empty;
-            if (found)
+            if (found && text.Length > 0)
             {
                 r = new RectangleF(0, 0, pageSize.Width, pageSize.Height);
                 // Halves the search area repeatedly: each pass keeps the quadrant that still
@@ -701,6 +701,11 @@ namespace GDPicturePlugin
                 }
                 else
                 {
+                    if (cachedPageId > 0)
+                    {
+                        img.ReleaseGdPictureImage(cachedPageId);
+                        cachedPageId = 0;
+                    }
                     pageId = pdf.RenderPageToGdPictureImage(res, true, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                     cachedPageId = pageId;
                     cachedPageNr = page;
