@@ -89,9 +89,9 @@ namespace renteBex.Core
             }
             this.Stationeries.ReadFiles(Config.CreateStationeryDefaults());
             SelectedStationery = Stationeries.FindByName(name);
-            if ((SelectedStationery != null) && (!string.IsNullOrEmpty(subtype)))
+            if (SelectedStationery != null)
             {
-                if (SelectedStationery.HasSubtype(subtype))
+                if (!string.IsNullOrEmpty(subtype) && SelectedStationery.HasSubtype(subtype))
                     SelectedStationery.Subtype = subtype;
             }
             else
