@@ -131,6 +131,7 @@ namespace renteBex.Core.UI
             Application.Current.Config.SmtpUser = txtSMTPUser.Text;
             Application.Current.Config.SmtpPassword = txtSMTPPassword.Text;
             Application.Current.Config.StationeryFolder = f;
+            Application.Current.Config.LogFolder = lf;
 
 
             // Stationery is reloaded from the expanded path so the new folder takes effect at
@@ -142,7 +143,7 @@ namespace renteBex.Core.UI
                 Application.Current.Config.AutoStartProcessing = chkAutoStartProcessing.Checked;
             }
 
-            DialogResult = DialogResult.Cancel;
+            DialogResult = DialogResult.OK;
         }
 
 
