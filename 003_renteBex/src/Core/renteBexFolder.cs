@@ -444,7 +444,7 @@ namespace renteBex.Core
                             // propagating, so the file is still deleted afterwards.
                             using (System.IO.StreamWriter file = new System.IO.StreamWriter(logFilePath, true))
                             {
-                                file.WriteLine("Error {0}(exception): Failed to send e-mail." + Utils.GetExceptionMessage(e), i);
+                                file.WriteLine("Error {0}(exception): Failed to send e-mail.{1}", i, Utils.GetExceptionMessage(e));
                                 renteBexLogEntry logEntry = new renteBexLogEntry();
                                 logEntry.Exception = e;
                                 logEntry.Format = "Failed to send e-mail.";
