@@ -15,6 +15,7 @@ namespace TaskScheduler
     {
         const double TenSeconds = 2147483646d;
         Timer timer;
+        volatile bool stopRequested;
 
         public string ID { get; set; }
         public RepeatTask Repeat { get; set; }
@@ -88,6 +89,11 @@ namespace TaskScheduler
 
         DateTime Adjust(DateTime now, DateTime nextRun)
         {
+            if (Interval <= 0 && Repeat != RepeatTask.None && Repeat != RepeatTask.Weekly)
+            {
+                return nextRun;
+            }
+
             while (nextRun <= now)
             {
                 switch(Repeat)
@@ -249,12 +255,15 @@ namespace TaskScheduler
                 LastRun = DateTime.Now;
 
                 CloseTimer();
-                Start();
+                if (!stopRequested)
+                    Start();
             }
         }
 
         public void Stop()
         {
+            stopRequested = true;
+
             if (IsRunning)
                 return;
 
@@ -263,6 +272,8 @@ namespace TaskScheduler
 
         public void Start()
         {
+            stopRequested = false;
+
             if (Closed)
             {
                 return;
@@ -293,7 +304,8 @@ namespace TaskScheduler
             timer.AutoReset = false;
             timer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
             timer.Enabled = Enabled;
-            timer.Start();
+            if (Enabled)
+                timer.Start();
         }
 
         public virtual void Run()
