@@ -151,9 +151,8 @@ namespace renteBex.Actions.Email
 		}
 
 		/// <summary>
-		/// Commas and semicolons both separate addresses here, but LoadRecipients writes semicolons
-		/// only and ValidateAddresses splits on semicolons only, so a comma list is saved split yet
-		/// validated as one address.
+		/// Commas and semicolons both separate addresses here and in ValidateAddresses, while
+		/// LoadRecipients writes semicolons only.
 		/// </summary>
 		private void AddRecipientsFrom(TextBox tx, RecipientCollection recips)
 		{
@@ -486,8 +485,11 @@ namespace renteBex.Actions.Email
             // Empty or blank text counts as valid, since every recipient field may be left empty.
             if (String.IsNullOrEmpty(addresses))
                 return true;
-            foreach(String addr in addresses.Split(new char[] {';'}, StringSplitOptions.RemoveEmptyEntries))
+            foreach(String entry in addresses.Split(new char[] {',', ';'}, StringSplitOptions.RemoveEmptyEntries))
             {
+                String addr = entry.Trim();
+                if (addr.Length == 0)
+                    continue;
                 // Entries starting with % are variables filled in at run time and are not checked
                 // as addresses.
                 if(!addr.StartsWith("%") && !Utils.ValidateEmail(addr))
