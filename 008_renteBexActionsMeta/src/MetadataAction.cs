@@ -230,7 +230,9 @@ namespace renteBex.Actions.Meta
                 x.WriteString("meta-keywords", MetaKeywords);
                 x.WriteBool("meta-keep", MetaKeepExisting);
                 // The settings in WriteToXml are written in the same shape ReadFromXml reads back.
-                // The "variables" collection is read but not written here.
+                // The "variables" collection is written here as well, when it holds any.
+                if (variables.Count > 0)
+                    variables.WriteToXml(writer, true);
                 DisabledOptions.WriteToXml(writer, true);
             }
         }
