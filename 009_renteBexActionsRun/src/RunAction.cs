@@ -369,7 +369,8 @@ namespace renteBex.Actions.Run
                     {
                         // We wait in 10ms intervals until the timeout is used up or the process has exited.
                         int cur = Timeout * 100;
-                        while ((cur = cur - 1) > 0)
+                        bool unlimited = cur <= 0;
+                        while (unlimited || (cur = cur - 1) > 0)
                         {
                             try
                             {
@@ -380,7 +381,7 @@ namespace renteBex.Actions.Run
                             { 
                             }
                         }
-                        if (cur <= 0)
+                        if (!unlimited && cur <= 0)
                         {
                             // Timed out, kill it
                             try
