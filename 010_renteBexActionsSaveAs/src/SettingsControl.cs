@@ -56,7 +56,7 @@ namespace renteBex.Actions.SaveAs {
 		private void chkShowSaveAs_CheckedChanged(object sender, EventArgs e) {
 			// Remembering the last folder only matters when the dialog is shown, so it follows
 			// that checkbox.
-			chkSaveLast.Enabled = chkShowSaveAs.Checked;
+			chkSaveLast.Enabled = chkShowSaveAs.Checked && !(disabledOptions != null && disabledOptions.Options.Contains("savelast"));
 		}
 
 		public void DisableControls(DisabledOptions disabled) {
