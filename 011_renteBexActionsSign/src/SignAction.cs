@@ -61,9 +61,19 @@ namespace renteBex.Actions.Sign
 
 		internal void LogThis(string s)
 		{
-			TextWriter streamWriter = new StreamWriter(@"C:\log.txt", true);
-			streamWriter.WriteLine(s);
-			streamWriter.Close();
+			try
+			{
+				using (TextWriter streamWriter = new StreamWriter(@"C:\log.txt", true))
+				{
+					streamWriter.WriteLine(s);
+				}
+			}
+			catch (IOException)
+			{
+			}
+			catch (UnauthorizedAccessException)
+			{
+			}
 		}
 
 		public string Certificate
@@ -637,6 +647,7 @@ namespace renteBex.Actions.Sign
 			}
 			catch
 			{
+				throw;
 			}
 		}
 		#endregion

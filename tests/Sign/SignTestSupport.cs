@@ -107,8 +107,8 @@ namespace renteBex.Tests.Sign
     static class SignTestSupport
     {
         /// <summary>
-        /// SignAction.Run first appends a line to @"C:\log.txt"; under mono that path lands in a folder "C:" of
-        /// the current directory, which must exist for Run to go on.
+        /// SignAction.Run first appends a line to @"C:\log.txt" when it can; under mono that path lands in a folder
+        /// "C:" of the current directory, made here so the line is written.
         /// </summary>
         public static void AllowActionLog()
         {
