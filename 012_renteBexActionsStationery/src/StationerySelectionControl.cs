@@ -271,6 +271,8 @@ namespace renteBex.Actions.Stationery
 				// Enabling the controls above would undo restrictions set earlier, so the stored
 				// disable flags are applied again after every switch to a stationery.
 				DisableOptionsFromRentebexXML(disableSettings, disable2ndPage, disableOverlay, disableDifferentOrient, disablePageRange, disableUsePageMargins, disablePosition, disableMargins, disableForm);
+				if (hasDisabledOptions)
+					DisableControls(disabledOptions);
 			}
 
 			prevStat = stat;
@@ -556,6 +558,8 @@ namespace renteBex.Actions.Stationery
 
 		public void DisableControls(DisabledOptions disabled)
 		{
+			disabledOptions = disabled;
+			hasDisabledOptions = true;
 			if (disabled.Options.Contains("form"))
 			{
 				labelFormName.Enabled = cmbForms.Enabled = false;
@@ -589,6 +593,8 @@ namespace renteBex.Actions.Stationery
 		private bool disableOverlay, disableSettings, disable2ndPage,
 		disablePageRange, disableDifferentOrient, disableUsePageMargins,
 		disablePosition, disableMargins, disableForm; 
+		private DisabledOptions disabledOptions;
+		private bool hasDisabledOptions;
 
 		public void DisableOptionsFromRentebexXML(bool disableSettings, bool disable2ndPage,
 			bool disableOverlay, bool disableDifferentOrient, bool disablePageRange,
