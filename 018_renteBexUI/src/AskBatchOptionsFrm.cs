@@ -420,10 +420,13 @@ namespace renteBex.UI
         // rest as they are.
         if (item.Checked && Application.Current.Config.ExclusiveAct)
         {
+          bool stationeryChanged = false;
           foreach (ActionItem aitem in listView1.Items)
           {
             if (aitem != item)
             {
+              if (aitem.Action.Enabled && aitem.Action.Name.ToLower() == "stationery")
+                stationeryChanged = true;
               aitem.Action.Enabled = false;
               aitem.Checked = false;
             }
@@ -433,6 +436,8 @@ namespace renteBex.UI
               aitem.Checked = true;
             }
           }
+          if (stationeryChanged)
+            Preview();
         }
       }
       finally
