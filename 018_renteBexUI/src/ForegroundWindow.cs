@@ -23,7 +23,7 @@ namespace renteBex.UI
         { }
 
         public static ForegroundWindow GetCurrent()
-        { return new ForegroundWindow(); }
+        { return new ForegroundWindow(GetForegroundWindow()); }
 
         /// <summary>
         /// Raw user32 imports. Callers pass and receive plain handles with no checking.
