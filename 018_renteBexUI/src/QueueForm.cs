@@ -279,7 +279,9 @@ namespace renteBex.UI {
                 Size = renteBex.Core.Application.Current.Config.QueueRectangle.Size;
             }
             LocationChanged += delegate(object sender, EventArgs e2) {
-                renteBex.Core.Application.Current.Config.QueueRectangle = Bounds; // save new bounds
+                if(WindowState != FormWindowState.Minimized) {
+                    renteBex.Core.Application.Current.Config.QueueRectangle = Bounds; // save new bounds
+                }
             };
             SizeChanged += delegate(object sender, EventArgs e2) {
                 // Bounds are not stored while minimized, so the window never reopens at its
@@ -331,7 +333,7 @@ namespace renteBex.UI {
             // when there is not exactly one selected row.
             if(m.Msg == WM_KEYDOWN) {
 
-                if((int)m.WParam == (int)Keys.Delete) {
+                if((int)m.WParam == (int)Keys.Delete && ContainsFocus && !gridFiles.IsCurrentCellInEditMode) {
                     // remove the selected files
                     btnDelete.PerformClick();
                     return true;
