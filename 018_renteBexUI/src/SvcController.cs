@@ -37,7 +37,16 @@ namespace renteBex.UI {
 			delegate(Object data) {
 				using(ServiceController sc = new ServiceController(ServiceName)) {
 					sc.Start();
-					sc.WaitForStatus(ServiceControllerStatus.Running);
+					while(true) {
+						try {
+							sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(1));
+							break;
+						} catch(System.ServiceProcess.TimeoutException) {
+							if(sc.Status == ServiceControllerStatus.Stopped) {
+								throw new InvalidOperationException("Service stopped during startup.");
+							}
+						}
+					}
 				}
 			},
 			delegate(Object data, Exception ex) {
