@@ -205,7 +205,7 @@ public static class Log
     }
 
     /// <summary>
-    /// Allows ACCESS to every body, like a secure shared folder (Full Control)
+    /// Allows READ and WRITE ACCESS to every body, like a secure shared folder (no delete or permission change)
     /// </summary>
     /// <param name="filePath"></param>
     private static void AllowAccessEveryoneFile(string filePath)
@@ -215,14 +215,14 @@ public static class Log
             System.Security.AccessControl.FileSecurity fs = System.IO.File.GetAccessControl(filePath);
             System.Security.Principal.SecurityIdentifier sid = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null);
             System.Security.Principal.NTAccount ntAccount = sid.Translate(typeof(System.Security.Principal.NTAccount)) as System.Security.Principal.NTAccount;
-            fs.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(ntAccount.ToString(), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
+            fs.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(ntAccount.ToString(), System.Security.AccessControl.FileSystemRights.Read | System.Security.AccessControl.FileSystemRights.Write, System.Security.AccessControl.AccessControlType.Allow));
             System.IO.File.SetAccessControl(filePath, fs);
         }
         catch { }
     }
 
     /// <summary>
-    /// Allows ACCESS to every body, like a secure shared folder (Full Control)
+    /// Allows READ and WRITE ACCESS to every body, like a secure shared folder (list and create, no delete or permission change)
     /// </summary>
     /// <param name="filePath"></param>
     private static void AllowAccessEveryoneDirectory(string filePath)
@@ -232,7 +232,7 @@ public static class Log
             System.Security.AccessControl.DirectorySecurity ds = System.IO.Directory.GetAccessControl(filePath);
             System.Security.Principal.SecurityIdentifier sid = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null);
             System.Security.Principal.NTAccount ntAccount = sid.Translate(typeof(System.Security.Principal.NTAccount)) as System.Security.Principal.NTAccount;
-            ds.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(ntAccount.ToString(), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
+            ds.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(ntAccount.ToString(), System.Security.AccessControl.FileSystemRights.ReadAndExecute | System.Security.AccessControl.FileSystemRights.Write, System.Security.AccessControl.AccessControlType.Allow));
             System.IO.Directory.SetAccessControl(filePath, ds);
         }
         catch { }
