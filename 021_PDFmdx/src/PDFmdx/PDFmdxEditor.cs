@@ -1545,6 +1545,7 @@ namespace PDFmdx
           {
             layout.Prototype = text;
           }
+          SetAnnotations();
           SetDirty(true);
         }
       }
@@ -1848,7 +1849,7 @@ namespace PDFmdx
         {
           num = gdViewer1.PdfGetPageHeight()/72f/2f;
         }
-        annotationFromIdx.Left = num/72f/2f;
+        annotationFromIdx.Left = num;
         if (annotationFromIdx.Tag == "$$$-top-$$$")
         {
           layout.SlidingTop = annotationFromIdx.Top;
