@@ -612,6 +612,7 @@ namespace PDFmdx
           crtTemplate.EmailSettings.EmailCol = dlg.EmailCol;
           crtTemplate.EmailSettings.OcrSettings = dlg.OcrSettings;
           crtTemplate.EmailSettings.EmailPath = dlg.Path;
+          SetDirty();
         }
       }
     }
@@ -928,6 +929,7 @@ namespace PDFmdx
         allowMultiUpdate = false;
         MultiStationery ms = (MultiStationery)dataGridViewStationeries.SelectedRows[0].Tag;
         textBoxMultiPath.Text = ms.FilePath;
+        comboBoxStationeryField.SelectedIndex = -1;
         for (int i = 0; i < comboBoxStationeryField.Items.Count; i++)
         {
           if (comboBoxStationeryField.Items[i].ToString() == ms.Condition)
