@@ -493,6 +493,7 @@ namespace PDFmdx
 
             // The certificate is matched ignoring case. With no match, the first certificate is
             // selected, or none when the list is empty.
+            this.comboBoxCert.SelectedIndex = -1;
             foreach (object s in this.comboBoxCert.Items)
             {
                 if (s.ToString().ToLower() == template.Certificate.ToLower())
