@@ -329,14 +329,15 @@ namespace RalveLia
             {
                 if (namer.ShowDialog() == DialogResult.OK)
                 {
-                    // Copying saves the current template, then renames the same object and saves
-                    // it again under the new name. The combo box ends up holding that one object
-                    // twice.
+                    // Copying saves the current template, then loads a separate object from its
+                    // file under the new name and saves that object as the new template file.
                     Save();
-                    currentTemplate.Name = namer.NewName;
-                    Save();
-                    toolStripComboBoxTemplates.Items.Add(currentTemplate);
-                    toolStripComboBoxTemplates.SelectedItem = currentTemplate;
+                    MdxTemplate copy = new MdxTemplate();
+                    copy.Load(namer.NewName, folderPath + "\\" + currentTemplate.Name + ".pmdx");
+                    copy.Name = namer.NewName;
+                    copy.Save(folderPath + "\\" + namer.NewName + ".pmdx");
+                    toolStripComboBoxTemplates.Items.Add(copy);
+                    toolStripComboBoxTemplates.SelectedItem = copy;
                 }
             }
         }
@@ -409,11 +410,11 @@ namespace RalveLia
                 {
                     toolStripComboBoxLayouts.Items.Add(layout);
                 }
-                // With layouts present, index 0, which is the default entry, is selected, and the
-                // editor is first given the first named layout.
-                if (currentTemplate.Layouts.Count > 0)
+                // Index 0, which is the default entry, is selected, and the editor is first given
+                // the default layout.
+                if (toolStripComboBoxLayouts.Items.Count > 0)
                 {
-                    pdFmdxEditor1.SetContext(currentTemplate.Layouts[0], currentTemplate.GetFields(), textEngine);
+                    pdFmdxEditor1.SetContext(currentTemplate.DefaultLayout, currentTemplate.GetFields(), textEngine);
                     toolStripComboBoxLayouts.SelectedIndex = 0;
                 }
                 List<string> names = new List<string>();
@@ -441,11 +442,17 @@ namespace RalveLia
             loading = false;
         }
 
+        private Form closingForm;
+
         protected override void OnParentChanged(EventArgs e)
         {
-            // ParentForm is assumed to be non-null here. The handler is attached again on every
-            // parent change.
-            this.ParentForm.FormClosing += new FormClosingEventHandler(ParentForm_FormClosing);
+            // The handler is detached from the previous form and attached to the current one,
+            // if any.
+            if (closingForm != null)
+                closingForm.FormClosing -= new FormClosingEventHandler(ParentForm_FormClosing);
+            closingForm = this.ParentForm;
+            if (closingForm != null)
+                closingForm.FormClosing += new FormClosingEventHandler(ParentForm_FormClosing);
             base.OnParentChanged(e);
         }
 
