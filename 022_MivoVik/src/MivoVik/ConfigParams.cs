@@ -648,6 +648,7 @@ namespace MivoVik
             }
 
             smtpSsl = false;
+            res = 0;
             if (elem.Attributes["smtp-ssl"] != null)
             {
                 s = elem.Attributes["smtp-ssl"].Value;
@@ -811,6 +812,7 @@ namespace MivoVik
             {
                 delims[5] = elem.Attributes["postambul-bcc"].Value;
             }
+            res = 0;
             if (elem.Attributes["use-adresses"] != null)
             {
                 s = elem.Attributes["use-adresses"].Value;
@@ -822,6 +824,7 @@ namespace MivoVik
             }
             useAdresses = (EmailUseAdresses)res;
 
+            res = 0;
             if (elem.Attributes["search-only-first-page"] != null)
             {
                 s = elem.Attributes["search-only-first-page"].Value;
@@ -833,6 +836,7 @@ namespace MivoVik
             }
             searchOnlyFirstPage = res == 0 ? false : true;
 
+            res = 0;
             if (elem.Attributes["ignore-first"] != null)
             {
                 s = elem.Attributes["ignore-first"].Value;
@@ -844,6 +848,7 @@ namespace MivoVik
             }
             ignoreFirst = res == 0 ? false : true;
             //
+            res = 0;
             if (elem.Attributes["ignore-first-num"] != null)
             {
                 s = elem.Attributes["ignore-first-num"].Value;
