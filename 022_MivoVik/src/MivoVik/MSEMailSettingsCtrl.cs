@@ -54,6 +54,14 @@ namespace MivoVik
         public MSEMailSettingsCtrl()
         {
             InitializeComponent();
+            HandleDestroyed += delegate(object sender, EventArgs e)
+            {
+                if (!RecreatingHandle)
+                {
+                    filterCanceled = true;
+                    Application.RemoveMessageFilter(this);
+                }
+            };
         }
 
         private bool CanSendRedemption()
@@ -797,10 +805,10 @@ namespace MivoVik
 
         private void lbHistory_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            if (lastTextBox != null)
+            if ((lastTextBox != null) && (lbHistory.SelectedItem != null))
             {
-                // SelectedItem is null when a double-click lands on empty list space, so ToString
-                // would throw here.
+                // SelectedItem is null when a double-click lands on empty list space, so nothing
+                // is inserted then.
                 AddAdress(lbHistory.SelectedItem.ToString(), ref lastTextBox);
                 lbHistory.Visible = false;
                 lastTextBox.Focus();
@@ -1619,10 +1627,9 @@ namespace MivoVik
                     if (lbHistory.Visible)
                     {
                         AddSelectedHistory();
+                        // Enter is swallowed only while the list is shown.
+                        return true;  // handled
                     }
-                    // Enter is always swallowed while the filter is active, even with no list
-                    // shown, so it never reaches a default button.
-                    return true;  // handled
                 } 
                 if ((Int32)m.WParam == 0x09)  // tab
                 {
