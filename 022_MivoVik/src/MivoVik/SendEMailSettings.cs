@@ -1158,7 +1158,7 @@ namespace MivoVik
         /// </summary>
         private void lbHistory_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            if (lastTextBox != null)
+            if (lastTextBox != null && lbHistory.SelectedItem != null)
             {
                 AddAdress(lbHistory.SelectedItem.ToString(), ref lastTextBox);
                 lbHistory.Visible = false;
