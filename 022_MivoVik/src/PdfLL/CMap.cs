@@ -111,9 +111,11 @@ namespace PdfLL
                                 throw new InvalidOperationException();
                             }
 
-                            // A later entry for the same code overwrites an earlier one.
-                            cidToUnicode[HexToInt(words[0])] =
-                                HexToInt(words[1]);
+                            // A later entry for the same code overwrites an earlier one. A longer
+                            // destination keeps its first two UTF-16 units.
+                            cidToUnicode[HexToInt(words[0])] = toUnicode
+                                ? HexToInt(words[1].Length > 8 ? words[1].Substring(0, 8) : words[1])
+                                : int.Parse(words[1]);
                             break;
                         case GroupType.Range:
                             if (words.Length != 3)
