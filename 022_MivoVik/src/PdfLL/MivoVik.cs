@@ -399,8 +399,14 @@ namespace PdfLL
             for (int j = 0; j < raw.Count; j++)
                 rw[j] = (byte)raw[j];
 
-            // The bytes are read as UTF-7, not as PDFDocEncoding or UTF-16.
-            return Encoding.UTF7.GetString(rw);
+            // Bytes starting with the FE FF marker are read as UTF-16BE; other bytes map one to one
+            // to chars.
+            if (rw.Length >= 2 && rw[0] == 0xFE && rw[1] == 0xFF)
+                return Encoding.BigEndianUnicode.GetString(rw, 2, rw.Length - 2);
+            StringBuilder sb = new StringBuilder(rw.Length);
+            foreach (byte b in rw)
+                sb.Append((char)b);
+            return sb.ToString();
         }
 
         /// <summary>
