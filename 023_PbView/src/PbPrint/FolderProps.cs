@@ -39,6 +39,7 @@ namespace PbView.PbPrint {
         private string[] names;
         private PbFolder folder;
         private PbPrinters printers;
+        private string originalName;
         protected override void Dispose(bool disposing) {
             if (disposing && (components != null)) {
                 components.Dispose();
@@ -391,6 +392,7 @@ namespace PbView.PbPrint {
                 checkedListBoxPrinters.Items.Add(printer.PrinterName);
             }
             this.names = names;
+            this.originalName = name;
             this.folder = folder;
             foreach(string str in Enum.GetNames(typeof(PbPrintSet.Priorities))) {
                 comboBoxPriority.Items.Add(str);
@@ -472,7 +474,7 @@ namespace PbView.PbPrint {
                             break;
                         }
                     }
-                    else if(str.ToLower() != name) {
+                    else if(string.Compare(str, originalName, true) != 0) {
                         if(str.ToLower() == name) {
                             OK = false;
                             break;
