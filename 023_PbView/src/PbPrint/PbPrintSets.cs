@@ -134,12 +134,12 @@ namespace PbView.PbPrint
 				// The folder is created first so the save works on a first run; an existing file
 				// is deleted before the new document is written.
 				Directory.CreateDirectory(Path.GetDirectoryName(fullPath));
-				if (File.Exists(fullPath))
-					File.Delete(fullPath);
 				XmlDocument doc = new XmlDocument();
 				XmlElement xe = doc.CreateElement("watermark-root");
 				doc.AppendChild(xe);
 				this.Save(doc, xe);
+				if (File.Exists(fullPath))
+					File.Delete(fullPath);
 				doc.Save(fullPath);
 			}
 			catch (Exception ex)
@@ -179,7 +179,8 @@ namespace PbView.PbPrint
 						// The embedded picture is base64 text held in a CDATA node, the first
 						// child of the "image" element that Save writes.
 						string s = (img.ChildNodes[0] as XmlCDataSection).Data;
-						using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(s)))
+						// The stream stays open because the image reads from it for its lifetime.
+						MemoryStream ms = new MemoryStream(Convert.FromBase64String(s));
 						{
 							// Assigning Image also resets Input to image through the setter.
 							iw.Image = Image.FromStream(ms, true);
@@ -524,12 +525,12 @@ namespace PbView.PbPrint
 			try
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(fullPath));
-				if (File.Exists(fullPath))
-					File.Delete(fullPath);
 				XmlDocument doc = new XmlDocument();
 				XmlElement xe = doc.CreateElement("watermarks-root");
 				doc.AppendChild(xe);
 				this.Save(doc, xe);
+				if (File.Exists(fullPath))
+					File.Delete(fullPath);
 				doc.Save(fullPath);
 			}
 			catch (Exception ex)
