@@ -168,7 +168,7 @@ namespace PbView.PbPrint
 
 		/// <summary>
 		/// Creates the storage folder on first use. Any older profile of the same name is deleted
-		/// first, so a failure after that point leaves no file rather than the old one.
+		/// once the new document is built, so a failure while building keeps the old one.
 		/// </summary>
 		public void Save(string name)
 		{
@@ -176,15 +176,14 @@ namespace PbView.PbPrint
 			try
 			{
 				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
-				if (System.IO.File.Exists(path))
-				{
-					System.IO.File.Delete(path);
-				}
 				System.Xml.XmlDocument xd = new System.Xml.XmlDocument();
 				System.Xml.XmlElement xe = xd.CreateElement("settings-root");
 				xd.AppendChild(xe);
 				Save(xd, xe);
-				
+				if (System.IO.File.Exists(path))
+				{
+					System.IO.File.Delete(path);
+				}
 				xd.Save(path);
 			}
 			catch (System.Exception e)
@@ -271,8 +270,10 @@ namespace PbView.PbPrint
 			//	watermarks
 			//
 			System.Xml.XmlElement xw = xe["watermarks"];
-			watermarks.Load(xw);
-			xe.AppendChild(xw);
+			if (xw != null)
+			{
+				watermarks.Load(xw);
+			}
 		}
 
 		/// <summary>
