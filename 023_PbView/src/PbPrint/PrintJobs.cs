@@ -375,6 +375,8 @@ namespace PbView.PbPrint
 		/// </summary>
 		void PrintThreadProc()
 		{
+			try
+			{
 			while (true)
 			{
 				if (stopping)
@@ -409,6 +411,10 @@ namespace PbView.PbPrint
 
 					printPair.PrintSet.PrintFinished(printPair.Path);
 				}
+			}
+			}
+			catch (Exception)
+			{
 			}
 			isStarted = false;
 			stopping = false;
@@ -579,6 +585,7 @@ namespace PbView.PbPrint
 				{
 					PbFiles files = AddFiles(filesProps.FolderName, filesProps.Files, filesProps.Priority, filesProps.Password, filesProps.ItemEnabled);
 					files.Printers = printers;
+					return files;
 				}
 			}
 			else
@@ -767,17 +774,16 @@ namespace PbView.PbPrint
 				{
 					string path = GetPrintSetPath(name);
 					System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
-					// Any existing file is deleted before writing. If writing then fails, the
-					// method returns false and the old file is already gone.
-					if (System.IO.File.Exists(path))
-					{
-						System.IO.File.Delete(path);
-					}
-
+					// Any existing file is deleted once the new document is built, so a failure
+					// while building returns false and keeps the old file.
 					XmlDocument xd = new XmlDocument();
 					XmlElement e = xd.CreateElement("sets-root");
 					xd.AppendChild(e);
 					Save(xd, e);
+					if (System.IO.File.Exists(path))
+					{
+						System.IO.File.Delete(path);
+					}
 					xd.Save(path);
 					ret = true;
 				}
