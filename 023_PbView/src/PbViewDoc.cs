@@ -475,6 +475,7 @@ namespace PbView
 
 		internal bool OpenPDF(string pdfPath, string password)
 		{
+			ClosePDF();
 			docHandle = Foxit.FPDFView.FPDF_LoadDocument(pdfPath, password);
 			if (docHandle != IntPtr.Zero)
 			{
@@ -496,6 +497,7 @@ namespace PbView
 				Foxit.FPDFView.FPDF_CloseDocument(docHandle);
 				docHandle = IntPtr.Zero;
 			}
+			pagesList = null;
 		}
 	}
 }
