@@ -245,6 +245,7 @@ namespace PbView.PbViewer
           else
           {
             pageRect.Width -= SystemInformation.VerticalScrollBarWidth;
+            height = (int)(pageRect.Width * pageSize.Height / pageSize.Width);
             client.Width -= SystemInformation.VerticalScrollBarWidth;
             int grow = (height - pageRect.Height) / 2;
             pageRect.Inflate(0, grow);
@@ -274,6 +275,7 @@ namespace PbView.PbViewer
           else
           {
             pageRect.Height -= SystemInformation.HorizontalScrollBarHeight;
+            width = (int)(pageRect.Height * pageSize.Width / pageSize.Height);
             client.Height -= SystemInformation.HorizontalScrollBarHeight;
             int grow = (width - pageRect.Width) / 2;
             pageRect.Inflate(grow, 0);
