@@ -210,11 +210,17 @@ namespace PbView.PbViewer {
     /// </summary>
     public bool ShowAnnotations {
       get { return showAnnotations; }
-      // The new setting is only applied to thumbnails created afterwards; existing ones keep the
-      // value they were built with, and this refresh only drops their images.
+      // Existing thumbnails are rebuilt with the new setting, keeping their rotation, and the
+      // refresh then queues their images again.
       set {
         if (showAnnotations != value) {
           showAnnotations = value;
+          for (int i = 0; i < thumbnails.Count; i++) {
+            PageRotation rotation = thumbnails[i].Rotation;
+            thumbnails[i].Clear ();
+            thumbnails[i] = new Thumbnail (pdfDocument, i, showAnnotations);
+            thumbnails[i].Rotation = rotation;
+          }
           RefreshThumbs ();
         }
       }
