@@ -461,11 +461,14 @@ namespace PDFmdx
                 fp = "error.erx";
             }
             xd.Save(baseFolder + "\\" + fp);
-            // An empty HTML body writes no .ebx. LoadTemplate still reads whatever .ebx exists
-            // under this name.
+            // An empty HTML body writes no .ebx and removes any .ebx left under this name.
             if (htmlBody.Length > 0)
             {
                 SaveHtmlBody();
+            }
+            else
+            {
+                System.IO.File.Delete(GetHtmlPath());
             }
         }
         public string GetTemplatePath()
