@@ -221,10 +221,11 @@ namespace PDFmdx
 
             if (areasElement != null) {
 
-                // Every child node is cast to XmlElement, so a comment node inside the areas
-                // element throws. Child elements with other names are skipped.
-                foreach(XmlElement areaElement in areasElement.ChildNodes) {
-                    if (areaElement.Name == "area") {
+                // Child nodes that are not elements, such as comments, are skipped. Child elements
+                // with other names are skipped.
+                foreach(XmlNode areaNode in areasElement.ChildNodes) {
+                    XmlElement areaElement = areaNode as XmlElement;
+                    if (areaElement != null && areaElement.Name == "area") {
                         MdxFieldLayout newArea = new MdxFieldLayout();
                         newArea.LoadXml(areaElement);
                         this.areas.Add(newArea);
@@ -274,9 +275,11 @@ namespace PDFmdx
                 areasElement.AppendChild(newArea);
             }
 
-            // Appends a new areas element on every call. If the element already had one, FromXml
-            // will read back only the first.
-            xe.AppendChild(areasElement);
+            // Replaces the first existing areas element, which is the one FromXml reads, or
+            // appends a new one if there is none.
+            XmlElement oldAreasElement = xe["areas"];
+            if (oldAreasElement != null) xe.ReplaceChild(areasElement, oldAreasElement);
+            else xe.AppendChild(areasElement);
         }
 
         public override string ToString()
