@@ -792,15 +792,15 @@ namespace PDFmdx
 					SetConditionType(splitConditions, "S");
 					MdxCondition.LoadConditions(splitConditions, parentCondition);
 				}
-				// With no document or split conditions, the root is emptied again rather than
-				// keeping an empty "OR" node.
-				if (parentCondition.Conditions.Length == 0) { this.Condition.Clear(); }
 				XmlElement group = el["sliding-conditions"];
 				if (group != null)
 				{
 					SetConditionType(group, "G");
 					MdxCondition.LoadConditions(group, parentCondition);
 				}
+				// With no document, split or sliding conditions, the root is emptied again rather
+				// than keeping an empty "OR" node.
+				if (parentCondition.Conditions.Length == 0) { this.Condition.Clear(); }
 				layout.Prototype = pdf;
 				XmlElement areas = el["areas"];
 				if (areas != null)
@@ -879,7 +879,7 @@ namespace PDFmdx
 				{
 					this.certLocation = attributeLocation.Value;
 				}
-				XmlAttribute attributeReason = el.Attributes["certificate-location"];
+				XmlAttribute attributeReason = el.Attributes["certificate-reason"];
 				if (attributeReason != null)
 				{
 					this.CertReasson = attributeReason.Value;
@@ -1521,9 +1521,9 @@ namespace PDFmdx
 			{
 				this.vertPosition = Int32.Parse(xe.Attributes["template-vert-position"].Value);
 			}
-			if (xe.HasAttribute("skip-group"))
+			if (xe.HasAttribute("data-only"))
 			{
-				this.skipGroup = xe.Attributes["skip-group"].Value == "yes";
+				this.skipGroup = xe.Attributes["data-only"].Value == "yes";
 			}
 			if (xe.HasAttribute("multi-stationery"))
 			{
