@@ -224,8 +224,8 @@ namespace PDFmdxCore
             }
             else
             {
-                // Removing a node during this loop changes the collection being enumerated.
-                foreach(TreeNode tn2 in tn.Nodes)
+                // The loop walks a copy, because removing a node changes the child collection.
+                foreach(TreeNode tn2 in new ArrayList(tn.Nodes))
                 {
                     if(Compact(tn2))
                     {
@@ -247,7 +247,7 @@ namespace PDFmdxCore
                 compacted = false;
                 // Works on the children of the first top node, so the root and its direct entry
                 // are never removed here.
-                foreach(TreeNode tn in this.treeViewConditions.Nodes[0].Nodes)
+                foreach(TreeNode tn in new ArrayList(this.treeViewConditions.Nodes[0].Nodes))
                 {
                     if(Compact(tn))
                     {
@@ -560,9 +560,9 @@ namespace PDFmdxCore
                 return;
             }
             TreeNode tn = this.treeViewConditions.SelectedNode;
-            // The top node is never rewritten. Because the buttons are enabled or disabled by node
-            // kind, the selection should be a condition, but OR/AND nodes are not excluded here.
-            if((tn != null) && (tn != this.treeViewConditions.Nodes[0]))
+            // The top node is never rewritten, and OR/AND nodes are excluded as well, so only a
+            // selected condition takes the field values.
+            if((tn != null) && (tn != this.treeViewConditions.Nodes[0]) && (tn.Name == "Condition"))
             {
                 string type = "";
                 if(this.checkBoxDetection.Checked) type += "D";
