@@ -1324,8 +1324,8 @@ namespace PDFmdx
 								string destFolder = Path.GetTempPath() + "\\PDFmdx\\" + splitTemplate;
 								CreateFolder( destFolder );
 								string dest = destFolder + "\\" + Path.GetFileNameWithoutExtension( file ) + "_" + (pgcnt++).ToString() + ".pdf";
-								doc.ExtractPages( aas.Page + 1, aas.Page + aas.Count, dest );
-								prints.Add( atts[ aas.Page ] );
+								doc.ExtractPages( aas.Page, aas.Page + aas.Count - 1, dest );
+								prints.Add( atts[ aas.Page - 1 ] );
 
 								bool res = false;
 								string r = ProcessFile( mdxRunner, templates, dest,
@@ -1919,8 +1919,8 @@ namespace PDFmdx
 							idxHeaderSyntax = idxHeaderSyntax.Replace( "%TIME%", idxDelim + ReplaceNotAllowed(time) + idxDelim + idxSep );
 							idxHeaderSyntax = idxHeaderSyntax.Replace( "%USERNAME%", idxDelim + ReplaceNotAllowed(username) + idxDelim + idxSep );
 							idxHeaderSyntax = idxHeaderSyntax.Replace( "%WSNAME%", idxDelim + ReplaceNotAllowed(wsname) + idxDelim + idxSep );
-							idxHeaderSyntax = idxHeaderSyntax.Replace( "%TEMPLATE%", idxDelim + kv.Key + idxSep );
-							idxHeaderSyntax = idxHeaderSyntax.Replace( "%LAYOUT%", idxDelim + kv.Value + idxSep );
+							idxHeaderSyntax = idxHeaderSyntax.Replace( "%TEMPLATE%", idxDelim + kv.Key + idxDelim + idxSep );
+							idxHeaderSyntax = idxHeaderSyntax.Replace( "%LAYOUT%", idxDelim + kv.Value + idxDelim + idxSep );
 
 							idxDataSyntax = idxDataSyntax.Replace( "%DATE%", date + "\t");
 							idxDataSyntax = idxDataSyntax.Replace( "%TIME%", time + "\t");
@@ -2260,7 +2260,7 @@ namespace PDFmdx
 
 												foreach( RunnerArea ra in rt.AreaList )
 												{
-													out2 += results[ ra.Name ].Key + ";";
+													out2 += ( vals2.ContainsKey( ra.Name ) ? vals2[ ra.Name ].Key : results[ ra.Name ].Key ) + ";";
 													XmlElement xp = xml.CreateElement( "area" );
 													XmlAttribute xName = xml.CreateAttribute( "name" );
 													xName.Value = ra.Name;
