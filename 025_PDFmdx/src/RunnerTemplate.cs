@@ -44,7 +44,7 @@ namespace PDFmdx
             Language[] languages = Languages.GetLanguages();
             foreach (Language item in languages)
             {
-                if (item.Name.ToLower() == ocrLanguage.ToLower())
+                if (item.Name.ToLower() == ocrLanguage.ToLower() || item.Id.ToLower() == ocrLanguage.ToLower())
                     return item.Id;
             }
             return "eng";
