@@ -344,8 +344,9 @@ namespace PrintServer.Core
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ThreadSafeLog.WriteEntry("Failed to process file: " + filePath + " - " + ex.Message);
             }
         }
 
@@ -443,6 +444,10 @@ namespace PrintServer.Core
             if (Settings.CreatePrintersListAtStart)
             {
                 CreatePrintersList();
+            }
+            else
+            {
+                GetInstalledPrinters();
             }
 			
             paralell.MonitoredFolders = monitoredFolders.ToArray();
