@@ -83,7 +83,7 @@ namespace ProcessingFramework.Services
             uint desiredAccess
         );
 
-        [DllImport("advapi32.dll")]
+        [DllImport("advapi32.dll", SetLastError = true)]
         private static extern int QueryServiceConfig(
             IntPtr serviceHandle,
             IntPtr qsc,
@@ -295,7 +295,7 @@ namespace ProcessingFramework.Services
 
                     if (ret == 0) // the call without a buffer fails with ERROR_INSUFFICIENT_BUFFER
                     {
-                        if (GetLastError() != ERROR_INSUFFICIENT_BUFFER) // failed to get buffer size
+                        if ((uint)Marshal.GetLastWin32Error() != ERROR_INSUFFICIENT_BUFFER) // failed to get buffer size
                             return null;
 
                         // The size comes from the API because the buffer holds the structure plus
