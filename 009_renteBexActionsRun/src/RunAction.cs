@@ -288,6 +288,8 @@ namespace renteBex.Actions.Run
                 rw.WriteBool("interactive", Interactive);
                 rw.WriteInt32("timeout", Timeout);
                 rw.WriteString("displayname", DisplayName);
+                if (variables.Count > 0)
+                    variables.WriteToXml(writer, true);
                 DisabledOptions.WriteToXml(writer, true);
             }
         }

@@ -316,6 +316,8 @@ namespace renteBex.Actions.SaveAs {
 				w.WriteBool("overwrite", Overwrite);
 				w.WriteBool("showsaveas", ShowSaveAs);
 				w.WriteBool("savelastfolder", SaveLastSelectedFolder);
+				if (variables.Count > 0)
+					variables.WriteToXml(writer, true);
 
 				// Written even when empty, so a reload replaces any earlier options.
 				DisabledOptions.WriteToXml(writer, true);
