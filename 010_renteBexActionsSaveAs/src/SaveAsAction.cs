@@ -190,8 +190,7 @@ namespace renteBex.Actions.SaveAs {
 					dialog.InitialDirectory = folder;
 					dialog.FileName = newFileName;
 
-					// The dialog is owned by a window with a zero handle, not by the application's
-					// foreground window.
+					// The dialog is owned by the current foreground window.
 					if (dialog.ShowDialog(ForegroundWindow.GetCurrent()) != DialogResult.OK) {
 						file = "";
 					}
@@ -368,7 +367,7 @@ namespace renteBex.Actions.SaveAs {
 		public static extern int SetForegroundWindow(IntPtr handle);
 
 		public static ForegroundWindow GetCurrent() {
-			return new ForegroundWindow();
+			return new ForegroundWindow(GetForegroundWindow());
 		}
 
 		public IntPtr Handle {
