@@ -805,9 +805,10 @@ namespace PDFmdx
 				XmlElement areas = el["areas"];
 				if (areas != null)
 				{
-					foreach (XmlElement area in areas.ChildNodes)
+					foreach (XmlNode node in areas.ChildNodes)
 					{
-						if (area.Name == "area")
+						XmlElement area = node as XmlElement;
+						if (area != null && area.Name == "area")
 						{
 							XmlAttribute attribute = area.Attributes["name"];
 							if (attribute != null)
