@@ -179,6 +179,24 @@ namespace renteBex.Tests.Actions
         }
 
         [Fact]
+        public void RunWithoutATimeoutWaitsForTheProgramToEnd()
+        {
+            string file = TestPdf.Write(Path_("doc.pdf"), "PAGE");
+            string script = Path_("slow.sh");
+            string output = Path_("slow.txt");
+            File.WriteAllText(script, "sleep 1\necho done > \"$1\"\n");
+
+            ActionContext ctx = EngineRun.Batch(mgr,
+                "<action><type>run</type><enabled>true</enabled><file>/bin/sh</file><shellexec>false</shellexec>" +
+                "<commandline>" + X("\"" + script + "\" \"" + output + "\"") + "</commandline>" +
+                "<wait>true</wait></action>",
+                file, null);
+
+            Assert.Empty(ctx.Errors);
+            Assert.Equal("done", File.ReadAllText(output).Trim());
+        }
+
+        [Fact]
         public void SaveAsCopiesUnderTheSolvedNameAndNeverOverwritesUnlessAsked()
         {
             string file = TestPdf.Write(Path_("invoice.pdf"), "PAGE");
@@ -229,11 +247,14 @@ namespace renteBex.Tests.Actions
         [InlineData("merge", "<enableinsert>true</enableinsert><insertfile>{dir}/a.pdf</insertfile>" +
             "<enableappend>true</enableappend><appendfile>{dir}/b.pdf</appendfile>")]
         [InlineData("metadata", "<meta-title>T %FILENAME%</meta-title><meta-subject>S</meta-subject>" +
-            "<meta-author>A</meta-author><meta-keywords>K</meta-keywords><meta-keep>true</meta-keep>")]
+            "<meta-author>A</meta-author><meta-keywords>K</meta-keywords><meta-keep>true</meta-keep>" +
+            "<variables><variable><name>CUSTOMER</name><value>ACME</value></variable></variables>")]
         [InlineData("run", "<file>/bin/echo</file><shellexec>true</shellexec><commandline>\"%FILE%\" x</commandline>" +
-            "<wait>true</wait><interactive>true</interactive><timeout>42</timeout>")]
+            "<wait>true</wait><interactive>true</interactive><timeout>42</timeout>" +
+            "<variables><variable><name>CUSTOMER</name><value>ACME</value></variable></variables>")]
         [InlineData("saveas", "<folder>{dir}/%CUSTOMER%</folder><filename>%ORIGNAME%_x.pdf</filename>" +
-            "<overwrite>true</overwrite><showsaveas>false</showsaveas><savelastfolder>true</savelastfolder>")]
+            "<overwrite>true</overwrite><showsaveas>false</showsaveas><savelastfolder>true</savelastfolder>" +
+            "<variables><variable><name>CUSTOMER</name><value>ACME</value></variable></variables>")]
         public void SettingsSurviveWriteAndReadXml(string type, string settings)
         {
             TestPdf.Write(Path_("a.pdf"), "A");

@@ -218,4 +218,21 @@ namespace renteBex.Tests.Core
             Assert.Equal(2, end);
         }
     }
+
+    public class TaskSchedulerTests
+    {
+        [Fact]
+        public void RepeatingTaskWithTheDefaultIntervalStartsWithoutHanging()
+        {
+            TaskScheduler.Task task = new TaskScheduler.Task();
+            task.Repeat = TaskScheduler.RepeatTask.Minutely;
+            task.StartDate = DateTime.Now.AddHours(-1);
+
+            System.Threading.Thread start = new System.Threading.Thread(task.Start) { IsBackground = true };
+            start.Start();
+
+            Assert.True(start.Join(10000), "Task.Start hangs");
+            Assert.True(task.Closed);
+        }
+    }
 }

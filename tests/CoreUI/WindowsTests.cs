@@ -97,6 +97,8 @@ namespace renteBex.Tests.CoreUI
             renteBexConfig config = Application.Current.Config;
             string server = config.SmtpServer;
             int port = config.SmtpPort;
+            string log = config.LogFolder;
+            string newLog = TestUtil.NewTempDir();
             try
             {
                 FormsThread.Run(delegate
@@ -119,17 +121,21 @@ namespace renteBex.Tests.CoreUI
                         Assert.Equal(server, config.SmtpServer);
 
                         stat.Text = fx.StationeryFolder;
+                        Dialogs.Find<TextBox>(form, "txtLogFolder").Text = newLog;
                         Dialogs.Find<Button>(form, "btnOK").PerformClick();
+                        Assert.Equal(DialogResult.OK, form.DialogResult);
                     }
                 });
                 Assert.Equal("127.0.0.1", config.SmtpServer);
                 Assert.Equal(25, config.SmtpPort);
+                Assert.Equal(newLog, config.LogFolder);
                 Assert.Equal(2, Application.Current.Stationeries.Count);
             }
             finally
             {
                 config.SmtpServer = server;
                 config.SmtpPort = port;
+                config.LogFolder = log;
             }
         }
 

@@ -116,6 +116,24 @@ namespace renteBex.Tests.MivoVik
         }
 
         [Fact]
+        public void Smtp_SettingsWithoutTheSslAttribute_SendWithoutSsl()
+        {
+            using (SmtpSink sink = new SmtpSink())
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(Settings(Smtp(sink.Port, "anna@example.com", "Old settings", "Hello")));
+                ((XmlElement)doc.DocumentElement.SelectSingleNode("EMailSettings")).RemoveAttribute("smtp-ssl");
+                Sta.Run(() =>
+                {
+                    using (EMail mail = new EMail())
+                        mail.SendEMail(doc.DocumentElement.OuterXml, "", null, null, "", false);
+                });
+
+                Assert.Equal("Old settings", Mime.Parse(Received(sink).Data).Header("Subject"));
+            }
+        }
+
+        [Fact]
         public void Smtp_RecipientsHarvestedFromAttachedPdf_FirstPageOnly_OthersToCc()
         {
             string dir = TestUtil.NewTempDir();

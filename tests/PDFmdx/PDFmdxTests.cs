@@ -138,6 +138,11 @@ namespace renteBex.Tests.PDFmdx
             number.DefValue = "0";
             string path = Path.Combine(dir, "RoundTrip.pmdx");
             t.Save(path);
+            // a comment written by hand into the areas of a layout is skipped
+            System.Xml.XmlDocument file = new System.Xml.XmlDocument();
+            file.Load(path);
+            file.SelectSingleNode("//layouts/layout/areas").PrependChild(file.CreateComment("checked"));
+            file.Save(path);
 
             MdxTemplate back = new MdxTemplate();
             Assert.Equal("", back.Load("RoundTrip", path));
@@ -253,6 +258,12 @@ namespace renteBex.Tests.PDFmdx
                 Assert.InRange(r.Top + r.Height / 2 - (word.Top + word.Height / 2), -0.5f, 0.5f);
 
                 Assert.True(engine.GetRectangle("*XY-##*", 0, new SizeF(A4W, A4H), new RectangleF(100, 190, 20, 8), 0f, "eng", 0, 300, true).IsEmpty);
+
+                // an empty search text finds nothing, and returns
+                var empty = System.Threading.Tasks.Task.Run(() => engine.GetRectangle("", 0, new SizeF(A4W, A4H),
+                    new RectangleF(100, 190, 20, 8), 0f, "eng", 0, 300, false));
+                Assert.True(empty.Wait(20000), "GetRectangle hangs on an empty search text");
+                Assert.True(empty.Result.IsEmpty);
             }
             finally
             {

@@ -114,5 +114,22 @@ namespace renteBex.Tests.PbView
             Assert.True(File.Exists(Path.Combine(outDir, Path.GetFileNameWithoutExtension(name) + ".0001.pdf")));
             Assert.NotNull(WaitForJob(before, 6));
         }
+
+        [Fact]
+        public void HotFolderWhoseFileCannotBeMovedEndsAndStopReturns()
+        {
+            string inDir = TestUtil.NewTempDir();
+            string pdf = PbViewTestPdf.Make(inDir, PbViewTestPdf.A4);
+            string blocker = Path.Combine(TestUtil.NewTempDir(), "file");
+            File.WriteAllText(blocker, "x");
+
+            PbPrintBunch bunch = new PbPrintBunch();
+            // The output folder lies under a file, so moving the printed file throws.
+            bunch.AddFolder("bad", inDir, Path.Combine(blocker, "out"), PbFolder.OutputOptions.counter, PbPrintSet.Priorities.normal, false, "", true);
+            bunch.Start();
+            Assert.True(TestUtil.WaitFor(() => !bunch.IsStarted, 30000));
+            bunch.Stop();
+            Assert.True(File.Exists(pdf));
+        }
     }
 }

@@ -48,6 +48,7 @@ namespace renteBex.Tests.PbView
             iw.Offset = new PointF(3, 4);
             s.Watermarks.Add(iw);
             s.Save("office");
+            iw.Save("logo");
 
             Assert.Contains("office", PbPrinterSettings.GetSettingsNames());
             PbPrinterSettings l = new PbFiles().PbSettings;
@@ -81,6 +82,16 @@ namespace renteBex.Tests.PbView
             Bitmap lb = new Bitmap(liw.Image);
             Assert.Equal(new Size(4, 3), lb.Size);
             Assert.Equal(Color.Red.ToArgb(), lb.GetPixel(1, 1).ToArgb());
+
+            // A save that fails while the document is built keeps the saved file.
+            bmp.Dispose();
+            Assert.Throws<PbViewException>(() => s.Save("office"));
+            Assert.Throws<PbViewException>(() => iw.Save("logo"));
+            l.Load("office");
+            Assert.Equal(2, l.Watermarks.Count);
+            PbImageWatermark kept = new PbImageWatermark();
+            kept.Load("logo");
+            Assert.Equal(new Size(4, 3), kept.Image.Size);
         }
 
         [Fact]
@@ -98,6 +109,10 @@ namespace renteBex.Tests.PbView
             Assert.False(l.PrintDuplex);
             // A profile without resize-option falls back to fit.
             Assert.Equal(PbPrinterSettings.Resize.fit, l.ResizeOption);
+
+            File.WriteAllText(Path.Combine(PbViewStorage.XmlFolder, "old.xps"), "<settings-root copies=\"2\" />");
+            l.Load("old");
+            Assert.Equal(2, l.Copies);
         }
 
         [Fact]

@@ -87,6 +87,29 @@ namespace renteBex.Tests.PrintServer
         }
 
         [Fact]
+        public void PdfIsPrintedWhenThePrintersListIsNotCreatedAtStart()
+        {
+            // a queue added now, so no earlier start has put it into the printer lookup
+            string fresh = id + "_new";
+            Lpadmin("-p " + fresh + " -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd -E");
+            App.Settings.CreatePrintersListAtStart = false;
+            try
+            {
+                StartWithFolder(fresh);
+                Assert.False(File.Exists(Path.Combine(inDir, "printers.pnames")));
+                MakePdf(Path.Combine(inDir, id + ".pdf"));
+
+                Assert.True(TestUtil.WaitFor(() => File.Exists(Path.Combine(archiveDir, id + ".pdf")), 60000), "not archived");
+            }
+            finally
+            {
+                App.Settings.CreatePrintersListAtStart = true;
+                App.StopProcessing();
+                Lpadmin("-x " + fresh);
+            }
+        }
+
+        [Fact]
         public void PcfPrintsTheFileItNamesOnItsPrinter()
         {
             StartWithFolder(printer);
