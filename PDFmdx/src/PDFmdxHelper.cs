@@ -514,8 +514,7 @@ namespace PDFmdx
 		public static bool CheckPage(int page, string pagesList )
 		{
 			// split in pieces
-			string ps = pagesList;
-			string[] pls = ps.Split(new char[]{ ',', ';' });
+			string[] pls = pagesList.Split(new char[]{ ',', ';' });
 			foreach(string pl in pls)
 			{
 				if(pl.Length == 0)
@@ -1028,8 +1027,8 @@ namespace PDFmdx
 					{
 						// split the document into splits of same area
 						Dictionary<ActiveSplit, KeyValuePair<string, string>> ass = new Dictionary<ActiveSplit, KeyValuePair<string, string> >();
-						string crtm = "";
-						string crtl = "";
+						string currentTemplateName = "";
+						string currentLayoutName = "";
 						int lastSplit = 1;
 						for( int i = 0; i < pgs.Length; i++ )
 						{
@@ -1038,37 +1037,37 @@ namespace PDFmdx
 								RunnerTemplate rt = rts[ kv ];
 								mdxRunner.ApplyOffsets( mx, rt, pgs );
 
-								string eve = mdxRunner.MatchTemplate( mx, pgs, rt, false, true, rt.MinHeight, ref error3, redirectFolder, i, kv.Value );
-								if( eve.Length > 0 )
+								string matchFolder = mdxRunner.MatchTemplate( mx, pgs, rt, false, true, rt.MinHeight, ref error3, redirectFolder, i, kv.Value );
+								if( matchFolder.Length > 0 )
 								{
 									// we have a matching, compare with the previous one
-									if( crtm.Length == 0 )
+									if( currentTemplateName.Length == 0 )
 									{
-										crtm = kv.Key;
-										crtl = kv.Value;
+										currentTemplateName = kv.Key;
+										currentLayoutName = kv.Value;
 									}
 									else
 									{
-										if( crtm != kv.Key || crtl != kv.Value )
+										if( currentTemplateName != kv.Key || currentLayoutName != kv.Value )
 										{
-											ass.Add( new ActiveSplit( lastSplit, i - lastSplit + 1 ), new KeyValuePair<string, string>( crtm, crtl ) );
+											ass.Add( new ActiveSplit( lastSplit, i - lastSplit + 1 ), new KeyValuePair<string, string>( currentTemplateName, currentLayoutName ) );
 											lastSplit = i + 1;
-											crtm = kv.Key;
-											crtl = kv.Value;
+											currentTemplateName = kv.Key;
+											currentLayoutName = kv.Value;
 										}
 									}
 									break;
 								}
 							}
 						}
-						if( crtm.Length == 0 || crtl.Length == 0 )
+						if( currentTemplateName.Length == 0 || currentLayoutName.Length == 0 )
 						{
 							error3 = PDFmdx.Resources.temp;
 							mx.Close();
 							HandleError( file, errFolder, errLog, error3, dataOnly, replacePath, primary, false );
 							return error3;
 						}
-						ass.Add( new ActiveSplit( lastSplit, pgs.Length + 1 - lastSplit ), new KeyValuePair<string, string>( crtm, crtl ) );
+						ass.Add( new ActiveSplit( lastSplit, pgs.Length + 1 - lastSplit ), new KeyValuePair<string, string>( currentTemplateName, currentLayoutName ) );
 
 						// calculate active splits
 						string[] atts = new string[pgs.Length];
@@ -2597,8 +2596,8 @@ namespace PDFmdx
 							string xlsFile = dataFolder + "\\" + Path.GetFileNameWithoutExtension(fin) + ".xls";
 							string xmlFile = dataFolder + "\\" + Path.GetFileNameWithoutExtension(fin) + ".xml";
 
-							string cvs1 = "";
-							string cvs2 = "";
+							string fullCsvText = "";
+							string fixCsvText = "";
 
 							if( dataMode == "XLS" || dataMode == "CSV" )
 							{
@@ -2609,20 +2608,20 @@ namespace PDFmdx
 								}
 
 								// parse vars
-								cvs1 = fullIdxdata.Replace( "%FILENAME%", idxDelim + Path.GetFileName(file) + idxDelim + idxSep );
-								cvs1 = cvs1.Replace( "%FOLDER%", idxDelim + Path.GetDirectoryName(file) + idxDelim + idxSep );
-								cvs1 = cvs1.Replace( "%FULLPATH%", idxDelim + file + idxDelim + idxSep );
-								cvs1 = cvs1.Replace( "%OUTFILENAME%", idxDelim + Path.GetFileNameWithoutExtension(fin) + idxDelim + idxSep );
-								cvs1 = cvs1.Replace( "%OUTFOLDER%", idxDelim + Path.GetDirectoryName(fin) + idxDelim + idxSep );
-								cvs1 = cvs1.Replace( "%OUTPATH%", idxDelim + fin + idxDelim + idxSep );
-								cvs1 = TrimUnsolvedFields( cvs1 );
-								cvs2 = fixIdxdata.Replace( "%FILENAME%", Path.GetFileName(file) + "\t");
-								cvs2 = cvs2.Replace( "%FOLDER%", Path.GetDirectoryName(file) + "\t");
-								cvs2 = cvs2.Replace( "%FULLPATH%", file + "\t");
-								cvs2 = cvs2.Replace( "%OUTFILENAME%", Path.GetFileNameWithoutExtension(fin) + "\t");
-								cvs2 = cvs2.Replace( "%OUTFOLDER%", Path.GetDirectoryName(fin) + "\t");
-								cvs2 = cvs2.Replace( "%OUTPATH%", fin + "\t");
-								cvs2 = TrimUnsolvedFields( cvs2 );
+								fullCsvText = fullIdxdata.Replace( "%FILENAME%", idxDelim + Path.GetFileName(file) + idxDelim + idxSep );
+								fullCsvText = fullCsvText.Replace( "%FOLDER%", idxDelim + Path.GetDirectoryName(file) + idxDelim + idxSep );
+								fullCsvText = fullCsvText.Replace( "%FULLPATH%", idxDelim + file + idxDelim + idxSep );
+								fullCsvText = fullCsvText.Replace( "%OUTFILENAME%", idxDelim + Path.GetFileNameWithoutExtension(fin) + idxDelim + idxSep );
+								fullCsvText = fullCsvText.Replace( "%OUTFOLDER%", idxDelim + Path.GetDirectoryName(fin) + idxDelim + idxSep );
+								fullCsvText = fullCsvText.Replace( "%OUTPATH%", idxDelim + fin + idxDelim + idxSep );
+								fullCsvText = TrimUnsolvedFields( fullCsvText );
+								fixCsvText = fixIdxdata.Replace( "%FILENAME%", Path.GetFileName(file) + "\t");
+								fixCsvText = fixCsvText.Replace( "%FOLDER%", Path.GetDirectoryName(file) + "\t");
+								fixCsvText = fixCsvText.Replace( "%FULLPATH%", file + "\t");
+								fixCsvText = fixCsvText.Replace( "%OUTFILENAME%", Path.GetFileNameWithoutExtension(fin) + "\t");
+								fixCsvText = fixCsvText.Replace( "%OUTFOLDER%", Path.GetDirectoryName(fin) + "\t");
+								fixCsvText = fixCsvText.Replace( "%OUTPATH%", fin + "\t");
+								fixCsvText = TrimUnsolvedFields( fixCsvText );
 
 								// add header if necessary
 								if( ( dataMode == "CSV" && !File.Exists(csvFile) ) || 
@@ -2631,8 +2630,8 @@ namespace PDFmdx
 									if( addFullHeader )
 									{
 
-										cvs1 = fullIdxHeader + "\r\n" + cvs1;
-										cvs2 = fixIdxHeader + "\r\n" + cvs2;
+										fullCsvText = fullIdxHeader + "\r\n" + fullCsvText;
+										fixCsvText = fixIdxHeader + "\r\n" + fixCsvText;
 									}
 								}
 							}
@@ -2893,18 +2892,18 @@ namespace PDFmdx
 								// write back values
 								try
 								{
-									cvs1 = cvs1.TrimEnd( new char[]{ '\n', '\r' } ) + "\r\n";
-									cvs2 = cvs2.TrimEnd( new char[]{ '\n', '\r' } ) + "\r\n";
+									fullCsvText = fullCsvText.TrimEnd( new char[]{ '\n', '\r' } ) + "\r\n";
+									fixCsvText = fixCsvText.TrimEnd( new char[]{ '\n', '\r' } ) + "\r\n";
 									if( rt.SingleCsv )
 									{
 										if( dataMode == "CSV" )
 										{
-											File.AppendAllText( csvFile, cvs1, 
+											File.AppendAllText( csvFile, fullCsvText, 
 												utf16 ? System.Text.Encoding.Unicode : System.Text.Encoding.UTF8 );
 										}
 										else
 										{
-											string[] lines = cvs2.Split( new char[]{ '\n', '\r' }, 
+											string[] lines = fixCsvText.Split( new char[]{ '\n', '\r' }, 
 												StringSplitOptions.RemoveEmptyEntries );
 											if( lines.Length > 0 )
 											{
@@ -2942,12 +2941,12 @@ namespace PDFmdx
 									{
 										if( dataMode == "CSV" )
 										{
-											File.WriteAllText( csvFile, cvs1, 
+											File.WriteAllText( csvFile, fullCsvText, 
 												utf16 ? System.Text.Encoding.Unicode : System.Text.Encoding.UTF8 );
 										}
 										else
 										{
-											string[] lines = cvs1.Split( new char[]{ '\n', '\r' }, 
+											string[] lines = fullCsvText.Split( new char[]{ '\n', '\r' }, 
 												StringSplitOptions.RemoveEmptyEntries );
 											if( lines.Length > 0 )
 											{
@@ -3136,8 +3135,8 @@ namespace PDFmdx
 						string error2 = "";
 						RunnerTemplate rt = rts[ kv ];
 						runner.ApplyOffsets( mx, rt, pgs );
-						string eve = runner.MatchTemplate( mx, pgs, rt, false, true, rt.MinHeight, ref error2, "", -1, kv.Value );
-						if( eve.Length > 0 )
+						string matchFolder = runner.MatchTemplate( mx, pgs, rt, false, true, rt.MinHeight, ref error2, "", -1, kv.Value );
+						if( matchFolder.Length > 0 )
 						{
 							List<Split> splits = new List<Split>();
 							Split firstS = new Split( 0, null );

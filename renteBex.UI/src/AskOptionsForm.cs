@@ -326,7 +326,7 @@ namespace renteBex.UI
 		/// </summary>
 		private void timer_Tick(object sender, EventArgs e)
 		{
-			EventHandler tlogTopMost = null;
+			EventHandler clearTopMost = null;
 
 			Timer timer = sender as Timer;
 
@@ -357,9 +357,9 @@ namespace renteBex.UI
 				this.TopMost = true;
 				this.topmostSet = true;
 
-				if (tlogTopMost == null)
+				if (clearTopMost == null)
 				{
-					tlogTopMost = new EventHandler((o, ea) =>
+					clearTopMost = new EventHandler((o, ea) =>
 					{
 						this.TopMost = false;
 					});
@@ -367,7 +367,7 @@ namespace renteBex.UI
 
 				// TopMost is dropped again after 400 ms, so the dialog only jumps in front and
 				// does not stay above other windows.
-				ABitLater.Execute(tlogTopMost, 400);
+				ABitLater.Execute(clearTopMost, 400);
 			}
 			else
 			{

@@ -1360,12 +1360,12 @@ namespace renteBex.UI
                     }
                     #endregion
                 }
-                catch (Exception eXX)
+                catch (Exception ex)
                 {
-                    renteBexLogEntry eo221 = new renteBexLogEntry();
-                    eo221.Exception = eXX;
-                    eo221.Format = "Processfile exception";
-                    Log.Error(eo221);
+                    renteBexLogEntry logEntry = new renteBexLogEntry();
+                    logEntry.Exception = ex;
+                    logEntry.Format = "Processfile exception";
+                    Log.Error(logEntry);
                 }
 
                 if (batchX != null)

@@ -287,9 +287,9 @@ namespace PDFmdx
         this.areas.Clear();
         this.areas.AddRange(areasControl1.SetAreas(layout));
         hasSliding = false;
-        foreach (MdxField brimelorField in areas)
+        foreach (MdxField mdxField in areas)
         {
-          if (brimelorField.Sliding)
+          if (mdxField.Sliding)
           {
             hasSliding = true;
             break;
@@ -311,22 +311,22 @@ namespace PDFmdx
     {
       gdViewer1.DisplayFirstPage();
       AnnotationManager annotationManager = gdViewer1.GetAnnotationManager();
-      foreach (MdxFieldLayout brimelorFieldLayout in areas)
+      foreach (MdxFieldLayout mdxFieldLayout in areas)
       {
-        if (brimelorFieldLayout.Page > 0 && brimelorFieldLayout.Rect.Width > 0f && brimelorFieldLayout.Rect.Height > 0f)
+        if (mdxFieldLayout.Page > 0 && mdxFieldLayout.Rect.Width > 0f && mdxFieldLayout.Rect.Height > 0f)
         {
-          foreach (MdxField brimelorField in areasControl1.Areas)
+          foreach (MdxField mdxField in areasControl1.Areas)
           {
             // Only fields that also appear in the areas list get a highlighter. The field name
             // goes into the Tag, which is how all other handlers link an annotation back to its
             // field.
-            if (brimelorField.Name == brimelorFieldLayout.Name && brimelorFieldLayout.Page <= gdViewer1.PageCount)
+            if (mdxField.Name == mdxFieldLayout.Name && mdxFieldLayout.Page <= gdViewer1.PageCount)
             {
-              gdViewer1.DisplayPage(brimelorFieldLayout.Page);
-              AnnotationRectangleHighlighter annotationRectangleHighlighter = annotationManager.AddRectangleHighlighterAnnot(areasControl1.GetColor(brimelorField.Sliding), brimelorFieldLayout.Rect.Left, brimelorFieldLayout.Rect.Top, brimelorFieldLayout.Rect.Width, brimelorFieldLayout.Rect.Height);
+              gdViewer1.DisplayPage(mdxFieldLayout.Page);
+              AnnotationRectangleHighlighter annotationRectangleHighlighter = annotationManager.AddRectangleHighlighterAnnot(areasControl1.GetColor(mdxField.Sliding), mdxFieldLayout.Rect.Left, mdxFieldLayout.Rect.Top, mdxFieldLayout.Rect.Width, mdxFieldLayout.Rect.Height);
               annotationRectangleHighlighter.Visible = true;
               annotationRectangleHighlighter.CanRotate = false;
-              annotationRectangleHighlighter.Tag = brimelorField.Name;
+              annotationRectangleHighlighter.Tag = mdxField.Name;
               break;
             }
           }
@@ -883,7 +883,7 @@ namespace PDFmdx
 
     #region m
 
-    public static string GetBrimelorPath()
+    public static string GetMdxPath()
     {
       return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)+ "\\PDFmdx";
     }
@@ -1213,19 +1213,19 @@ namespace PDFmdx
     {
       try
       {
-        if (m.Msg == 256 && (int)(IntPtr)m.WParam == 34)
+        if (m.Msg == 256 && (int)m.WParam == 34)
         {
           PageDown();
         }
-        if (m.Msg == 256 && (int)(IntPtr)m.WParam == 33)
+        if (m.Msg == 256 && (int)m.WParam == 33)
         {
           PageUp();
         }
-        if (m.Msg == 256 && (int)(IntPtr)m.WParam == 36)
+        if (m.Msg == 256 && (int)m.WParam == 36)
         {
           PageFirst();
         }
-        if (m.Msg == 256 && (int)(IntPtr)m.WParam == 35)
+        if (m.Msg == 256 && (int)m.WParam == 35)
         {
           PageLast();
         }
@@ -1234,31 +1234,31 @@ namespace PDFmdx
         if (m.Msg == 258)
         {
           Control control = Control.FromHandle(m.HWnd);
-          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && (int)(IntPtr)m.WParam == 43)
+          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && (int)m.WParam == 43)
           {
             ZoomIn();
           }
-          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && (int)(IntPtr)m.WParam == 45)
+          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && (int)m.WParam == 45)
           {
             ZoomOut();
           }
-          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && ((int)(IntPtr)m.WParam == 65 || (int)(IntPtr)m.WParam == 97))
+          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && ((int)m.WParam == 65 || (int)m.WParam == 97))
           {
             ActualView();
           }
-          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && ((int)(IntPtr)m.WParam == 66 || (int)(IntPtr)m.WParam == 98))
+          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && ((int)m.WParam == 66 || (int)m.WParam == 98))
           {
             FitAll();
           }
-          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && ((int)(IntPtr)m.WParam == 87 || (int)(IntPtr)m.WParam == 119))
+          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && ((int)m.WParam == 87 || (int)m.WParam == 119))
           {
             FitWidth();
           }
-          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && ((int)(IntPtr)m.WParam == 72 || (int)(IntPtr)m.WParam == 104))
+          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && ((int)m.WParam == 72 || (int)m.WParam == 104))
           {
             FitHeight();
           }
-          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && (int)(IntPtr)m.WParam == 32)
+          if (control != null && !control.GetType().ToString().ToLower().Contains("textbox") && (int)m.WParam == 32)
           {
             DeleteArea();
           }
@@ -1343,12 +1343,12 @@ namespace PDFmdx
     private void AreaSettings()
     {
       List<MdxFieldLayout> list = GetFieldLayouts();
-      MdxTemplate brimelorTemplate = null;
+      MdxTemplate mdxTemplate = null;
       if (getTemplate != null)
       {
-        brimelorTemplate = getTemplate();
+        mdxTemplate = getTemplate();
       }
-      if (brimelorTemplate == null)
+      if (mdxTemplate == null)
       {
         return;
       }
@@ -1365,15 +1365,15 @@ namespace PDFmdx
           {
             while (enumerator.MoveNext())
             {
-              MdxFieldLayout brimelorFieldLayout = enumerator.Current;
-              if (brimelorFieldLayout.Name == tag)
+              MdxFieldLayout mdxFieldLayout = enumerator.Current;
+              if (mdxFieldLayout.Name == tag)
               {
-                MdxField brimelorField = null;
-                foreach (MdxField brimelorField2 in brimelorTemplate.GetFields())
+                MdxField mdxField = null;
+                foreach (MdxField mdxField2 in mdxTemplate.GetFields())
                 {
-                  if (brimelorField2.Name.ToLower() == brimelorFieldLayout.Name.ToLower())
+                  if (mdxField2.Name.ToLower() == mdxFieldLayout.Name.ToLower())
                   {
-                    brimelorField = brimelorField2;
+                    mdxField = mdxField2;
                     break;
                   }
                 }
@@ -1381,20 +1381,20 @@ namespace PDFmdx
                 try
                 {
                   Application.RemoveMessageFilter(this);
-                  areaSettings.DefaultText = brimelorField.DefValue;
-                  areaSettings.Page = brimelorFieldLayout.Page.ToString();
+                  areaSettings.DefaultText = mdxField.DefValue;
+                  areaSettings.Page = mdxFieldLayout.Page.ToString();
                   // Rectangles are stored in inches; multiplying by 25.4 shows them to the user in
                   // millimetres.
-                  RectangleF rect = new RectangleF(brimelorFieldLayout.Rect.Left*25.4f, brimelorFieldLayout.Rect.Top*25.4f, brimelorFieldLayout.Rect.Width*25.4f, brimelorFieldLayout.Rect.Height*25.4f);
+                  RectangleF rect = new RectangleF(mdxFieldLayout.Rect.Left*25.4f, mdxFieldLayout.Rect.Top*25.4f, mdxFieldLayout.Rect.Width*25.4f, mdxFieldLayout.Rect.Height*25.4f);
                   areaSettings.Rect = rect.ToString();
                   areaSettings.Extracted = textBoxRes.Text;
-                  areaSettings.Cat = brimelorTemplate.Name;
-                  areaSettings.Folder = brimelorTemplate.OutputFolder;
+                  areaSettings.Cat = mdxTemplate.Name;
+                  areaSettings.Folder = mdxTemplate.OutputFolder;
                   // The template is only marked dirty when the dialog is confirmed and the default
                   // text actually changed.
-                  if (areaSettings.ShowDialog() == DialogResult.OK && brimelorField.DefValue != areaSettings.DefaultText)
+                  if (areaSettings.ShowDialog() == DialogResult.OK && mdxField.DefValue != areaSettings.DefaultText)
                   {
-                    brimelorField.DefValue = areaSettings.DefaultText;
+                    mdxField.DefValue = areaSettings.DefaultText;
                     SetDirty(true);
                   }
                 }
@@ -1573,11 +1573,11 @@ namespace PDFmdx
 
     private MdxField GetArea(string name)
     {
-      foreach (MdxField brimelorField in areasControl1.Areas)
+      foreach (MdxField mdxField in areasControl1.Areas)
       {
-        if (brimelorField.Name == name)
+        if (mdxField.Name == name)
         {
-          return brimelorField;
+          return mdxField;
         }
       }
       return null;
@@ -1746,11 +1746,11 @@ namespace PDFmdx
           Cursor.Position = currentPoint;
           mouse_event(4u, 0u, 0u, 0u, UIntPtr.Zero);
           mouse_event(2u, 0u, 0u, 0u, UIntPtr.Zero);
-          foreach (MdxFieldLayout brimelorFieldLayout in layout.Areas)
+          foreach (MdxFieldLayout mdxFieldLayout in layout.Areas)
           {
-            if (brimelorFieldLayout.Name == area2.Name)
+            if (mdxFieldLayout.Name == area2.Name)
             {
-              areas.Add(brimelorFieldLayout);
+              areas.Add(mdxFieldLayout);
               break;
             }
           }
@@ -1952,10 +1952,10 @@ namespace PDFmdx
             {
               while (enumerator.MoveNext())
               {
-                MdxFieldLayout brimelorFieldLayout = enumerator.Current;
-                if (gdViewer1.GetAnnotationFromIdx(i).Tag.ToLower() == brimelorFieldLayout.Name.ToLower())
+                MdxFieldLayout mdxFieldLayout = enumerator.Current;
+                if (gdViewer1.GetAnnotationFromIdx(i).Tag.ToLower() == mdxFieldLayout.Name.ToLower())
                 {
-                  contextMenuStripArea.Tag = brimelorFieldLayout;
+                  contextMenuStripArea.Tag = mdxFieldLayout;
                   contextMenuStripArea.Show(Cursor.Position);
                   return;
                 }
@@ -2105,10 +2105,10 @@ namespace PDFmdx
 
     private void toolStripMenuItem4_Click(object sender, EventArgs e)
     {
-      var brimelorFieldLayout = contextMenuStripArea.Tag as MdxFieldLayout;
+      var mdxFieldLayout = contextMenuStripArea.Tag as MdxFieldLayout;
       if (AddEmptyLE != null)
       {
-        AddEmptyLE(brimelorFieldLayout.Name, textBoxRes.Text, layout.Name);
+        AddEmptyLE(mdxFieldLayout.Name, textBoxRes.Text, layout.Name);
       }
     }
 
@@ -2157,18 +2157,18 @@ namespace PDFmdx
           // The annotation at i is deleted before i moves on, so the next annotation shifts down
           // into i and is skipped in this pass.
           gdViewer1.DeleteAnnotation(i);
-          MdxFieldLayout brimelorFieldLayout = null;
-          foreach (MdxFieldLayout brimelorFieldLayout2 in areas)
+          MdxFieldLayout mdxFieldLayout = null;
+          foreach (MdxFieldLayout mdxFieldLayout2 in areas)
           {
-            if (brimelorFieldLayout2.Name == annotationFromIdx.Tag)
+            if (mdxFieldLayout2.Name == annotationFromIdx.Tag)
             {
-              brimelorFieldLayout = brimelorFieldLayout2;
+              mdxFieldLayout = mdxFieldLayout2;
               break;
             }
           }
-          if (brimelorFieldLayout != null)
+          if (mdxFieldLayout != null)
           {
-            areas.Remove(brimelorFieldLayout);
+            areas.Remove(mdxFieldLayout);
           }
           MdxTemplate template = null;
             if (getTemplate != null)
@@ -2210,18 +2210,18 @@ namespace PDFmdx
         MdxField selectedArea = areasControl1.GetSelectedArea();
         if (selectedArea != null)
         {
-          MdxFieldLayout brimelorFieldLayout = null;
-          foreach (MdxFieldLayout brimelorFieldLayout2 in areas)
+          MdxFieldLayout mdxFieldLayout = null;
+          foreach (MdxFieldLayout mdxFieldLayout2 in areas)
           {
-            if (brimelorFieldLayout2.Name == selectedArea.Name)
+            if (mdxFieldLayout2.Name == selectedArea.Name)
             {
-              brimelorFieldLayout = brimelorFieldLayout2;
+              mdxFieldLayout = mdxFieldLayout2;
               break;
             }
           }
-          if (brimelorFieldLayout != null)
+          if (mdxFieldLayout != null)
           {
-            areas.Remove(brimelorFieldLayout);
+            areas.Remove(mdxFieldLayout);
             return true;
           }
         }

@@ -132,10 +132,10 @@ namespace renteBex.Core
         private string GetAppDataFolder()
         {
             String basepath = (IsClient) ? NETCommon.Shell.Folders.GetAppDataFolder() : NETCommon.Shell.Folders.GetCommonAppDataFolder();
-            string ip = System.IO.Path.Combine(basepath, String.Format("{0}", GetName()));
+            string folder = System.IO.Path.Combine(basepath, GetName());
 
-            FileName.SafeCreateFolder(ip);
-            return ip;
+            FileName.SafeCreateFolder(folder);
+            return folder;
         }
 
         private string GetConfigFilePath()
@@ -423,38 +423,38 @@ namespace renteBex.Core
                     {
                         // Kept on, so that changes between two WaitForChanged calls are not lost.
                         watcher.EnableRaisingEvents = true;
-                        int t0 = 100;
-                        double t1 = 1.5;
+                        int waitTimeout = 100;
+                        double quietSeconds = 1.5;
 
                         DateTime lastEv = DateTime.Now;
-                        Dictionary<string, string> eventos = new Dictionary<string, string>();
-                        Dictionary<string, DateTime> eventos2 = new Dictionary<string, DateTime>();
+                        Dictionary<string, string> changedNames = new Dictionary<string, string>();
+                        Dictionary<string, DateTime> changeTimes = new Dictionary<string, DateTime>();
 
                         while (!dropThreadCancel)
                         {
                             try
                             {
-                                WaitForChangedResult result = watcher.WaitForChanged(WatcherChangeTypes.Created | WatcherChangeTypes.Changed, t0);
+                                WaitForChangedResult result = watcher.WaitForChanged(WatcherChangeTypes.Created | WatcherChangeTypes.Changed, waitTimeout);
                                 if (result.TimedOut)
                                 {
-                                    int eventosOk = 0;
+                                    int quietCount = 0;
                                     DateTime now = DateTime.Now;
-                                    foreach (KeyValuePair<string, DateTime> pair in eventos2)
-                                        if ((now - pair.Value).TotalSeconds > t1)
-                                            eventosOk++;
-                                    if (eventosOk == eventos2.Count)
+                                    foreach (KeyValuePair<string, DateTime> pair in changeTimes)
+                                        if ((now - pair.Value).TotalSeconds > quietSeconds)
+                                            quietCount++;
+                                    if (quietCount == changeTimes.Count)
                                     {
                                         List<string> keys = new List<string>();
-                                        foreach (KeyValuePair<string, string> pair in eventos)
+                                        foreach (KeyValuePair<string, string> pair in changedNames)
                                             keys.Add(Path.Combine(folder, pair.Value));
-                                        eventos.Clear();
-                                        eventos2.Clear();
+                                        changedNames.Clear();
+                                        changeTimes.Clear();
                                         if (keys.Count > 0)
                                         {
                                             try
                                             {
-                                                string [] fffs = Directory.GetFiles(folder, "*.pdf");
-                                                FireMonitoredDropZoneEvent(fffs);
+                                                string [] pdfFiles = Directory.GetFiles(folder, "*.pdf");
+                                                FireMonitoredDropZoneEvent(pdfFiles);
                                             }
                                             catch
                                             {
@@ -467,8 +467,8 @@ namespace renteBex.Core
                                 {
                                     string k = result.Name.ToLower();
                                     lastEv = DateTime.Now;
-                                    eventos[k] = result.Name;
-                                    eventos2[k] = lastEv;
+                                    changedNames[k] = result.Name;
+                                    changeTimes[k] = lastEv;
                                 }
                             }
                             catch

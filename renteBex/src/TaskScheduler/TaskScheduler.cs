@@ -13,7 +13,7 @@ namespace TaskScheduler
     [Serializable]
     public class Task : ISerializable, IXmlDataObject
     {
-        const double TenSeconds = 2147483646d;
+        const double MaxTimerInterval = 2147483646d;
         Timer timer;
         volatile bool stopRequested;
 
@@ -229,7 +229,7 @@ namespace TaskScheduler
             {
                 TimeSpan d = NextRun - now;
                 double t = d.TotalMilliseconds;
-                timer.Interval = t < TenSeconds ? t : TenSeconds;
+                timer.Interval = t < MaxTimerInterval ? t : MaxTimerInterval;
                 timer.Enabled = true;
                 Console.WriteLine("{0} was rescheduled: {1}", Name, timer.Interval);
                 return;
@@ -297,7 +297,7 @@ namespace TaskScheduler
             NextRun = nextRun;
             Console.WriteLine("Task '{0}' started. Last run: {2:HH:mm:ss}, Next run: {1:HH:mm:ss}.", Name, NextRun, LastRun);
             double res = (nextRun - DateTime.Now).TotalMilliseconds;
-            double p = res < TenSeconds ? res : TenSeconds;
+            double p = res < MaxTimerInterval ? res : MaxTimerInterval;
 
             timer = new Timer();
             timer.Interval = p;

@@ -167,12 +167,12 @@ namespace EmailEngines.MAPI
                                         == MAPI.SUCCESS_SUCCESS)
                                     {
                                         pRecip.Add(ptr);
-                                        MapiRecipient ireci = (MapiRecipient)Marshal.PtrToStructure(ptr
+                                        MapiRecipient recipient = (MapiRecipient)Marshal.PtrToStructure(ptr
                                             , typeof(MapiRecipient));
-                                        ireci.ulRecipClass = (uint)iClass;
+                                        recipient.ulRecipClass = (uint)iClass;
                                         // false because the target slot is fresh memory with no
                                         // old strings to free.
-                                        Marshal.StructureToPtr(ireci, (IntPtr)iRPtr, false);
+                                        Marshal.StructureToPtr(recipient, (IntPtr)iRPtr, false);
                                         pRecipients.Add((IntPtr)iRPtr);
                                         iRPtr += iRSize;
                                     }
