@@ -103,7 +103,7 @@ namespace ExtractVars
                                 // Area values are divided by 25.4 to convert millimetres to
                                 // inches, e.g. 50.8 becomes 2.
                                 if (vd.Area)
-                                    vdTxt = g.GetPageTextArea((float)vd.AreaLeft / 25.4F, (float)vd.AreaTop / 25.4F, (float)vd.AreaWidth / 25.4F, (float)vd.AreaHeight / 25.4F);
+                                    vdTxt = g.GetPageTextArea(vd.AreaLeft / 25.4F, vd.AreaTop / 25.4F, vd.AreaWidth / 25.4F, vd.AreaHeight / 25.4F);
                                 else
                                     vdTxt = txt;
 

@@ -343,8 +343,7 @@ namespace GDPicturePlugin
             regexp = regexp.Replace("&", "\\&");
             regexp = regexp.Replace("-", "\\-");
             regexp = regexp.Replace("#", "[0-9]");
-            Regex expr = new Regex("^" + regexp + "$");
-            return expr.IsMatch(text);
+            return new Regex("^" + regexp + "$").IsMatch(text);
         }
 
         private float Dist(RectangleF r1, RectangleF r2)
@@ -601,10 +600,9 @@ namespace GDPicturePlugin
             // Centre of the proxy; among several matches the one whose centre is nearest to it is
             // returned.
             PointF px = new PointF(proxy.Left + proxy.Width / 2, proxy.Top + proxy.Height / 2);
-            string com = text;
             // Words must follow one another in the extracted order; an empty search text throws
             // because parts[0] does not exist.
-            string[] parts = com.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < pageTexts[page].TextArray.Length; i++)
             {
                 if (pageTexts[page].TextArray[i].Text.Trim() == parts[0])

@@ -199,9 +199,7 @@ public static class Log
         AllowAccessEveryoneDirectory(dir);
 
         // Add log file name
-        string file = System.IO.Path.Combine(dir, _logFileName);
-
-        return file;
+        return System.IO.Path.Combine(dir, _logFileName);
     }
 
     /// <summary>

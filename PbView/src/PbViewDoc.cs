@@ -470,7 +470,7 @@ namespace PbView
 				return SizeF.Empty;
 
 			// Points are converted to millimetres: 25.4 / 72 per point.
-			return new SizeF((float)pagesList[page].Width*25.4f/72, (float)pagesList[page].Height*25.4f/72);
+			return new SizeF(pagesList[page].Width*25.4f/72, pagesList[page].Height*25.4f/72);
 		}
 
 		internal bool OpenPDF(string pdfPath, string password)

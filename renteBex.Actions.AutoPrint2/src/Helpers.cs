@@ -65,8 +65,7 @@ namespace renteBex.Actions.AutoPrint2
             {
                 int width = (int)(Utils.Mm2Inch(Width) * 100.0);
                 int height = (int)(Utils.Mm2Inch(Height) * 100.0);
-                System.Drawing.Printing.PaperSize ourSize = new System.Drawing.Printing.PaperSize("custom", width, height);
-                return ourSize;
+                return new System.Drawing.Printing.PaperSize("custom", width, height);
             }
             foreach (System.Drawing.Printing.PaperSize ps in printer.PaperSizes)
             {

@@ -37,8 +37,7 @@ namespace renteBex.Actions.Merge
         {
             get
             {
-                string res = "";
-                return res;
+                return "";
             }
         }
 

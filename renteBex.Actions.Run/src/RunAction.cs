@@ -194,8 +194,7 @@ namespace renteBex.Actions.Run
         {
             try
             {
-                renteBexLogEntry iptoLog4 = new renteBexLogEntry { FilePath = filePath, Format = "RunProcess" };
-                Log.Information(iptoLog4);
+                Log.Information(new renteBexLogEntry { FilePath = filePath, Format = "RunProcess" });
                 if (context.IsBatch && !string.IsNullOrEmpty(context.ActionDefinition))
                 {
                     Log.Information("IsBatch and ActionDefinition is not null");
@@ -209,8 +208,7 @@ namespace renteBex.Actions.Run
                     Log.Information("Before runProcess");
                     PrepareVariables(filePath, context);
                     RunProcess(filePath, context);
-                    renteBexLogEntry iptoLog5 = new renteBexLogEntry { FilePath = filePath, Format = "Afer runProcess" };
-                    Log.Information(iptoLog5);
+                    Log.Information(new renteBexLogEntry { FilePath = filePath, Format = "Afer runProcess" });
                 }
                 else
                 {
@@ -218,14 +216,12 @@ namespace renteBex.Actions.Run
                     Log.Information("before RunProcess");
                     PrepareVariables(filePath, context);
                     RunProcess(filePath, context);
-                    renteBexLogEntry iptoLog6 = new renteBexLogEntry { FilePath = filePath, Format = "after runProcess" };
-                    Log.Information(iptoLog6);
+                    Log.Information(new renteBexLogEntry { FilePath = filePath, Format = "after runProcess" });
                 }
             }
             catch (Exception ex)
             {
-                renteBexLogEntry iptoLog7 = new renteBexLogEntry { FilePath = filePath, Exception = ex, Format = "RunProcess failed" };
-                Log.Error(iptoLog7);
+                Log.Error(new renteBexLogEntry { FilePath = filePath, Exception = ex, Format = "RunProcess failed" });
                 throw ex;
             }
         }

@@ -298,7 +298,7 @@ namespace renteBex.Actions.SaveAs {
 			}
 
 			if (el["disabled-options"] != null) {
-				DisabledOptions.ReadFromXml((XmlElement)el["disabled-options"]);
+				DisabledOptions.ReadFromXml(el["disabled-options"]);
 			}
 
 			// Applied after every read so the settings UI matches the options just loaded.

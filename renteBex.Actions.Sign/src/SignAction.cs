@@ -395,7 +395,7 @@ namespace renteBex.Actions.Sign
 
 		public void SetProperty(string name, object value)
 		{
-			NETCommon.Reflection reflection = new NETCommon.Reflection((object)this);
+			NETCommon.Reflection reflection = new NETCommon.Reflection(this);
 			reflection[name] = value;
 		}
 
@@ -564,8 +564,7 @@ namespace renteBex.Actions.Sign
 			{
 				// Dates must be exactly yyyy/MM/dd. Any other format or an empty value gives the
 				// default.
-				var date = DateTime.ParseExact(val, "yyyy/MM/dd", CultureInfo.InvariantCulture);
-				return date;
+				return DateTime.ParseExact(val, "yyyy/MM/dd", CultureInfo.InvariantCulture);
 			}
 			catch
 			{

@@ -143,8 +143,7 @@ namespace MivoVik
 					if (fe == ".gif") { mime = "image/gif"; }
 					// Image paths are only rewritten to cid: references here; no inline image
 					// attachment is created in this path.
-					string html2 = html.Replace(p, "cid:" + _id);
-					html = html2;
+					html = html.Replace(p, "cid:" + _id);
 				}
 				msg.Body = html;
 			}
@@ -329,9 +328,7 @@ namespace MivoVik
 					}
 					catch (Exception ex1)
 					{
-						string ex1m = "";
-						ex1m = ex1.Message;
-						if (ex1m.ToLower().Contains("cancel"))
+						if (ex1.Message.ToLower().Contains("cancel"))
 						{
 							cancel = true;
 						}
@@ -404,9 +401,7 @@ namespace MivoVik
 					}
 					catch (Exception ex1)
 					{
-						string ex1m = "";
-						ex1m = ex1.Message;
-						if (ex1m.ToLower().Contains("cancel"))
+						if (ex1.Message.ToLower().Contains("cancel"))
 						{
 							cancel = true;
 						}

@@ -986,10 +986,10 @@ namespace PbView.PbPrint
 			// A missing priority defaults to normal. An unknown name makes Enum.Parse throw.
 			priority = (Priorities)Enum.Parse(typeof(Priorities),XmlHelper.GetValue(e, "priority", "normal"));
 
-			XmlElement settingsEl = (XmlElement)e["settings"];
+			XmlElement settingsEl = e["settings"];
 			PbSettings.Load(settingsEl);
 
-			XmlElement printersEl = (XmlElement)e["printers"];
+			XmlElement printersEl = e["printers"];
 			// Printers are deselected before loading. Printers not listed in the XML therefore
 			// stay unselected.
 			foreach (PbPrinter printer in printers.Printers)
@@ -1009,7 +1009,7 @@ namespace PbView.PbPrint
 						printer.Selected = XmlHelper.GetValue(printerEl , "selected" , false);
 						printer.PbSettings.Load(printerEl);
 
-						XmlElement usageEl = (XmlElement)printerEl["usage"];						
+						XmlElement usageEl = printerEl["usage"];						
 						printer.SettingsUsage.Load(usageEl);
 					}
 				}

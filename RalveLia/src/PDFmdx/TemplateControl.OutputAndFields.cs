@@ -130,23 +130,20 @@ namespace PDFmdx
             template.EmailSettings.CustomFrom = checkBoxFrom.Checked;
             template.EmailSettings.From = textBoxFrom.Text;
 
-            string tmpTo = textBoxTo.Text;
             string[] arr;
             // Addresses are split on ';' and empty pieces are dropped. Spaces around addresses are
             // kept, e.g. "a@x; b@y" gives "a@x" and " b@y". A box with no addresses stores null
             // instead of an empty array.
-            arr = tmpTo.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            arr = textBoxTo.Text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             if (arr.Length > 0)
                 template.EmailSettings.To = arr;
             else
                 template.EmailSettings.To = null;
-            string tmpCc = textBoxCc.Text;
-            arr = tmpCc.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            arr = textBoxCc.Text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             if (arr.Length > 0)
                 template.EmailSettings.Cc = arr;
             else template.EmailSettings.Cc = null;
-            string tmpBcc = textBoxBcc.Text;
-            arr = tmpBcc.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            arr = textBoxBcc.Text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             if (arr.Length > 0)
                 template.EmailSettings.Bcc = arr;
             else template.EmailSettings.Bcc = null;

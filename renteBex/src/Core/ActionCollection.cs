@@ -119,8 +119,7 @@ namespace renteBex.Core
                 {
                     bool success = false;
 
-                    var logEntry2 = new renteBexLogEntry() { FilePath = filePath, Format = "Begin action: {0}", Params = new[] { action.Name } };
-                    Log.Information(logEntry2);
+                    Log.Information(new renteBexLogEntry() { FilePath = filePath, Format = "Begin action: {0}", Params = new[] { action.Name } });
 
                     // The before-event gets its own args object, so handlers cannot alter the
                     // Skipped or Success values reported afterwards.
@@ -496,7 +495,7 @@ namespace renteBex.Core
             {
                 ActionNode actionNode = new ActionNode(value as IAction);
                 // Inserted at the same index so the tree stays aligned with the list positions.
-                TreeView.Nodes.Insert(index, (TreeNode)actionNode);
+                TreeView.Nodes.Insert(index, actionNode);
             }
         }
 

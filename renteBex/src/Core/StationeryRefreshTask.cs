@@ -73,7 +73,7 @@ namespace renteBex.Core
 
             // Values outside 1..5 fall back to Daily, so None and Yearly are never kept after
             // loading.
-            if ((int)Repeat < 1 || (int)Repeat > 5)
+            if (Repeat < RepeatTask.Minutely || Repeat > RepeatTask.Monthly)
                 Repeat = RepeatTask.Daily;
             // An interval of zero would never advance the schedule, so it becomes 1.
             if (Interval == 0)
@@ -124,7 +124,7 @@ namespace renteBex.Core
 			this.ExePath = rw.GetString("ExePath");
             this.EnableExe = rw.GetBool("EnableExe");
 
-            if( (int) this.Repeat < 1 || (int)this.Repeat > 5)
+            if( this.Repeat < RepeatTask.Minutely || this.Repeat > RepeatTask.Monthly)
                 this.Repeat = RepeatTask.Daily;
             if( this.Interval == 0)
                 this.Interval = 1;

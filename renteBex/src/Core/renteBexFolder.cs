@@ -34,11 +34,11 @@ namespace renteBex.Core
             this.ArchiveFolder = e.GetString("archivefolder");
             this.Enabled = e.GetBool("enabled", true);
             this.Name = e.GetString("name");
-            // 1 is cast straight to AfterFileProcessed; an unknown stored number is kept as an
+            // The stored number is cast straight to AfterFileProcessed; an unknown one is kept as an
             // undefined enum value, which PostAction then treats as "not MoveToFolder" and only
             // deletes the file.
-            this.ProcessedAction = (AfterFileProcessed)e.GetInt32("afterprocessed",1);
-            this.ErrorAction = (AfterFileProcessed)e.GetInt32("aftererror",1);
+            this.ProcessedAction = (AfterFileProcessed)e.GetInt32("afterprocessed", (int)AfterFileProcessed.MoveToFolder);
+            this.ErrorAction = (AfterFileProcessed)e.GetInt32("aftererror", (int)AfterFileProcessed.MoveToFolder);
             this.ProcessSubfolders = e.GetBool("processsubfolders", false);
             this.DeleteBatchPages = e.GetBool("deletebatchpages", true);
             this.ProcessXmlFiles = e.GetBool("xmlfiles", false);

@@ -33,11 +33,11 @@ namespace renteBex.Actions.Email
             NotesSettingsControl.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
             tabPage5.Controls.Add(NotesSettingsControl);
 
-            // Index 1 is also the fallback used by SetEncoding, and index 2 is the engine
+            // Index 1 is also the fallback used by SetEncoding, and Outlook is the engine
             // DisableClientFeatures forces, so changing these defaults should keep all three in
             // step.
             cmbEncoding.SelectedIndex = 1;
-            cmbEmail.SelectedIndex = 2;
+            cmbEmail.SelectedIndex = (int)EmailEngineType.Outlook;
             // The handlers are called by hand because setting SelectedIndex and Checked here may
             // not raise them with the same effect before the control is shown, and the SMTP and
             // Notes panels must start with matching visibility.
@@ -362,7 +362,7 @@ namespace renteBex.Actions.Email
 
         internal void DisableClientFeatures()
         {
-            cmbEmail.SelectedIndex = 2;
+            cmbEmail.SelectedIndex = (int)EmailEngineType.Outlook;
         }
 
 		private void btnAddAtt_Click(object sender,
