@@ -222,36 +222,36 @@ namespace PDFmdx
           TestResult v = Test(toolStripTextBoxPdf.Text, templatesFolder, true);
           if (v != null)
           {
-            int num = gdViewer1.PageCount;
-            int[] array = v.GetDeletedPages();
-            if (array != null && array.Length > 0)
+            int pageCount = gdViewer1.PageCount;
+            int[] deletedPages = v.GetDeletedPages();
+            if (deletedPages != null && deletedPages.Length > 0)
             {
               // PageShifts[j] maps 1-based page j to its page number after deleted pages are
               // removed, or 0 when page j is itself deleted. Deleted page indexes from the test
               // are 0-based, hence the comparison with j - 1. Example: 4 pages with deleted
               // indexes {1} gives shifts [0, 1, 0, 2, 3].
-              layout.PageShifts = new int[num + 1];
+              layout.PageShifts = new int[pageCount + 1];
               layout.PageShifts[0] = 0;
-              for (int j = 1; j <= num; j++)
+              for (int j = 1; j <= pageCount; j++)
               {
-                int num2 = j;
+                int shiftedPage = j;
                 int i;
-                for (i = 0; i < array.Length; i++)
+                for (i = 0; i < deletedPages.Length; i++)
                 {
-                  if (array[i] == j - 1)
+                  if (deletedPages[i] == j - 1)
                   {
-                    num2 = 0;
+                    shiftedPage = 0;
                     break;
                   }
                   // Every deleted page before j moves j down by one. This count is only right when
                   // the deleted indexes are in ascending order, because the loop stops at the
                   // first match for j.
-                  if (array[i] < j)
+                  if (deletedPages[i] < j)
                   {
-                    num2--;
+                    shiftedPage--;
                   }
                 }
-                layout.PageShifts[j] = num2;
+                layout.PageShifts[j] = shiftedPage;
               }
             }
           }
@@ -337,34 +337,34 @@ namespace PDFmdx
         for (int i = 1; i <= gdViewer1.PageCount; i++)
         {
           gdViewer1.DisplayPage(i);
-          float num = layout.SlidingTop;
+          float slidingTop = layout.SlidingTop;
           float slidingBottom = layout.SlidingBottom;
           // PDF page sizes come in points; dividing by 72 gives inches, the unit used for
           // annotation positions. For 90 and 270 degree rotations width and height are swapped so
           // the marker lines span the page as displayed.
-          float num2 = (float)gdViewer1.PdfGetPageWidth() / 72f;
-          float num3 = (float)gdViewer1.PdfGetPageHeight() / 72f;
+          float pageWidth = (float)gdViewer1.PdfGetPageWidth() / 72f;
+          float pageHeight = (float)gdViewer1.PdfGetPageHeight() / 72f;
           pdf.SelectPage(gdViewer1.CurrentPage);
           if (pdf.GetPageRotation() == 90 || pdf.GetPageRotation() == 270)
           {
-            float num4 = num2;
-            num2 = num3;
-            num3 = num4;
+            float swap = pageWidth;
+            pageWidth = pageHeight;
+            pageHeight = swap;
           }
           // The bottom marker is kept at least one inch above the page bottom so it stays on the
           // page.
-          if (slidingBottom > num3 - 1f)
+          if (slidingBottom > pageHeight - 1f)
           {
-            slidingBottom = num3 - 1f;
+            slidingBottom = pageHeight - 1f;
           }
           // Each page gets two thin red marker lines tagged "$$$-top-$$$" and "$$$-bottom-$$$".
           // Other handlers recognise them by these tags, so the tags must stay unchanged.
-          Annotation annotation = annotationManager.AddRectangleAnnot(Color.Transparent, Color.Red, 0f, num, num2, 0.05f);
+          Annotation annotation = annotationManager.AddRectangleAnnot(Color.Transparent, Color.Red, 0f, slidingTop, pageWidth, 0.05f);
           annotation.Visible = true;
           annotation.CanRotate = false;
           annotation.CanResize = false;
           annotation.Tag = "$$$-top-$$$";
-          annotation = annotationManager.AddRectangleAnnot(Color.Transparent, Color.Red, 0f, slidingBottom, num2, 0.05f);
+          annotation = annotationManager.AddRectangleAnnot(Color.Transparent, Color.Red, 0f, slidingBottom, pageWidth, 0.05f);
           annotation.Visible = true;
           annotation.CanRotate = false;
           annotation.CanResize = false;
@@ -955,13 +955,13 @@ namespace PDFmdx
     /// </summary>
     private void UpdateUI()
     {
-      float num = (float)(100.0*gdViewer1.Zoom);
+      float zoomPercent = (float)(100.0*gdViewer1.Zoom);
       this.toolStripTextBoxPage.Enabled = (gdViewer1.PageCount > 0);
       this.menuPrevPage.Enabled = (this.menuFirstPage.Enabled = (this.toolStripButtonPrev.Enabled = (gdViewer1.CurrentPage > 1)));
       this.menuLastPage.Enabled = (this.menuNextPage.Enabled = (this.toolStripButtonNext.Enabled = (gdViewer1.CurrentPage < gdViewer1.PageCount)));
       this.toolStripTextBoxPage.Text = ((gdViewer1.PageCount > 0) ? gdViewer1.CurrentPage.ToString() : "");
-      this.menuZoomOut.Enabled = (this.toolStripButtonZoomOut.Enabled = (gdViewer1.PageCount > 0 && (int)num > 25));
-      this.menuZoomIn.Enabled = (this.toolStripButtonZoomIn.Enabled = (gdViewer1.PageCount > 0 && (int)num < 400));
+      this.menuZoomOut.Enabled = (this.toolStripButtonZoomOut.Enabled = (gdViewer1.PageCount > 0 && (int)zoomPercent > 25));
+      this.menuZoomIn.Enabled = (this.toolStripButtonZoomIn.Enabled = (gdViewer1.PageCount > 0 && (int)zoomPercent < 400));
       this.toolStripTextBoxZoom.Enabled = gdViewer1.PageCount > 0;
       this.toolStripSplitButtonZoom.Enabled = (gdViewer1.PageCount > 0);
       this.toolStripButtonBestFit.Enabled = (gdViewer1.PageCount > 0);
@@ -970,7 +970,7 @@ namespace PDFmdx
       this.toolStripButtonActual.Enabled = (gdViewer1.PageCount > 0);
       if (gdViewer1.PageCount > 0)
       {
-        this.toolStripTextBoxZoom.Text = (int)(num + 0.5f) + "%";
+        this.toolStripTextBoxZoom.Text = (int)(zoomPercent + 0.5f) + "%";
         this.menuBestFit.Checked = (this.toolStripButtonBestFit.Checked = (gdViewer1.ZoomMode == ViewerZoomMode.vzmFitAll));
         this.menuFitWidth.Checked = (this.toolStripButtonFitWidth.Checked = (gdViewer1.ZoomMode == ViewerZoomMode.vzmFitWidth));
         this.menuFitHeight.Checked = (this.toolStripButtonFitHeight.Checked = (gdViewer1.ZoomMode == ViewerZoomMode.vzmFitHeight));
@@ -1111,21 +1111,21 @@ namespace PDFmdx
     /// </summary>
     private void ZoomChanged()
     {
-      int num;
+      int zoomPercent;
       if (int.TryParse(toolStripTextBoxZoom.Text.TrimEnd(new[]
                                                            {
                                                              '%'
-                                                           }), out num))
+                                                           }), out zoomPercent))
       {
-        if (num < 25)
+        if (zoomPercent < 25)
         {
-          num = 25;
+          zoomPercent = 25;
         }
-        if (num > 400)
+        if (zoomPercent > 400)
         {
-          num = 400;
+          zoomPercent = 400;
         }
-        gdViewer1.Zoom = num / 100.0;
+        gdViewer1.Zoom = zoomPercent / 100.0;
       }
       UpdateUI();
     }
@@ -1213,19 +1213,19 @@ namespace PDFmdx
     {
       try
       {
-        if (m.Msg == 256 && (int)m.WParam == 34)
+        if (m.Msg == 256 && (int)m.WParam == (int)Keys.PageDown)
         {
           PageDown();
         }
-        if (m.Msg == 256 && (int)m.WParam == 33)
+        if (m.Msg == 256 && (int)m.WParam == (int)Keys.PageUp)
         {
           PageUp();
         }
-        if (m.Msg == 256 && (int)m.WParam == 36)
+        if (m.Msg == 256 && (int)m.WParam == (int)Keys.Home)
         {
           PageFirst();
         }
-        if (m.Msg == 256 && (int)m.WParam == 35)
+        if (m.Msg == 256 && (int)m.WParam == (int)Keys.End)
         {
           PageLast();
         }
@@ -1451,10 +1451,10 @@ namespace PDFmdx
     {
       string s = "";
       string contentCoords = "";
-      int num = 0;
-      while (num < gdViewer1.GetAnnotationCount())
+      int annotationIndex = 0;
+      while (annotationIndex < gdViewer1.GetAnnotationCount())
       {
-        Annotation annotationFromIdx = gdViewer1.GetAnnotationFromIdx(num);
+        Annotation annotationFromIdx = gdViewer1.GetAnnotationFromIdx(annotationIndex);
         if (annotationFromIdx.Selected)
         {
           Cursor cursor = Cursor;
@@ -1486,7 +1486,7 @@ namespace PDFmdx
           Cursor = cursor;
           break;
         }
-        num++;
+        annotationIndex++;
       }
       textBoxRes.Text = s;
       textBoxCoords.Text = contentCoords;
@@ -1597,49 +1597,49 @@ namespace PDFmdx
           gdViewer1.SelectAnnotation(i);
           if (bringIn)
           {
-            double num = gdViewer1.PdfGetPageWidth() / 72.0;
-            double num2 = gdViewer1.PdfGetPageHeight() / 72.0;
+            double pageWidth = gdViewer1.PdfGetPageWidth() / 72.0;
+            double pageHeight = gdViewer1.PdfGetPageHeight() / 72.0;
             pdf.SelectPage(gdViewer1.CurrentPage);
             if (pdf.GetPageRotation() == 90 || pdf.GetPageRotation() == 270)
             {
-              double num3 = num;
-              num = num2;
-              num2 = num3;
+              double swap = pageWidth;
+              pageWidth = pageHeight;
+              pageHeight = swap;
             }
-            int num4 = 0;
-            int num5 = 0;
-            int num6 = 0;
-            int num7 = 0;
-            gdViewer1.GetDisplayedArea(ref num4, ref num5, ref num6, ref num7);
-            int num8 = 0;
-            int num9 = 0;
-            int num10 = 0;
-            int num11 = 0;
-            gdViewer1.CoordDocumentToViewer(0, 0, ref num8, ref num9);
-            gdViewer1.CoordDocumentToViewer(gdViewer1.PageWidth, gdViewer1.PageHeight, ref num10, ref num11);
+            int displayedLeft = 0;
+            int displayedTop = 0;
+            int displayedWidth = 0;
+            int displayedHeight = 0;
+            gdViewer1.GetDisplayedArea(ref displayedLeft, ref displayedTop, ref displayedWidth, ref displayedHeight);
+            int pageLeftPx = 0;
+            int pageTopPx = 0;
+            int pageRightPx = 0;
+            int pageBottomPx = 0;
+            gdViewer1.CoordDocumentToViewer(0, 0, ref pageLeftPx, ref pageTopPx);
+            gdViewer1.CoordDocumentToViewer(gdViewer1.PageWidth, gdViewer1.PageHeight, ref pageRightPx, ref pageBottomPx);
             // Converts the annotation's inch position and size to viewer pixels, using the full
             // page span in pixels over the page size in inches. The scroll bars are then moved
             // only when the annotation centre sits closer than half its size to an edge of the
             // visible area.
-            int num12 = (int)((num10 - num8)*annotationFromIdx.Left/num);
-            int num13 = (int)((num11 - num9)*annotationFromIdx.Top/num2);
-            int num14 = (int)((num10 - num8)*annotationFromIdx.Width/num);
-            int num15 = (int)((num11 - num9)*annotationFromIdx.Height/num2);
-            if (num12 < num4 + num14/2)
+            int annotationLeftPx = (int)((pageRightPx - pageLeftPx)*annotationFromIdx.Left/pageWidth);
+            int annotationTopPx = (int)((pageBottomPx - pageTopPx)*annotationFromIdx.Top/pageHeight);
+            int annotationWidthPx = (int)((pageRightPx - pageLeftPx)*annotationFromIdx.Width/pageWidth);
+            int annotationHeightPx = (int)((pageBottomPx - pageTopPx)*annotationFromIdx.Height/pageHeight);
+            if (annotationLeftPx < displayedLeft + annotationWidthPx/2)
             {
-              gdViewer1.SetHScrollBarPosition(gdViewer1.GetHScrollBarPosition() + num12 - num4 - num14/2);
+              gdViewer1.SetHScrollBarPosition(gdViewer1.GetHScrollBarPosition() + annotationLeftPx - displayedLeft - annotationWidthPx/2);
             }
-            if (num12 > num4 + num6 - num14/2)
+            if (annotationLeftPx > displayedLeft + displayedWidth - annotationWidthPx/2)
             {
-              gdViewer1.SetHScrollBarPosition(gdViewer1.GetHScrollBarPosition() + num12 - num4 - num6 + num14/2);
+              gdViewer1.SetHScrollBarPosition(gdViewer1.GetHScrollBarPosition() + annotationLeftPx - displayedLeft - displayedWidth + annotationWidthPx/2);
             }
-            if (num13 < num5 + num15/2)
+            if (annotationTopPx < displayedTop + annotationHeightPx/2)
             {
-              gdViewer1.SetVScrollBarPosition(gdViewer1.GetVScrollBarPosition() + num13 - num5 - num15/2);
+              gdViewer1.SetVScrollBarPosition(gdViewer1.GetVScrollBarPosition() + annotationTopPx - displayedTop - annotationHeightPx/2);
             }
-            if (num13 > num5 + num7 - num15/2)
+            if (annotationTopPx > displayedTop + displayedHeight - annotationHeightPx/2)
             {
-              gdViewer1.SetVScrollBarPosition(gdViewer1.GetVScrollBarPosition() + num13 - num5 - num7 + num15/2);
+              gdViewer1.SetVScrollBarPosition(gdViewer1.GetVScrollBarPosition() + annotationTopPx - displayedTop - displayedHeight + annotationHeightPx/2);
             }
           }
           break;
@@ -1658,13 +1658,13 @@ namespace PDFmdx
       {
         return false;
       }
-      bool flag = false;
+      bool placeAtCentre = false;
       // An empty point means the label was not dragged, so it is placed at the viewer centre and
       // nudged away from existing annotations.
       if (currentPoint.IsEmpty)
       {
         currentPoint = gdViewer1.PointToScreen(new Point(gdViewer1.Size.Width/2, gdViewer1.Size.Height/2));
-        flag = true;
+        placeAtCentre = true;
       }
       for (int i = 0; i < gdViewer1.GetAnnotationCount(); i++)
       {
@@ -1686,57 +1686,57 @@ namespace PDFmdx
           // The point is made relative to the page origin in viewer pixels, then scaled by the
           // page size in inches over the page size in pixels to get document inches.
           point.Offset(-x, -y);
-          double num = gdViewer1.PdfGetPageWidth() / 72.0;
-          double num2 = gdViewer1.PdfGetPageHeight() / 72.0;
+          double pageWidth = gdViewer1.PdfGetPageWidth() / 72.0;
+          double pageHeight = gdViewer1.PdfGetPageHeight() / 72.0;
           pdf.SelectPage(gdViewer1.CurrentPage);
           if (pdf.GetPageRotation() == 90 || pdf.GetPageRotation() == 270)
           {
-            double num3 = num;
-            num = num2;
-            num2 = num3;
+            double swap = pageWidth;
+            pageWidth = pageHeight;
+            pageHeight = swap;
           }
-          var pointF = new PointF((float)(point.X*num/gdViewer1.PageWidth), (float)(point.Y*num2/gdViewer1.PageHeight));
+          var pointInches = new PointF((float)(point.X*pageWidth/gdViewer1.PageWidth), (float)(point.Y*pageHeight/gdViewer1.PageHeight));
           AnnotationManager annotationManager = gdViewer1.GetAnnotationManager();
-          if (flag)
+          if (placeAtCentre)
           {
             // The nudge step is 4 viewer pixels expressed in inches. The X step is used for both
             // axes, so the placement moves diagonally.
-            var pointF2 = new PointF((float)(4.0*num/gdViewer1.PageWidth), (float)(4.0*num2/gdViewer1.PageHeight));
-            float num4 = 0f;
-            float num5 = 0f;
+            var nudgeStep = new PointF((float)(4.0*pageWidth/gdViewer1.PageWidth), (float)(4.0*pageHeight/gdViewer1.PageHeight));
+            float totalNudgeX = 0f;
+            float totalNudgeY = 0f;
             if (gdViewer1.GetAnnotationCount() > 0)
             {
-              bool flag2;
+              bool spotTaken;
               do
               {
-                flag2 = false;
+                spotTaken = false;
                 for (int j = 0; j < gdViewer1.GetAnnotationCount(); j++)
                 {
                   Annotation annotationFromIdx = gdViewer1.GetAnnotationFromIdx(j);
                   // Positions within 0.2 inch of an existing annotation count as taken. The loop
                   // repeats until a free spot is found, and the cursor is then moved by the same
                   // total offset.
-                  if (Math.Abs(annotationFromIdx.Left - pointF.X) < .2 && Math.Abs(annotationFromIdx.Top - pointF.Y) < .2)
+                  if (Math.Abs(annotationFromIdx.Left - pointInches.X) < .2 && Math.Abs(annotationFromIdx.Top - pointInches.Y) < .2)
                   {
-                    flag2 = true;
-                    pointF.X += pointF2.X;
-                    pointF.Y += pointF2.X;
-                    num4 += pointF2.X;
-                    num5 += pointF2.X;
+                    spotTaken = true;
+                    pointInches.X += nudgeStep.X;
+                    pointInches.Y += nudgeStep.X;
+                    totalNudgeX += nudgeStep.X;
+                    totalNudgeY += nudgeStep.X;
                     break;
                   }
                 }
               }
-              while (flag2);
-              if (num4 != 0f || num5 != 0f)
+              while (spotTaken);
+              if (totalNudgeX != 0f || totalNudgeY != 0f)
               {
-                currentPoint = new Point(currentPoint.X + (int)(num4*gdViewer1.PageWidth/num), currentPoint.Y + (int)(num5*gdViewer1.PageHeight/num2));
+                currentPoint = new Point(currentPoint.X + (int)(totalNudgeX*gdViewer1.PageWidth/pageWidth), currentPoint.Y + (int)(totalNudgeY*gdViewer1.PageHeight/pageHeight));
               }
             }
           }
           // A new area starts 2 inches wide and 24 points (1/3 inch) high, centred on the drop
           // point, because annotation Left and Top are its centre.
-          AnnotationRectangleHighlighter annotationRectangleHighlighter = annotationManager.AddRectangleHighlighterAnnot(areasControl1.GetColor(area2.Sliding), pointF.X - 1f, pointF.Y - 12f/72f, 2f, 24f/72f);
+          AnnotationRectangleHighlighter annotationRectangleHighlighter = annotationManager.AddRectangleHighlighterAnnot(areasControl1.GetColor(area2.Sliding), pointInches.X - 1f, pointInches.Y - 12f/72f, 2f, 24f/72f);
           annotationRectangleHighlighter.Visible = true;
           annotationRectangleHighlighter.CanRotate = false;
           annotationRectangleHighlighter.Tag = area2.Name;
@@ -1788,36 +1788,36 @@ namespace PDFmdx
       {
         annotationFromIdx.Top = annotationFromIdx.Height/2f;
       }
-      float num = gdViewer1.PdfGetPageWidth()/72f;
-      float num2 = gdViewer1.PdfGetPageHeight()/72f;
+      float pageWidth = gdViewer1.PdfGetPageWidth()/72f;
+      float pageHeight = gdViewer1.PdfGetPageHeight()/72f;
       pdf.SelectPage(gdViewer1.CurrentPage);
       if (pdf.GetPageRotation() == 90 || pdf.GetPageRotation() == 270)
       {
-        float num3 = num;
-        num = num2;
-        num2 = num3;
+        float swap = pageWidth;
+        pageWidth = pageHeight;
+        pageHeight = swap;
       }
-      if (annotationFromIdx.Left > num - annotationFromIdx.Width/2f)
+      if (annotationFromIdx.Left > pageWidth - annotationFromIdx.Width/2f)
       {
-        annotationFromIdx.Left = num - annotationFromIdx.Width/2f;
+        annotationFromIdx.Left = pageWidth - annotationFromIdx.Width/2f;
       }
-      if (annotationFromIdx.Top > num2 - annotationFromIdx.Height/2f)
+      if (annotationFromIdx.Top > pageHeight - annotationFromIdx.Height/2f)
       {
-        annotationFromIdx.Top = num2 - annotationFromIdx.Height/2f;
+        annotationFromIdx.Top = pageHeight - annotationFromIdx.Height/2f;
       }
       // The page size is sent in millimetres (points / 72 × 25.4) while the rectangle stays in
       // inches.
-      float num4 = gdViewer1.PdfGetPageWidth()/72f*25.4f;
-      float num5 = gdViewer1.PdfGetPageHeight()/72f*25.4f;
+      float pageWidthMm = gdViewer1.PdfGetPageWidth()/72f*25.4f;
+      float pageHeightMm = gdViewer1.PdfGetPageHeight()/72f*25.4f;
       pdf.SelectPage(gdViewer1.CurrentPage);
       int pageRotation = pdf.GetPageRotation();
       if (pageRotation == 90 || pageRotation == 270)
       {
-        float num6 = num4;
-        num4 = num5;
-        num5 = num6;
+        float swap = pageWidthMm;
+        pageWidthMm = pageHeightMm;
+        pageHeightMm = swap;
       }
-      areasControl1.AreaChanged(annotationFromIdx.Tag, new RectangleF(annotationFromIdx.Left - annotationFromIdx.Width/2f, annotationFromIdx.Top - annotationFromIdx.Height/2f, annotationFromIdx.Width, annotationFromIdx.Height), gdViewer1.CurrentPage, new SizeF(num4, num5));
+      areasControl1.AreaChanged(annotationFromIdx.Tag, new RectangleF(annotationFromIdx.Left - annotationFromIdx.Width/2f, annotationFromIdx.Top - annotationFromIdx.Height/2f, annotationFromIdx.Width, annotationFromIdx.Height), gdViewer1.CurrentPage, new SizeF(pageWidthMm, pageHeightMm));
     }
 
     /// <summary>
@@ -1843,13 +1843,13 @@ namespace PDFmdx
       // as the layout's sliding top or bottom.
       if (annotationFromIdx.Tag.StartsWith("$$$") && annotationFromIdx.Tag.EndsWith("$$$"))
       {
-        float num = gdViewer1.PdfGetPageWidth()/72f/2f;
+        float pageCentreX = gdViewer1.PdfGetPageWidth()/72f/2f;
         pdf.SelectPage(gdViewer1.CurrentPage);
         if (pdf.GetPageRotation() == 90 || pdf.GetPageRotation() == 270)
         {
-          num = gdViewer1.PdfGetPageHeight()/72f/2f;
+          pageCentreX = gdViewer1.PdfGetPageHeight()/72f/2f;
         }
-        annotationFromIdx.Left = num;
+        annotationFromIdx.Left = pageCentreX;
         if (annotationFromIdx.Tag == "$$$-top-$$$")
         {
           layout.SlidingTop = annotationFromIdx.Top;
