@@ -21,7 +21,7 @@ namespace ExtractVars
         public int Index { get; private set; }
 
         /// <summary>
-        /// Initializes a new instance of the CollectionEventArgs class.
+        /// Initializes a new instance of the VarDefCollectionEventArgs class.
         /// </summary>
         /// <param name="type">Type of the event</param>
         public VarDefCollectionEventArgs(VarDefCollectionEventType type)
@@ -31,7 +31,7 @@ namespace ExtractVars
         }
 
         /// <summary>
-        /// Initializes a new instance of the CollectionEventArgs class.
+        /// Initializes a new instance of the VarDefCollectionEventArgs class.
         /// </summary>
         /// <param name="type">Type of the event</param>
         /// <param name="index">Collection Index</param>

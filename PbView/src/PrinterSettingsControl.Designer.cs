@@ -63,7 +63,7 @@ namespace PbView {
       this.panel2 = new PbLightPanel();
       this.buttonDevmodes = new System.Windows.Forms.Button();
       this.comboBoxDevmodes = new System.Windows.Forms.ComboBox();
-      this.checkBoxDemodeUse = new System.Windows.Forms.CheckBox();
+      this.checkBoxDevmodeUse = new System.Windows.Forms.CheckBox();
       this.label12 = new System.Windows.Forms.Label();
       this.checkBoxOrientation = new System.Windows.Forms.CheckBox();
       this.checkBoxColor = new System.Windows.Forms.CheckBox();
@@ -511,7 +511,7 @@ namespace PbView {
       this.panel2.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
       this.panel2.Controls.Add(this.buttonDevmodes);
       this.panel2.Controls.Add(this.comboBoxDevmodes);
-      this.panel2.Controls.Add(this.checkBoxDemodeUse);
+      this.panel2.Controls.Add(this.checkBoxDevmodeUse);
       this.panel2.Controls.Add(this.label12);
       this.panel2.Controls.Add(this.checkBoxOrientation);
       this.panel2.Controls.Add(this.checkBoxColor);
@@ -558,12 +558,12 @@ namespace PbView {
       this.comboBoxDevmodes.Name = "comboBoxDevmodes";
       this.comboBoxDevmodes.Sorted = true;
       // 
-      // checkBoxDemodeUse
+      // checkBoxDevmodeUse
       // 
-      resources.ApplyResources(this.checkBoxDemodeUse, "checkBoxDemodeUse");
-      this.checkBoxDemodeUse.Name = "checkBoxDemodeUse";
-      this.checkBoxDemodeUse.UseVisualStyleBackColor = true;
-      this.checkBoxDemodeUse.CheckedChanged += new System.EventHandler(this.checkBoxDemodeUse_CheckedChanged);
+      resources.ApplyResources(this.checkBoxDevmodeUse, "checkBoxDevmodeUse");
+      this.checkBoxDevmodeUse.Name = "checkBoxDevmodeUse";
+      this.checkBoxDevmodeUse.UseVisualStyleBackColor = true;
+      this.checkBoxDevmodeUse.CheckedChanged += new System.EventHandler(this.checkBoxDevmodeUse_CheckedChanged);
       // 
       // label12
       // 
@@ -843,7 +843,7 @@ namespace PbView {
     private System.Windows.Forms.CheckBox checkBoxColor;
     private System.Windows.Forms.CheckBox checkBoxOrientation;
     private System.Windows.Forms.Label label12;
-    private System.Windows.Forms.CheckBox checkBoxDemodeUse;
+    private System.Windows.Forms.CheckBox checkBoxDevmodeUse;
     private System.Windows.Forms.ComboBox comboBoxDevmodes;
     private System.Windows.Forms.Button buttonDevmodes;
   }

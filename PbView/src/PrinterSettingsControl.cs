@@ -234,7 +234,7 @@ namespace PbView {
         foreach (DataGridViewRow row in dataGridViewWater.Rows) {
           settings.Watermarks.Add((PbWatermark)row.Tag);
         }
-        settings.UseDevmode = checkBoxDemodeUse.Checked;
+        settings.UseDevmode = checkBoxDevmodeUse.Checked;
         // The device mode is loaded again by name on every get. It stays null when nothing is
         // picked, even if UseDevmode is true.
         settings.DevMode = null;
@@ -285,7 +285,7 @@ namespace PbView {
         SetTray();
 
         SetWater(value.Watermarks);
-        checkBoxDemodeUse.Checked = value.UseDevmode;
+        checkBoxDevmodeUse.Checked = value.UseDevmode;
         // The selection is cleared first, so a device mode whose name is no longer listed ends up
         // with no selection instead of keeping the old one.
         comboBoxDevmodes.SelectedIndex = -1;
@@ -479,9 +479,9 @@ namespace PbView {
       toolTip1.SetToolTip(pictureBoxInfo, Resources.PageListExplain);
     }
 
-    void checkBoxDemodeUse_CheckedChanged(object sender, EventArgs e) {
-      comboBoxDevmodes.Enabled = checkBoxDemodeUse.Checked;
-      buttonDevmodes.Enabled = checkBoxDemodeUse.Checked;
+    void checkBoxDevmodeUse_CheckedChanged(object sender, EventArgs e) {
+      comboBoxDevmodes.Enabled = checkBoxDevmodeUse.Checked;
+      buttonDevmodes.Enabled = checkBoxDevmodeUse.Checked;
     }
 
     /// <summary>

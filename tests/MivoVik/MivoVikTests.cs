@@ -19,7 +19,7 @@ namespace renteBex.Tests.MivoVik
     /// an SMTP sink on 127.0.0.1 or to the mail host stand-ins (which read the process-wide
     /// RENTEBEX_MAIL_DROP, hence the Email collection).
     /// </summary>
-    [Collection("renteBex.Actions.Email")]
+    [Collection(EmailCollection.Name)]
     public class MivoVikTests
     {
         /// <summary>The default settings XML of EMail with the given attributes set ("Element/attribute").</summary>

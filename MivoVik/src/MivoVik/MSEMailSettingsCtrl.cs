@@ -1619,10 +1619,10 @@ namespace MivoVik
             if (filterCanceled)
                 return false;
 
-            // 0x100 is WM_KEYDOWN; 0x0D is Enter and 0x09 is Tab.
+            // 0x100 is WM_KEYDOWN.
             if (m.Msg == 0x100)
             {
-                if ((Int32)m.WParam == 0x0D)  // enter
+                if ((Int32)m.WParam == (int)Keys.Enter)
                 {
                     if (lbHistory.Visible)
                     {
@@ -1631,7 +1631,7 @@ namespace MivoVik
                         return true;  // handled
                     }
                 } 
-                if ((Int32)m.WParam == 0x09)  // tab
+                if ((Int32)m.WParam == (int)Keys.Tab)
                 {
                     if (lbHistory.Visible)
                     {

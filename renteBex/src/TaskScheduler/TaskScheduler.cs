@@ -239,11 +239,11 @@ namespace TaskScheduler
             try
             {
                 Run();
-                LastStatus = 0;
+                LastStatus = (int)TaskStatus.Success;
             }
             catch
             {
-                LastStatus = 1;
+                LastStatus = (int)TaskStatus.Fail;
             }
             finally
             {

@@ -320,7 +320,7 @@ namespace renteBex.Core.UI
       }
       set
       {
-        // FitOff is set first, otherwise the fit mode would override the new zoom factor.
+        // FitMode.zoomFactor is set first, otherwise the fit mode would override the new zoom factor.
         this.pageViewControl.FitMode = FitMode.zoomFactor;
         this.pageViewControl.ZoomFactor = value;
       }
