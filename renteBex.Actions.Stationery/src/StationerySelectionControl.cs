@@ -271,7 +271,7 @@ namespace renteBex.Actions.Stationery
 				// Enabling the controls above would undo restrictions set earlier, so the stored
 				// disable flags are applied again after every switch to a stationery.
 				DisableOptionsFromRentebexXML(disableSettings, disable2ndPage, disableOverlay, disableDifferentOrient, disablePageRange, disableUsePageMargins, disablePosition, disableMargins, disableForm);
-				if (hasDisabledOptions)
+				if (disabledOptions != null)
 					DisableControls(disabledOptions);
 			}
 
@@ -559,7 +559,6 @@ namespace renteBex.Actions.Stationery
 		public void DisableControls(DisabledOptions disabled)
 		{
 			disabledOptions = disabled;
-			hasDisabledOptions = true;
 			if (disabled.Options.Contains("form"))
 			{
 				labelFormName.Enabled = cmbForms.Enabled = false;
@@ -594,7 +593,6 @@ namespace renteBex.Actions.Stationery
 		disablePageRange, disableDifferentOrient, disableUsePageMargins,
 		disablePosition, disableMargins, disableForm; 
 		private DisabledOptions disabledOptions;
-		private bool hasDisabledOptions;
 
 		public void DisableOptionsFromRentebexXML(bool disableSettings, bool disable2ndPage,
 			bool disableOverlay, bool disableDifferentOrient, bool disablePageRange,

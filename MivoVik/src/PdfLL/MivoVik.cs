@@ -400,13 +400,10 @@ namespace PdfLL
                 rw[j] = (byte)raw[j];
 
             // Bytes starting with the FE FF marker are read as UTF-16BE; other bytes map one to one
-            // to chars.
+            // to chars (Latin-1, as PdfPage reads plain text).
             if (rw.Length >= 2 && rw[0] == 0xFE && rw[1] == 0xFF)
                 return Encoding.BigEndianUnicode.GetString(rw, 2, rw.Length - 2);
-            StringBuilder sb = new StringBuilder(rw.Length);
-            foreach (byte b in rw)
-                sb.Append((char)b);
-            return sb.ToString();
+            return Encoding.GetEncoding(28591).GetString(rw);
         }
 
         /// <summary>

@@ -132,7 +132,7 @@ namespace PbView.PbPrint
 			try
 			{
 				// The folder is created first so the save works on a first run; an existing file
-				// is deleted before the new document is written.
+				// is deleted once the new document is built, so a failure while building keeps it.
 				Directory.CreateDirectory(Path.GetDirectoryName(fullPath));
 				XmlDocument doc = new XmlDocument();
 				XmlElement xe = doc.CreateElement("watermark-root");
@@ -181,10 +181,8 @@ namespace PbView.PbPrint
 						string s = (img.ChildNodes[0] as XmlCDataSection).Data;
 						// The stream stays open because the image reads from it for its lifetime.
 						MemoryStream ms = new MemoryStream(Convert.FromBase64String(s));
-						{
-							// Assigning Image also resets Input to image through the setter.
-							iw.Image = Image.FromStream(ms, true);
-						}
+						// Assigning Image also resets Input to image through the setter.
+						iw.Image = Image.FromStream(ms, true);
 					}
 					else
 						iw.Input = PbImageWatermark.InputType.none;

@@ -334,7 +334,6 @@ namespace RalveLia
                     Save();
                     MdxTemplate copy = new MdxTemplate();
                     copy.Load(namer.NewName, folderPath + "\\" + currentTemplate.Name + ".pmdx");
-                    copy.Name = namer.NewName;
                     copy.Save(folderPath + "\\" + namer.NewName + ".pmdx");
                     toolStripComboBoxTemplates.Items.Add(copy);
                     toolStripComboBoxTemplates.SelectedItem = copy;

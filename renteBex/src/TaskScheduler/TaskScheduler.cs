@@ -304,8 +304,6 @@ namespace TaskScheduler
             timer.AutoReset = false;
             timer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
             timer.Enabled = Enabled;
-            if (Enabled)
-                timer.Start();
         }
 
         public virtual void Run()
