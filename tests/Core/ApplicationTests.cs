@@ -112,6 +112,41 @@ namespace renteBex.Tests.Core
         }
 
         [Fact]
+        public void FoldersRemovedWhileProcessingLeaveTheOthersProcessed()
+        {
+            fx.StartProcessing();
+            renteBexFolderCollection folders = Application.Current.Folders;
+            renteBexFolder[] extra = { folders.CreateElement(), folders.CreateElement() };
+            foreach (renteBexFolder f in extra)
+                folders.Add(f);
+            // After the first file the loop waits before it visits the next folder; the extra folders
+            // go meanwhile, so that next folder is past the end of the list.
+            EventHandler<BatchProcessorEventArgs> removeExtra = (s, e) =>
+            {
+                if (e.Type == BatchProcessorEventType.EndFileProcess)
+                    System.Threading.Tasks.Task.Delay(50).ContinueWith(t => { foreach (renteBexFolder f in extra) folders.Remove(f); });
+            };
+            Application.Current.BatchProcessor.BatchProcessorEvent += removeExtra;
+            try
+            {
+                foreach (string step in new[] { "first_", "second_" })
+                {
+                    string name = step + Guid.NewGuid().ToString("N") + ".pdf";
+                    Drop(TestPdf.Write(Path.Combine(fx.Root, name), "page one"), name);
+                    string archived = Path.Combine(Path.Combine(fx.ArchiveFolder, "Invoices"), name);
+                    Assert.True(TestUtil.WaitFor(() => File.Exists(archived), 30000), name + " is not processed");
+                    Assert.True(TestUtil.WaitFor(() => !folders.Contains(extra[0]), 5000));
+                }
+            }
+            finally
+            {
+                Application.Current.BatchProcessor.BatchProcessorEvent -= removeExtra;
+                foreach (renteBexFolder f in extra)
+                    folders.Remove(f);
+            }
+        }
+
+        [Fact]
         public void BrokenFileGoesToTheErrorFolderWithItsLog()
         {
             string name = "broken_" + Guid.NewGuid().ToString("N") + ".pdf";
@@ -173,6 +208,10 @@ namespace renteBex.Tests.Core
             q.Import(b, false);
             FileQueueItem itemC = q.Import(c, false);
             Assert.Equal(1, q.MoveUp(itemC));
+            Assert.Equal(new[] { "a", "c", "b" }, q.Select(i => i.DisplayName).ToArray());
+            // the last item does not move down, nor the first up, and neither leaves the queue
+            q.MoveDown(q[2]);
+            q.MoveUp(q[0]);
             Assert.Equal(new[] { "a", "c", "b" }, q.Select(i => i.DisplayName).ToArray());
             Assert.True(File.Exists(a)); // imported as copies
             Assert.Contains("<DisplayName>c</DisplayName>", File.ReadAllText(q.QueueSettingsFile));

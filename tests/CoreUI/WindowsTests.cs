@@ -37,6 +37,9 @@ namespace renteBex.Tests.CoreUI
             folder.ErrorFolder = Directory.CreateDirectory(Path.Combine(root, "Failed")).FullName;
             folder.ProcessPdfFiles = folder.ProcessXmlFiles = true;
             folder.ProcessedAction = AfterFileProcessed.MoveToFolder;
+            // the Security action changes the document after Metadata: OK asks first
+            folder.Actions.Add(Application.Current.ActionManager.CreateInstanceOf("metadata"));
+            folder.Actions.Add(Application.Current.ActionManager.CreateInstanceOf("security"));
             int folders = Application.Current.Folders.Count;
 
             FormsThread.Run(delegate
@@ -52,8 +55,18 @@ namespace renteBex.Tests.CoreUI
                     Dialogs.Find<TextBox>(form, "txtArchiveFolder").Text = "  " + folder.ErrorFolder + "  ";
                     Dialogs.Find<ComboBox>(form, "cmbProcessAction").SelectedIndex = 0;
                     fileTypes.SelectedIndex = 0;
-                    Dialogs.Find<Button>(form, "btnOk").PerformClick();
+                    // No keeps the dialog open and the folder as it was
+                    using (Dialogs boxes = new Dialogs(box => Dialogs.Click(box, "No")))
+                    {
+                        Dialogs.Find<Button>(form, "btnOk").PerformClick();
+                        Assert.Single(boxes.Texts);
+                    }
+                    Assert.Equal(DialogResult.None, form.DialogResult);
+                    Assert.Equal(Path.Combine(root, "Done"), folder.ArchiveFolder);
+                    Assert.Equal(AfterFileProcessed.MoveToFolder, folder.ProcessedAction);
 
+                    using (Dialogs boxes = new Dialogs(box => Dialogs.Click(box, "Yes")))
+                        Dialogs.Find<Button>(form, "btnOk").PerformClick();
                     Assert.Equal(DialogResult.OK, form.DialogResult);
                 }
             });

@@ -97,7 +97,7 @@ namespace renteBex.Core
                         break;
                     }
                     // The folder list can change size while running; an out-of-range index skips
-                    // the pass without advancing, and the wrap below resets it to 0.
+                    // the pass, and the wrap below resets it to 0.
                     if (index >= 0 && index < Application.Folders.Count) {
                         renteBexFolder folder = Application.Folders[index];
                         if (folder.Enabled) {
@@ -107,9 +107,9 @@ namespace renteBex.Core
                             }
                         }
                         index++;
-                        if (index >= Application.Folders.Count) {
-                            index = 0;
-                        }
+                    }
+                    if (index >= Application.Folders.Count) {
+                        index = 0;
                     }
                 } catch {
                 }

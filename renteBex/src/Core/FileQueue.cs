@@ -190,18 +190,24 @@ namespace renteBex.Core
 		public int MoveDown(FileQueueItem item)
 		{
 			int index = IndexOf(item);
-			// No bounds check: moving the last item down or the first item up makes Insert throw
-			// after the item has already been taken out.
-			base.RemoveAt(index);
-			base.Insert(index + 1, item);
+			// The last item does not move down, nor the first up; the index returned is then out
+			// of range.
+			if (index < Count - 1)
+			{
+				base.RemoveAt(index);
+				base.Insert(index + 1, item);
+			}
 			return index + 1;
 		}
 
 		public int MoveUp(FileQueueItem item)
 		{
 			int index = IndexOf(item);
-			base.RemoveAt(index);
-			base.Insert(index - 1, item);
+			if (index > 0)
+			{
+				base.RemoveAt(index);
+				base.Insert(index - 1, item);
+			}
 			return index - 1;
 		}
 

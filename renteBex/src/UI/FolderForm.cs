@@ -870,6 +870,16 @@ namespace renteBex.UI
 			if (!actionSettingsControl1.NotifySave())
 				return;
 
+			// If an action modifies the document after metadata, the user must confirm. Any answer
+			// but Yes keeps the dialog open and leaves the folder unchanged.
+			renteBex.Actions.IAction metaDataNonDisabledAction = this.actionSettingsControl1.Actions.FindModifyActionAfterMetadata();
+			if (metaDataNonDisabledAction != null)
+			{
+				string content = string.Format(Core.Properties.Resources.strAskMetaProblem, metaDataNonDisabledAction.Name);
+				if (AppMessageBox.AskYesNo(content) != System.Windows.Forms.DialogResult.Yes)
+					return;
+			}
+
 			Folder.Name = txtFolderName.Text;
 			Folder.FolderPath = inputPath;
 			Folder.ArchiveFolder = archivePath;
@@ -905,19 +915,8 @@ namespace renteBex.UI
 					break;
 			}
 
-			// Serialised before the metadata question, and Folder.Actions is then rebuilt from
-			// this XML rather than given the control's list directly.
+			// Folder.Actions is rebuilt from this XML rather than given the control's list directly.
 			string actionsXml = actionSettingsControl1.Actions.ToXml();
-
-			// If an action modifies the document after metadata, the user must confirm. Any answer
-			// but Yes keeps the dialog open and leaves the actions unsaved.
-			renteBex.Actions.IAction metaDataNonDisabledAction = this.actionSettingsControl1.Actions.FindModifyActionAfterMetadata();
-			if (metaDataNonDisabledAction != null)
-			{
-				string content = string.Format(Core.Properties.Resources.strAskMetaProblem, metaDataNonDisabledAction.Name);
-				if (AppMessageBox.AskYesNo(content) != System.Windows.Forms.DialogResult.Yes)
-					return;
-			}
 
 
 			Folder.Actions.FromXml(actionsXml);
