@@ -1,11 +1,12 @@
+using System;
 using System.ComponentModel;
 using System.ServiceProcess;
 
 namespace renteBex.SvcHost
 {
     /// <summary>
-    /// Windows service host; the start and stop steps each run in their own try block so a failure
-    /// in one does not skip the rest.
+    /// Windows service host; the start and stop steps each run in their own try block. A failure to
+    /// initialize or to start batch processing is logged and fails the start.
     /// </summary>
     public class renteBexServer : ServiceBase
     {
@@ -50,20 +51,26 @@ namespace renteBex.SvcHost
                 renteBex.Core.Application.IsService = true;
             }
             catch { }
-            // Swallowed failures leave Current possibly unready; the later steps then fail
-            // silently too.
             try
             {
                 renteBex.Core.Application.Reinitialize();
                 Log.LogErrors = Log.LogWarnings = renteBex.Core.Application.Current.Config.ErrorLog;
                 Log.LogInformation = renteBex.Core.Application.Current.Config.Debug;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Log.Error("Service start: {0}", ex.Message);
+                throw;
+            }
             try
             {
                 renteBex.Core.Application.Current.BatchProcessor.Start();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Log.Error("Service start: {0}", ex.Message);
+                throw;
+            }
             try
             {
                 renteBex.Core.Application.Current.RegisterServer();

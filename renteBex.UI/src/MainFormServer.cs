@@ -585,7 +585,8 @@ namespace renteBex.UI
 
         /// <summary>
         /// Before OnLoad has finished, Close would not go through the confirm and save path, so
-        /// exit is scheduled directly.
+        /// exit is scheduled directly. After it, OnClosing removes the tray icon once the exit is
+        /// confirmed.
         /// </summary>
         private void ctxAppExit_Click(object sender, EventArgs e)
         {
@@ -596,9 +597,8 @@ namespace renteBex.UI
             else
             {
                 ScheduleExit();
+                this.trayIcon1.Dispose();
             }
-
-            this.trayIcon1.Dispose();
         }
 
 

@@ -233,6 +233,17 @@ namespace renteBex.Tests.ServerConsole
             }
         }
 
+        [Fact]
+        public void ExitFromTheTrayAnsweredNoKeepsTheConsoleAndItsTrayIcon()
+        {
+            StartServerEngine("");
+            StartConsole();
+            Click("ctxAppExit");
+            Answer("No");
+            Assert.NotNull(OnUi(() => Field<global::NETCommon.UI.TrayIcon>(form, "trayIcon1").Nif));
+            Assert.False(OnUi(() => form.IsDisposed));
+        }
+
         public void Dispose()
         {
             if (form != null)

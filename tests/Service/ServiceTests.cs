@@ -90,6 +90,24 @@ namespace renteBex.Tests.Service
             }
         }
 
+        [Fact]
+        public void StartThatCannotReadTheConfigurationFailsAndIsLogged()
+        {
+            using (ServiceRun svc = new ServiceRun())
+            {
+                svc.Configure(svc.Folder("Invoices", ""));
+                // the stationery folder named in the config is a file
+                string stationeries = Path.Combine(svc.Root, "Stationeries");
+                Directory.Delete(stationeries);
+                File.WriteAllText(stationeries, "");
+
+                Assert.Throws<InvalidOperationException>(() => svc.Start());
+                Assert.True(svc.Process.HasExited);
+                string pid = ";" + svc.Process.Id + ";";
+                Assert.True(TestUtil.WaitFor(() => ReadShared(Log.FormatLogPath("renteBex.NET")).Any(l => l.Contains(pid) && l.Contains("Error;Service start")), 5000));
+            }
+        }
+
         /// <summary>Writes a one-page PDF beside the folder and moves it in, so the service never sees half a file.</summary>
         static string Drop(ServiceRun svc, string folder, string name)
         {
