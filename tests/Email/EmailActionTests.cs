@@ -190,7 +190,11 @@ namespace renteBex.Tests.Email
             {
                 EmailAction first = Load(EmailDefinition.Action(3, true, "anna@example.com;dora@example.com", "carl@example.com", "bob@example.com",
                     Subject, Body, "%ORIGNAME%_copy.pdf", 2525, "-- \r\nregards", 2));
+                first.SmtpPassword = "s3cret";
                 string xml = Write(first);
+                // the passwords are not written in clear; the Notes one was read in clear from an older definition
+                Assert.DoesNotContain("s3cret", xml);
+                Assert.DoesNotContain("<password>pw</password>", xml);
 
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(xml);
@@ -200,6 +204,7 @@ namespace renteBex.Tests.Email
                 Assert.Equal(EmailEngineType.Notes, second.EngineType);
                 Assert.True(second.Silent);
                 Assert.Equal(2525, second.SmtpPort);
+                Assert.Equal("s3cret", second.SmtpPassword);
                 Assert.Equal("sender@example.com", second.SmtpSender);
                 Assert.Equal("anna@example.com;dora@example.com;carl@example.com;bob@example.com", second.RelevantInfo);
                 XmlElement root = doc.DocumentElement;

@@ -145,7 +145,7 @@ namespace MivoVik
 					// attachment is created in this path.
 					html = html.Replace(p, "cid:" + _id);
 				}
-				msg.Body = html;
+				olItem.HTMLBody = html;
 			}
 			if (!emailParams.isHtmlBody)
 			{
@@ -809,9 +809,7 @@ namespace MivoVik
 		{
 
 			MailMessage mail = new MailMessage();
-			// From is set before the null check, so an empty or null smtpAddress makes MailAddress
-			// throw here.
-			mail.From = new MailAddress(emailParams.smtpAddress);
+			// Without a sender address From stays unset.
 			if (emailParams.smtpAddress != null && emailParams.smtpAddress.Length > 0)
 			{
 				mail.From = new MailAddress(emailParams.smtpAddress);

@@ -136,8 +136,8 @@ namespace EmailEngines.MAPI
                     if (bcc != null)
                         iRCount += bcc.Length;
 
-                    // Counts addresses before resolving, so the block is sized for all of them
-                    // even if some fail to resolve.
+                    // Counts addresses before resolving, so the block is sized for all of them;
+                    // the count is set to the resolved ones after the loop.
                     message.nRecipCount = (uint)iRCount;
 
                     if (message.nRecipCount > 0)
@@ -182,6 +182,7 @@ namespace EmailEngines.MAPI
                             // class.
                             iClass++;
                         }
+                        message.nRecipCount = (uint)pRecipients.Count;
                     }
                     // File Attachments
                     message.nFileCount = (uint)(attachments != null ? attachments.Length : 0);

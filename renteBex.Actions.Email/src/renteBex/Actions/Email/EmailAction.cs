@@ -632,7 +632,7 @@ namespace renteBex.Actions.Email
                 full.SmtpServer = smtprw.GetString("server");
                 full.SmtpPort = smtprw.GetInt32("port", 25);
                 full.SmtpUser = smtprw.GetString("user");
-                full.SmtpPassword = smtprw.GetString("password");
+                full.SmtpPassword = new Crypting().Decrypt(smtprw.GetString("password"));
                 full.SmtpSender = smtprw.GetString("sender");
             }
             else
@@ -693,7 +693,7 @@ namespace renteBex.Actions.Email
                     smtprw.WriteString("server", full.SmtpServer);
                     smtprw.WriteInt32("port", full.SmtpPort);
                     smtprw.WriteString("user", full.SmtpUser);
-                    smtprw.WriteString("password", full.SmtpPassword);
+                    smtprw.WriteString("password", new Crypting().Crypt(full.SmtpPassword));
                     smtprw.WriteString("sender", full.SmtpSender);
                 }
 
@@ -767,7 +767,7 @@ namespace renteBex.Actions.Email
             ElementRW erw = new ElementRW(el);
             ServerName = erw.GetString("server");
             DatabaseFile = erw.GetString("database");
-            Password = erw.GetString("password");
+            Password = new Crypting().Decrypt(erw.GetString("password"));
             From = erw.GetString("from");
             SendingOption = erw.GetInt32("sendingoption", 0);
         }
@@ -778,7 +778,7 @@ namespace renteBex.Actions.Email
             {
                 erw.WriteString("server", ServerName);
                 erw.WriteString("database", DatabaseFile);
-                erw.WriteString("password", Password);
+                erw.WriteString("password", new Crypting().Crypt(Password));
                 erw.WriteString("from", From);
                 erw.WriteInt32("sendingoption", SendingOption);
             }
@@ -818,12 +818,23 @@ namespace renteBex.Actions.Email
 
         internal string Crypt(string s)
         {
-            return Encrypt(s, Text());
+            return s.Length > 0 ? Encrypt(s, Text()) : "";
         }
 
+        /// <summary>
+        /// A value that does not decrypt is one stored before passwords were encrypted, and is
+        /// taken as it is.
+        /// </summary>
         internal string Decrypt(string s)
         {
-            return Decrypt(s, Text());
+            try
+            {
+                return s.Length > 0 ? Decrypt(s, Text()) : "";
+            }
+            catch (Exception)
+            {
+                return s;
+            }
         }
 
 
