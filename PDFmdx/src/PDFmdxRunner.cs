@@ -311,8 +311,7 @@ namespace PDFmdx {
 
         /// <summary>
         /// Keeps Condition leaves whose type holds "S" for splitting, or "D" otherwise. Group nodes
-        /// are kept when a descendant is kept. Children that are not Condition nodes are always
-        /// kept. The tree is changed in place.
+        /// are trimmed the same way and kept when a descendant is kept. The tree is changed in place.
         /// </summary>
         private bool TrimSplit(MdxCondition condition, bool split) {
             bool tagged = false;
@@ -325,7 +324,8 @@ namespace PDFmdx {
                         it.Tagged = true;
                         condition.Tagged = true;
                     }
-                } else {
+                } else if (TrimSplit(it, split)) {
+                    tagged = true;
                     it.Tagged = true;
                 }
             }
@@ -892,13 +892,14 @@ namespace PDFmdx {
                     }
                 }
             }
-            // In AND, any child that matches returns false, and otherwise the code falls through.
+            // In AND, any child that does not match returns false; when all match, true.
             if (cond.Name == "AND") {
                 foreach (MdxCondition sub in cond.Conditions) {
-                    if (MatchDelete(areaList, mdxText, sub, pageSize, rt, page)) {
+                    if (!MatchDelete(areaList, mdxText, sub, pageSize, rt, page)) {
                         return false;
                     }
                 }
+                return true;
             }
 
             if (!cond.Type.Contains("R")) {

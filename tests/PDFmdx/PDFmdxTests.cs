@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using PDFmdx;
@@ -94,6 +95,14 @@ namespace renteBex.Tests.PDFmdx
             Dictionary<string, string> values = r.MatchingValues.ToDictionary(v => v.FieldName, v => v.ProcessedValue);
             Assert.Equal("INVOICE", values["Title"]);
             Assert.Equal("4711", values["Number"]);
+
+            // a split condition beside the detection one in a group takes no part in the detection
+            File.Delete(Path.Combine(templates, "Invoice.pmdx"));
+            MdxCondition and = new MdxCondition("", "AND", "", "", "", false, "");
+            and.AddCondition(Cond("D", "Title", "INVOICE", "1-$"));
+            and.AddCondition(Cond("S", "Number", "9999", "1-$"));
+            MakeTemplate("Grouped", new SizeF(A4W, A4H), and).Save(Path.Combine(templates, "Grouped.pmdx"));
+            Assert.Equal("Grouped", PDFmdxHelper.GetMatchingTemplate(templates, pdf, new string[] { "L1" }).TemplateName);
         }
 
         [Fact]
@@ -176,6 +185,32 @@ namespace renteBex.Tests.PDFmdx
                 new object[] { leaves[1].Type, leaves[1].Text, leaves[1].Pages, leaves[1].Field, leaves[1].Wild, leaves[1].Layout });
         }
 
+        [Fact]
+        public void Import_OfATemplatePackage_MeasuresTheGroupBottomFromThePageBottom()
+        {
+            string zip = Path.Combine(TestUtil.NewTempDir(), "package.zip");
+            using (ZipArchive a = new ZipArchive(File.Create(zip), ZipArchiveMode.Create))
+                foreach (KeyValuePair<string, string> e in new Dictionary<string, string> {
+                    { "t.pmx", "<PDFmdx-template group-top=\"100\" group-bottom=\"47\"><areas><area name=\"Total\" page=\"1\">" +
+                        "<rectangle x=\"10\" y=\"120\" width=\"50\" height=\"10\"/><page-size width=\"210\" height=\"297\"/></area></areas></PDFmdx-template>" },
+                    { "t.cmx", "<category/>" } })
+                    using (StreamWriter w = new StreamWriter(a.CreateEntry(e.Key).Open()))
+                        w.Write(e.Value);
+            string name = "Imported_" + System.Guid.NewGuid().ToString("N");
+            try
+            {
+                MdxTemplate t = new MdxTemplate();
+                Assert.Equal("", t.Import(zip, name));
+                MdxLayout layout = t.Layouts.Single(l => l.Name == "Imported");
+                Assert.Equal(100f, layout.SlidingTop * 25.4f, 2);
+                Assert.Equal(250f, layout.SlidingBottom * 25.4f, 2);
+            }
+            finally
+            {
+                File.Delete(MdxTemplate.GetFolder() + name + ".pmdx");
+            }
+        }
+
         // The template of the ProcessFile tests: output to out/, the copy named by a mask of the
         // template and the number, CSV and XML data beside it.
         static string ProcessTemplate(string dir, out string outDir)
@@ -214,6 +249,28 @@ namespace renteBex.Tests.PDFmdx
             Assert.Contains(page1, tr => tr.TestField == "Number" && tr.TestValue == "4711");
             Assert.False(Directory.Exists(outDir));
             Assert.True(File.Exists(pdf));
+        }
+
+        [Fact]
+        public void ProcessFile_AsTheEditorsDeleteTest_ReportsThePagesWhereAllRemovalConditionsMatch()
+        {
+            string dir = TestUtil.NewTempDir();
+            string templates = Directory.CreateDirectory(Path.Combine(dir, "templates")).FullName;
+            string pdf = MdxPdf.Write(Path.Combine(dir, "copies.pdf"), A4W, A4H, 3,
+                new MdxPdf.Text(1, 20, 20, "INVOICE COPY"), new MdxPdf.Text(2, 20, 20, "INVOICE COPY"),
+                new MdxPdf.Text(3, 20, 20, "INVOICE"));
+            MdxCondition and = new MdxCondition("", "AND", "", "", "", false, "");
+            and.AddCondition(Cond("DR", "<PAGE>", "invoice", "1-$"));
+            and.AddCondition(Cond("DR", "<PAGE>", "copy", "1-$"));
+            MakeTemplate("Copies", new SizeF(A4W, A4H), and).Save(Path.Combine(templates, "Copies.pmdx"));
+            KeyValuePair<string, string>[] array = { new KeyValuePair<string, string>("Copies", "L1") };
+            TestResult res = new TestResult(true);
+            bool flag = false;
+            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), array, pdf, "", "", true, "", false, false, false, "", null, null, "",
+                "Copies", "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
+                false, res, null, false, templates);
+
+            Assert.Equal(new int[] { 0, 1 }, res.GetDeletedPages());
         }
 
         [Fact]

@@ -988,9 +988,9 @@ namespace PDFmdx
 					float height = 293f;
 					if (mdxAreas.Count > 0)
 					{
-						height = mdxAreas[0].PageSize.Width;
+						height = mdxAreas[0].PageSize.Height;
 					}
-					layout.SlidingBottom = (height / 25.4f);
+					layout.SlidingBottom = ((height - top) / 25.4f);
 				}
 				XmlAttribute attributeSkip = el.Attributes["skip-group"];
 				if (attributeSkip != null)

@@ -1744,8 +1744,8 @@ namespace PDFmdx
           // A synthetic left button down and up (flags 2 and 4 of mouse_event) at the new position
           // makes the viewer take the click on the new annotation.
           Cursor.Position = currentPoint;
-          mouse_event(4u, 0u, 0u, 0u, UIntPtr.Zero);
           mouse_event(2u, 0u, 0u, 0u, UIntPtr.Zero);
+          mouse_event(4u, 0u, 0u, 0u, UIntPtr.Zero);
           foreach (MdxFieldLayout mdxFieldLayout in layout.Areas)
           {
             if (mdxFieldLayout.Name == area2.Name)
