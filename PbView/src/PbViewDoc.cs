@@ -118,6 +118,7 @@ namespace PbView
 		/// </summary>
 		public void Close()
 		{
+			Foxit.FPDFView.FPDF_ClosePage(this.pageHandle);
 			this.pageHandle = IntPtr.Zero;
 		}
 

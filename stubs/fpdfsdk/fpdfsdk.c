@@ -46,6 +46,11 @@ FPDF_PAGE FPDF_LoadPage(FPDF_DOCUMENT document, int page_index)
 	return REAL(FPDF_LoadPage)(document, page_index);
 }
 
+void FPDF_ClosePage(FPDF_PAGE page)
+{
+	REAL(FPDF_ClosePage)(page);
+}
+
 void FPDF_CloseDocument(FPDF_DOCUMENT document)
 {
 	REAL(FPDF_CloseDocument)(document);

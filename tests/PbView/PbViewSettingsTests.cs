@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
 using global::PbView;
 using global::PbView.PbPrint;
 using Xunit;
@@ -150,6 +151,11 @@ namespace renteBex.Tests.PbView
             Assert.Equal(PbPrinterSettingsUsage.SettingUsage.printset, p.SettingsUsage.GetUsage(PbPrinterSettingsUsage.SettingType.copies));
             Assert.Equal(PbPrinterSettingsUsage.SettingUsage.printer, p.SettingsUsage.GetUsage(PbPrinterSettingsUsage.SettingType.paperSize));
             Assert.Equal(4, p.PbSettings.Copies);
+
+            // the set of the higher priority comes first, so its files are printed first
+            loaded.AddFolder("archive", "/tmp/old", "/tmp/out", PbFolder.OutputOptions.counter, PbPrintSet.Priorities.low, false, "", true);
+            loaded.Sort();
+            Assert.Equal(new[] { "scans", "archive" }, loaded.PrintSets.Select(s => s.PrintSetName).ToArray());
         }
     }
 }

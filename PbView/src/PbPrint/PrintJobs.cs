@@ -933,16 +933,16 @@ namespace PbView.PbPrint
 		internal abstract void PrintFinished(string path);
 		
 		/// <summary>
-		/// Orders by ascending priority, so "lowest" sorts first. Ties fall back to an
-		/// ordinal-culture string compare of the set names. PbPrintBunch.Sort relies on this.
+		/// Orders by descending priority, so "highest" sorts first and is printed first. Ties fall
+		/// back to an ordinal-culture string compare of the set names. PbPrintBunch.Sort relies on this.
 		/// </summary>
 		public int CompareTo(Object obj)
 		{			
 			int ret = 0;
 			PbPrintSet other = (PbPrintSet)obj;
-			if (priority < other.Priority)
+			if (priority > other.Priority)
 				ret = -1;
-			else if (priority > other.Priority)
+			else if (priority < other.Priority)
 				ret = 1;
 			else
 			{
