@@ -32,6 +32,9 @@ namespace renteBex.Actions.Stationery
 		private System.Windows.Forms.Label label2SkipPages;
 		private System.Windows.Forms.CheckBox chkUsePageMarginsFile;
 		Stationery prevStat = null;
+		// Set while the code fills chkUseSecondPage, so only the user's own change is written to
+		// the stationery.
+		bool settingSecondPage;
 		private System.Windows.Forms.CheckBox chkSpitByText;
 		private System.Windows.Forms.Button btnConfigureSplit;
 		string autoSelectVar = "";
@@ -239,7 +242,9 @@ namespace renteBex.Actions.Stationery
 				else cmbSubtype.SelectedIndex = -1;
 				FindCmbIndex(stat.Subtype, cmbSubtype, true, true);
 
+				settingSecondPage = true;
 				chkUseSecondPage.Checked = stat.GetUse2ndPage();
+				settingSecondPage = false;
 				chkUseLastPage.Checked = stat.UseLastPage;
 				chkOverlay.Checked = stat.Overlay;
 
@@ -346,7 +351,9 @@ namespace renteBex.Actions.Stationery
 			Stationery stat = action.Stationery;
 			chkUseLastPage.Checked = stat.UseLastPage;
 			// The NoCheck variant is used here, while the form switch uses GetUse2ndPage.
+			settingSecondPage = true;
 			chkUseSecondPage.Checked = stat.GetUse2ndPageNoCheck();
+			settingSecondPage = false;
 			chkOverlay.Checked = stat.Overlay;
 
 			chkSkipDifferentOrientation.Checked = stat.SkipDifferentOrientation;
@@ -547,11 +554,11 @@ namespace renteBex.Actions.Stationery
 		private void chkUseSecondPage_CheckedChanged(object sender, System.EventArgs e)
 		{
 			Stationery stat = GetSelectedStationery();
-			if (stat != null)
+			if (stat != null && !settingSecondPage)
 			{
 				StationerySubtype subt = cmbSubtype.SelectedItem as StationerySubtype;
-				// Written straight to the stationery under the selected subtype name, or under an
-				// empty name when there is no subtype.
+				// The user's change is written straight to the stationery under the selected
+				// subtype name, or under an empty name when there is no subtype.
 				stat.SetUse2ndPage(chkUseSecondPage.Checked, subt != null ? subt.Name : "");
 			}
 		}

@@ -371,6 +371,13 @@ namespace renteBex.Tests.StationeryTests
             Assert.Equal("2-$", s.SkipPageRange);
             Assert.True(s.SkipDifferentOrientation);
             Assert.True(s.ForcePageMargins);
+
+            // reading a step of a listed form leaves the listed form's own second-page setting alone
+            renteBex.Actions.Stationery.Stationery letter = Application.Current.Stationeries.First(f => f.FormName == "Letter");
+            bool own = letter.UseSecondPage;
+            CreateAction("<action><type>stationery</type><enabled>true</enabled><stationery><name>Letter</name><usesecondpage>" +
+                (own ? "false" : "true") + "</usesecondpage><actions/></stationery></action>");
+            Assert.Equal(own, letter.UseSecondPage);
         }
 
         [Fact]
