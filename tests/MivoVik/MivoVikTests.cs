@@ -99,10 +99,10 @@ namespace renteBex.Tests.MivoVik
                 Assert.Equal("sender@example.com", m.From);
                 Assert.Equal(new[] { "anna@example.com", "carl@example.com" }, m.Recipients.OrderBy(a => a).ToArray());
                 Mime mime = Mime.Parse(m.Data);
-                // after zipping the one attachment is the archive, named without its extension
+                // after zipping the one attachment is the archive
                 Assert.Equal("Files bundle (1) of " + DateTime.Now.ToString("yyyy/MM/dd"), mime.Header("Subject"));
                 Assert.Equal("Hello from " + Environment.UserName + " at " + Environment.MachineName, mime.BodyText.TrimEnd('\r', '\n'));
-                Mime att = mime.Attachment("bundle");
+                Mime att = mime.Attachment("bundle.zip");
                 Assert.True(att != null, mime.ToString());
                 using (ZipArchive zip = new ZipArchive(new MemoryStream(att.Content)))
                 {
@@ -130,6 +130,37 @@ namespace renteBex.Tests.MivoVik
                 });
 
                 Assert.Equal("Old settings", Mime.Parse(Received(sink).Data).Header("Subject"));
+            }
+        }
+
+        [Fact]
+        public void Smtp_HtmlBody_SendsItsLocalImagesInlineAndTheHtmlAsTheLastAlternative()
+        {
+            string dir = Path.Combine(TestUtil.NewTempDir(), "mail images");
+            Directory.CreateDirectory(dir);
+            string logo = Path.Combine(dir, "company logo.gif"), sign = Path.Combine(dir, "sign.gif");
+            File.WriteAllBytes(logo, new byte[] { 71, 73, 70, 1 });
+            File.WriteAllBytes(sign, new byte[] { 71, 73, 70, 2 });
+            // the editor's local images: file URIs whose escaped form is longer than the path
+            string html = "<html><body><img src=\"" + new Uri(logo).AbsoluteUri + "\"><img src=\"" + new Uri(sign).AbsoluteUri + "\"></body></html>";
+            using (SmtpSink sink = new SmtpSink())
+            {
+                Dictionary<string, string> v = Smtp(sink.Port, "anna@example.com", "Html", "Hello");
+                v["Message/body"] = "html";
+                string settings = Settings(v);
+                Sta.Run(() =>
+                {
+                    using (EMail mail = new EMail())
+                        mail.SendEMail(settings, html, null, null, "", false);
+                });
+
+                Mime mime = Mime.Parse(Received(sink).Data);
+                Mime alternative = mime.Header("Content-Type").StartsWith("multipart/alternative") ? mime : mime.Parts.First(p => p.Header("Content-Type").StartsWith("multipart/alternative"));
+                Assert.StartsWith("text/plain", alternative.Parts[0].Header("Content-Type"));
+                Assert.Contains("text/html", alternative.Parts.Last().ToString());
+                Assert.Equal(new[] { 1, 2 }, mime.Leaves().Where(l => l.Header("Content-Type").StartsWith("image/gif")).Select(l => (int)l.Content[3]).ToArray());
+                string sent = Encoding.UTF8.GetString(mime.Leaves().Single(l => l.Header("Content-Type").StartsWith("text/html")).Content);
+                Assert.Equal(2, sent.Split(new[] { "src=\"cid:" }, StringSplitOptions.None).Length - 1);
             }
         }
 
@@ -163,7 +194,7 @@ namespace renteBex.Tests.MivoVik
                 Assert.Equal("anna@example.com", mime.Header("To"));
                 Assert.Equal("bert@example.com", mime.Header("Cc"));
                 Assert.Equal("", mime.Header("Bcc"));
-                Assert.True(mime.Attachment("letter") != null, mime.ToString());
+                Assert.True(mime.Attachment("letter.pdf") != null, mime.ToString());
             }
         }
 
@@ -296,15 +327,26 @@ namespace renteBex.Tests.MivoVik
         {
             string dir = TestUtil.NewTempDir();
             string pdf = TestPdf.Write(Path.Combine(dir, "inv-8.pdf"), "Invoice 8");
-            Mime m = SendToDrop(Host(EmailEngine.MAPI), new[] { pdf }, false, false);
+            Dictionary<string, string> v = Host(EmailEngine.MAPI);
+            v["Recipients/bcc"] = "bob@example.com";
+            Mime m = SendToDrop(v, new[] { pdf }, false, false);
             Assert.Contains("MAPI", m.Header("X-Mailer"));
             Assert.Equal("Send", m.Header("X-StandIn-Action"));
-            // Simple MAPI gets every address as a To recipient
-            Assert.Equal("anna@example.com, dora@example.com, carl@example.com", m.Header("To"));
+            Assert.Equal("anna@example.com, dora@example.com", m.Header("To"));
+            Assert.Equal("carl@example.com", m.Header("Cc"));
+            Assert.Equal("bob@example.com", m.Header("Bcc"));
             Assert.Equal("Invoice inv-8", m.Header("Subject"));
             Mime att = m.Attachment("inv-8.pdf");
             Assert.True(att != null, m.ToString());
             Assert.Equal(File.ReadAllBytes(pdf), att.Content);
+            // without a profile to log on to, the send fails and says why
+            string settings = Settings(Host(EmailEngine.MAPI));
+            Exception e = Record.Exception(() => Sta.Run(() =>
+            {
+                using (EMail mail = new EMail())
+                    mail.SendEMail(settings, "", null, null, "", false);
+            }));
+            Assert.True(e != null && e.InnerException.Message == "Login failure", "" + e);
         }
 
         [Fact]

@@ -863,17 +863,17 @@ namespace MivoVik
 
 				}
 
-				// The HTML view is added before the plain view; mail clients usually prefer the
-				// last alternative, which here is the plain text.
+				// The plain view is added before the HTML view; mail clients usually prefer the
+				// last alternative, which here is the HTML.
 				AlternateView htmlV = AlternateView.CreateAlternateViewFromString(html, Encoding.UTF8, MediaTypeNames.Text.Html);
 
 				foreach (LinkedResource l in LRs)
 				{
 					htmlV.LinkedResources.Add(l);
 				}
-				mail.AlternateViews.Add(htmlV);
 				AlternateView plainV = AlternateView.CreateAlternateViewFromString(emailParams.bodyText, Encoding.UTF8, MediaTypeNames.Text.Plain);
 				mail.AlternateViews.Add(plainV);
+				mail.AlternateViews.Add(htmlV);
 
 			}
 			if (!emailParams.isHtmlBody)
@@ -902,9 +902,7 @@ namespace MivoVik
 						}
 						else
 						{
-							// Without matching display names, the attachment is named without its
-							// extension.
-							attD = System.IO.Path.GetFileNameWithoutExtension(fullPath);
+							attD = System.IO.Path.GetFileName(fullPath);
 						}
 						Attachment att = null;
 						if (isZipAtt)
@@ -953,7 +951,7 @@ namespace MivoVik
 							}
 							else
 							{
-								attD = System.IO.Path.GetFileNameWithoutExtension(fullPath);
+								attD = System.IO.Path.GetFileName(fullPath);
 							}
 							Attachment att = new Attachment(fullPath);
 							att.Name = attD;
@@ -973,7 +971,6 @@ namespace MivoVik
 		{
 			List<string> imgs = new List<string>();
 
-			string html1 = html;
 			for (int pos = 0; pos < html.Length; pos++)
 			{
 				pos = html.ToLower().IndexOf("src=", pos);
@@ -1001,16 +998,15 @@ namespace MivoVik
 				{
 					break;
 				}
-				// Substring is taken from the unmodified copy while positions come from the
-				// rewritten html; once an earlier path changes length, these offsets can drift
-				// apart.
-				string imgPath = html1.Substring(pos, pos2 - pos);
+				string imgPath = html.Substring(pos, pos2 - pos);
 				if (isLocal)
 				{
 					Uri imgP = new Uri(imgPath);
 					string imgPs = Uri.UnescapeDataString(imgP.LocalPath);
 					imgs.Add(imgPs);
 					html = html.Substring(0, pos) + imgPs + html.Substring(pos2);
+					// the closing quote now follows the rewritten path
+					pos2 = pos + imgPs.Length;
 				}
 				pos = pos2;
 			}
@@ -1081,9 +1077,10 @@ namespace MivoVik
 				long i = (long)message.lpRecips;
 				for (int r = 0; r < recips.Count; r++)
 				{
-					// Every address is sent with class 1 (To), so cc and bcc entries returned by
-					// GetAllAddresses arrive as plain To recipients.
-					Marshal.StructureToPtr(new MapiRecipient() { lpszAddress = recips[r], ulRecipClass = 1 },
+					// GetAllAddresses lists to, cc and bcc: each address gets the class (1 To, 2 Cc,
+					// 3 Bcc) of the list it stands in.
+					uint recipClass = Array.IndexOf(emailParams.to.Trim().Split(splitChars), recips[r]) >= 0 ? 1u : Array.IndexOf(emailParams.cc.Trim().Split(splitChars), recips[r]) >= 0 ? 2u : 3u;
+					Marshal.StructureToPtr(new MapiRecipient() { lpszAddress = recips[r], ulRecipClass = recipClass },
 								 (IntPtr)i, false);
 					lRecipPtrs.Add((IntPtr)i);
 					i += s;
@@ -1152,11 +1149,12 @@ namespace MivoVik
 				ret = MAPI.MAPISendMail(IntPtr.Zero, 0, ref message,
 							MAPI.MAPI_LOGON_UI | MAPI.MAPI_NEW_SESSION , 0);
 			}
-			// A user cancel is not treated as an error. The text returned by MapiError is
-			// discarded here.
+			// A user cancel is not treated as an error. Any other failure is thrown with the text
+			// from MapiError once the structures below are freed.
+			string error = null;
 			if (ret != MAPI.SUCCESS_SUCCESS && ret != MAPI.MAPI_E_USER_ABORT)
 			{
-				MapiError(ret);
+				error = MapiError(ret);
 			}
 			// DestroyStructure frees the strings that StructureToPtr allocated inside each entry;
 			// it must run before FreeHGlobal releases the blocks that hold those entries.
@@ -1174,6 +1172,8 @@ namespace MivoVik
 
 			if (message.lpFileDesc != IntPtr.Zero)
 				Marshal.FreeHGlobal(message.lpFileDesc);
+			if (error != null)
+				throw new Exception(error);
 		}
 
 		static string MapiError(uint errorCode)
