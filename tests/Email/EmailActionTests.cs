@@ -72,7 +72,7 @@ namespace renteBex.Tests.Email
         }
 
         /// <summary>Sends through engine (1 MAPI, 2 Outlook, 3 Notes) to its stand-in; returns the .eml it wrote.</summary>
-        static Mime SendThroughHost(int engine, out byte[] pdf, out string dropDir)
+        static Mime SendThroughHost(int engine, out byte[] pdf, out string dropDir, int notesSendingOption = 0)
         {
             string dir = TestUtil.NewTempDir();
             string drop = Path.Combine(dir, "drop");
@@ -85,7 +85,7 @@ namespace renteBex.Tests.Email
                 Sta.Run(() =>
                 {
                     EmailAction action = Load(EmailDefinition.Action(engine, true, "anna@example.com;dora@example.com", "carl@example.com",
-                        "bob@example.com", Subject, Body, "%ORIGNAME%_copy.pdf"));
+                        "bob@example.com", Subject, Body, "%ORIGNAME%_copy.pdf", notesSendingOption: notesSendingOption));
                     action.Run(file, new ActionContext());
                 });
             }
@@ -140,6 +140,8 @@ namespace renteBex.Tests.Email
             Mime m = SendThroughHost(3, out pdf, out drop);
             Assert.Contains("Notes", m.Header("X-Mailer"));
             AssertMessage(m, pdf, "anna@example.com, dora@example.com");
+            // "Send and save" sends too
+            AssertMessage(SendThroughHost(3, out pdf, out drop, 1), pdf, "anna@example.com, dora@example.com");
         }
 
         [Fact]

@@ -122,8 +122,8 @@ namespace EmailEngines
                 // Sending 
                 object items = doc.GetItemValue("SendTo");
 
-                // Only DONT_SAVE actually sends; the other options save the document,
-                // SAVE_TO_DRAFTS as a draft.
+                // DONT_SAVE and SAVE_MAIL send; SAVE_TO_DRAFTS only saves the document, as a
+                // draft.
                 switch (notesSettings.SendingOption)
                 {
                     case SESIONS_SAVE_SETTINGS.DONT_SAVE:
@@ -131,7 +131,8 @@ namespace EmailEngines
                         doc.Send(false, ref items);
                         break;
                     case SESIONS_SAVE_SETTINGS.SAVE_MAIL:
-                        doc.Save(false, false, false);
+                        doc.SaveMessageOnSend = true;
+                        doc.Send(false, ref items);
                         break;
                     case SESIONS_SAVE_SETTINGS.SAVE_TO_DRAFTS:
                         doc.Save(false, false, true);

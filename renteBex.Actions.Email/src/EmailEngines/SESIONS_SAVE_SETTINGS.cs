@@ -7,7 +7,7 @@ namespace EmailEngines
     {
         /// <summary>Send it (a copy is kept, SaveMessageOnSend).</summary>
         internal const int DONT_SAVE = 0;
-        /// <summary>Save it in the mail database without sending.</summary>
+        /// <summary>Send it and keep a copy in the mail database (SaveMessageOnSend).</summary>
         internal const int SAVE_MAIL = 1;
         /// <summary>Save it as a draft.</summary>
         internal const int SAVE_TO_DRAFTS = 2;

@@ -242,6 +242,8 @@ namespace EmailEngines.MAPI
                     // MAPIFreeBuffer, not FreeHGlobal.
                     foreach (IntPtr ptr in pRecip)
                         MAPI.MAPIFreeBuffer(ptr);
+                    // The session opened by the logon above ends here.
+                    MAPI.MAPILogoff(pSession, uiLogon, 0, 0);
                 }
             }
             catch (EmailEngineException ex)

@@ -52,7 +52,7 @@ namespace renteBex.Actions.Email
             Controls.Add(chkHtml);
 
             cmbSendingOption.DropDownStyle = ComboBoxStyle.DropDownList;
-            cmbSendingOption.Items.AddRange(new object[] { "Send", "Save", "Save to drafts" });
+            cmbSendingOption.Items.AddRange(new object[] { "Send", "Send and save", "Save to drafts" });
             cmbSendingOption.SetBounds(330, y, 180, 20);
             cmbSendingOption.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             cmbSendingOption.Visible = sendingOption >= 0;

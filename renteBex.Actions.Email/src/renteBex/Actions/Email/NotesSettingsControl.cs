@@ -21,7 +21,7 @@ namespace renteBex.Actions.Email
             txtPassword.UseSystemPasswordChar = true;
             cmbSendingOption.DropDownStyle = ComboBoxStyle.DropDownList;
             // index = NotesSettings.SendingOption (EmailEngines.SESIONS_SAVE_SETTINGS)
-            cmbSendingOption.Items.AddRange(new object[] { "Send", "Save", "Save to drafts" });
+            cmbSendingOption.Items.AddRange(new object[] { "Send", "Send and save", "Save to drafts" });
             cmbSendingOption.SelectedIndex = 0;
 
             int y = 0;
