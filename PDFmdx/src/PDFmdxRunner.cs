@@ -780,8 +780,8 @@ namespace PDFmdx {
                 foreach (RunnerPair pair in pages) {
                     if (pair.Check(j)) {
                         if (forcedPage < 0 || j == forcedPage) {
-                            // "<PAGE>" matches against the whole page text in lower case. The
-                            // first page in range decides the result, whether it matches or not.
+                            // "<PAGE>" matches against the whole page text in lower case. A page
+                            // that does not match goes on to the next page in range.
                             if (cond.Field == "<PAGE>") {
                                 string page = mdxText.GetText(j, new RectangleF(new PointF(0, 0), pageSizes[j].Size), includeHidden, minHeight, rt.GetLangId(), rt.OcrSettings, rt.OcrResolution).ToLower();
                                 string value = cond.Text.ToLower();
@@ -789,12 +789,12 @@ namespace PDFmdx {
                                     if (MatchWild(value, page)) {
                                         return "";
                                     }
-                                    return Resources.condMatch;
+                                    continue;
                                 } else {
                                     if (page.Contains(value)) {
                                         return "";
                                     }
-                                    return Resources.condMatch;
+                                    continue;
                                 }
                             }
 
@@ -837,17 +837,15 @@ namespace PDFmdx {
                                     string field = mdxText.GetText(j, rect, includeHidden, minHeight, rt.GetLangId(), ra.OcrSettings, rt.OcrResolution).Trim();
                                     field = TrimField(field, rt, ra);
 
-                                    // An area that reads as empty counts as not matched, even when
-                                    // the condition text is empty.
+                                    // An area that reads as empty counts as not matched on this
+                                    // page, even when the condition text is empty.
                                     if (field.Length == 0) {
-                                        return Resources.condMatch;
+                                        continue;
                                     }
 
                                     string text = cond.Text.Trim();
 
-                                    // Only the key is checked, so a field stored with IgnoreCase
-                                    // set to false still compares without case.
-                                    if (rt.IgnoreCase.ContainsKey(ra.Id)) {
+                                    if (rt.IgnoreCase.ContainsKey(ra.Id) && rt.IgnoreCase[ra.Id]) {
                                         field = field.ToLower();
                                         text = text.ToLower();
                                     }
@@ -856,7 +854,6 @@ namespace PDFmdx {
                                         if (MatchWild(text, field)) {
                                             return "";
                                         }
-                                        return Resources.condMatch;
                                     } else {
                                         // An empty condition text matches any non-empty field.
                                         // Otherwise the whole processed value must be equal; a
@@ -979,7 +976,7 @@ namespace PDFmdx {
 
                 string text = cond.Text.Trim();
 
-                if (rt.IgnoreCase.ContainsKey(ra.Id)) {
+                if (rt.IgnoreCase.ContainsKey(ra.Id) && rt.IgnoreCase[ra.Id]) {
                     field = field.ToLower();
                     text = text.ToLower();
                 }
@@ -1086,8 +1083,11 @@ namespace PDFmdx {
                                 // count.
                                 if (PDFmdxHelper.CheckPage(i + 1, anc.Pages.Replace("$", pageSizes.Length.ToString()))) {
                                     RectangleF res = mdxText.GetRectangle(anc.Text.Trim(), i, pageSizes[i].Size, Rotate(pageSizes[i], rect), rt.MinHeight, rt.GetLangId(), rt.OcrSettings, rt.OcrResolution, anc.AnchorWild);
-                                    // An anchor that is not found gives an empty rectangle, so the
-                                    // offset points back to the origin instead of being skipped.
+                                    // An anchor that is not found gives an empty rectangle; its
+                                    // page keeps the offsets it has.
+                                    if (res.IsEmpty) {
+                                        continue;
+                                    }
                                     PointF pt = new PointF((res.Left + res.Width / 2) - (rect.Left + rect.Width / 2), (res.Top + res.Height / 2) - (rect.Top + rect.Height / 2));
                                     dic[anc.Area].SetOffset(i, pt);
                                     foreach (string anc1 in anc.Anchored) {

@@ -103,6 +103,15 @@ namespace renteBex.Tests.PDFmdx
             and.AddCondition(Cond("S", "Number", "9999", "1-$"));
             MakeTemplate("Grouped", new SizeF(A4W, A4H), and).Save(Path.Combine(templates, "Grouped.pmdx"));
             Assert.Equal("Grouped", PDFmdxHelper.GetMatchingTemplate(templates, pdf, new string[] { "L1" }).TemplateName);
+
+            // a field's case counts unless the field ignores case
+            File.Delete(Path.Combine(templates, "Grouped.pmdx"));
+            MdxTemplate lower = MakeTemplate("Lower", new SizeF(A4W, A4H), Cond("D", "Title", "invoice", "1-$"));
+            lower.Save(Path.Combine(templates, "Lower.pmdx"));
+            Assert.NotEqual("Lower", PDFmdxHelper.GetMatchingTemplate(templates, pdf, new string[] { "L1" }).TemplateName);
+            lower.GetFields().Single(f => f.Name == "Title").IgnoreCase = true;
+            lower.Save(Path.Combine(templates, "Lower.pmdx"));
+            Assert.Equal("Lower", PDFmdxHelper.GetMatchingTemplate(templates, pdf, new string[] { "L1" }).TemplateName);
         }
 
         [Fact]
@@ -249,6 +258,31 @@ namespace renteBex.Tests.PDFmdx
             Assert.Contains(page1, tr => tr.TestField == "Number" && tr.TestValue == "4711");
             Assert.False(Directory.Exists(outDir));
             Assert.True(File.Exists(pdf));
+
+            // an anchor text missing from the page leaves its field and the fields anchored to it in place
+            MdxTemplate anchored = MakeTemplate("Anchored", new SizeF(A4W, A4H), Cond("D", "Number", "4711", "1-$"));
+            anchored.Layouts[0].GetArea("Title").SearchAnchor = true;
+            anchored.Layouts[0].GetArea("Title").AnchorText = "TOTAL";
+            anchored.Layouts[0].GetArea("Number").Anchor = "Title";
+            anchored.Save(Path.Combine(templates, "Anchored.pmdx"));
+            res = new TestResult(false);
+            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), new[] { new KeyValuePair<string, string>("Anchored", "L1") }, pdf, "", "", true, "", false, false, false, "", null, null, "",
+                "Anchored", "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
+                false, res, null, false, templates);
+            Assert.True(res.Match);
+
+            // a whole-page and a wildcard condition over a page range match on a later page
+            string two = MdxPdf.Write(Path.Combine(dir, "two.pdf"), A4W, A4H, 2,
+                new MdxPdf.Text(1, 20, 20, "CREDIT"), new MdxPdf.Text(2, 20, 20, "TOTAL"));
+            MdxCondition later = new MdxCondition("", "AND", "", "", "", false, "");
+            later.AddCondition(Cond("D", "<PAGE>", "total", "1-$"));
+            later.AddCondition(new MdxCondition("D", "Condition", "TOT*", "1-$", "Title", true, ""));
+            MakeTemplate("Later", new SizeF(A4W, A4H), later).Save(Path.Combine(templates, "Later.pmdx"));
+            res = new TestResult(false);
+            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), new[] { new KeyValuePair<string, string>("Later", "L1") }, two, "", "", true, "", false, false, false, "", null, null, "",
+                "Later", "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
+                false, res, null, false, templates);
+            Assert.True(res.Match);
         }
 
         [Fact]
