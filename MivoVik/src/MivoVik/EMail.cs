@@ -1075,11 +1075,13 @@ namespace MivoVik
 				// The address is kept as a long (the full pointer, also in a 64-bit process) and
 				// advanced by s bytes per entry.
 				long i = (long)message.lpRecips;
+				// GetAllAddresses lists to, cc and bcc: each address gets the class (1 To, 2 Cc,
+				// 3 Bcc) of the list it stands in.
+				string[] toList = emailParams.to.Trim().Split(splitChars);
+				string[] ccList = emailParams.cc.Trim().Split(splitChars);
 				for (int r = 0; r < recips.Count; r++)
 				{
-					// GetAllAddresses lists to, cc and bcc: each address gets the class (1 To, 2 Cc,
-					// 3 Bcc) of the list it stands in.
-					uint recipClass = Array.IndexOf(emailParams.to.Trim().Split(splitChars), recips[r]) >= 0 ? 1u : Array.IndexOf(emailParams.cc.Trim().Split(splitChars), recips[r]) >= 0 ? 2u : 3u;
+					uint recipClass = Array.IndexOf(toList, recips[r]) >= 0 ? 1u : Array.IndexOf(ccList, recips[r]) >= 0 ? 2u : 3u;
 					Marshal.StructureToPtr(new MapiRecipient() { lpszAddress = recips[r], ulRecipClass = recipClass },
 								 (IntPtr)i, false);
 					lRecipPtrs.Add((IntPtr)i);
