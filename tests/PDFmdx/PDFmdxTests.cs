@@ -238,6 +238,16 @@ namespace renteBex.Tests.PDFmdx
             return templates;
         }
 
+        // The call of PDFmdxEditor.Test: the template's layout L1 on pdf, reported into res.
+        static void EditorsTest(string templates, string template, string pdf, TestResult res)
+        {
+            KeyValuePair<string, string>[] array = { new KeyValuePair<string, string>(template, "L1") };
+            bool flag = false;
+            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), array, pdf, "", "", true, "", false, false, false, "", null, null, "",
+                template, "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
+                false, res, null, false, templates);
+        }
+
         [Fact]
         public void ProcessFile_AsTheEditorsTest_MatchesAndReportsTheFieldsWithoutWritingOutput()
         {
@@ -245,13 +255,8 @@ namespace renteBex.Tests.PDFmdx
             string outDir;
             string templates = ProcessTemplate(dir, out outDir);
             string pdf = InvoicePdf(dir, "INVOICE");
-            // the call of PDFmdxEditor.Test
-            KeyValuePair<string, string>[] array = { new KeyValuePair<string, string>("Invoice", "L1") };
             TestResult res = new TestResult(false);
-            bool flag = false;
-            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), array, pdf, "", "", true, "", false, false, false, "", null, null, "",
-                "Invoice", "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
-                false, res, null, false, templates);
+            EditorsTest(templates, "Invoice", pdf, res);
 
             Assert.True(res.Match);
             TestTriade[] page1 = res.GetPage(1).GetTriades();
@@ -266,9 +271,7 @@ namespace renteBex.Tests.PDFmdx
             anchored.Layouts[0].GetArea("Number").Anchor = "Title";
             anchored.Save(Path.Combine(templates, "Anchored.pmdx"));
             res = new TestResult(false);
-            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), new[] { new KeyValuePair<string, string>("Anchored", "L1") }, pdf, "", "", true, "", false, false, false, "", null, null, "",
-                "Anchored", "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
-                false, res, null, false, templates);
+            EditorsTest(templates, "Anchored", pdf, res);
             Assert.True(res.Match);
 
             // a whole-page and a wildcard condition over a page range match on a later page
@@ -279,9 +282,7 @@ namespace renteBex.Tests.PDFmdx
             later.AddCondition(new MdxCondition("D", "Condition", "TOT*", "1-$", "Title", true, ""));
             MakeTemplate("Later", new SizeF(A4W, A4H), later).Save(Path.Combine(templates, "Later.pmdx"));
             res = new TestResult(false);
-            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), new[] { new KeyValuePair<string, string>("Later", "L1") }, two, "", "", true, "", false, false, false, "", null, null, "",
-                "Later", "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
-                false, res, null, false, templates);
+            EditorsTest(templates, "Later", two, res);
             Assert.True(res.Match);
         }
 
@@ -297,12 +298,8 @@ namespace renteBex.Tests.PDFmdx
             and.AddCondition(Cond("DR", "<PAGE>", "invoice", "1-$"));
             and.AddCondition(Cond("DR", "<PAGE>", "copy", "1-$"));
             MakeTemplate("Copies", new SizeF(A4W, A4H), and).Save(Path.Combine(templates, "Copies.pmdx"));
-            KeyValuePair<string, string>[] array = { new KeyValuePair<string, string>("Copies", "L1") };
             TestResult res = new TestResult(true);
-            bool flag = false;
-            PDFmdxHelper.ProcessFile(new PDFmdxRunner(), array, pdf, "", "", true, "", false, false, false, "", null, null, "",
-                "Copies", "L1", SplitOption.none, 0, false, "", null, false, false, "", false, true, false, true, ref flag,
-                false, res, null, false, templates);
+            EditorsTest(templates, "Copies", pdf, res);
 
             Assert.Equal(new int[] { 0, 1 }, res.GetDeletedPages());
         }
